@@ -1,0 +1,13 @@
+namespace Analytics.Data
+{
+    public enum ExecutionMode
+    {
+        Sequential,
+        Parallel
+    }
+
+    public interface IModeProvider
+    {
+        ExecutionMode Mode { get; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+
+namespace Analytics.Data
+{
+    public interface ISdkInfo
+    {
+        Task<DeviceInfo> FetchCards();
+        AppInfo GetProfile();
+        string DeviceId { get; }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Threading.Tasks;
+using RenreNex.PCL.Results;
+
+namespace Analytics.Data
+{
+    public interface ISessionController
+    {
+        UserId Session { get; }
+        void SetUserId(string userId);
+        void SetDeviceToken(string token);
+        /// <summary>
+        /// Passing true for force asks for a refresh even when one would otherwise be skipped.
+        /// </summary>
+        Task<IResult> RefreshCards(string key, string value, bool force);
+        Task<IResult> SyncSession();
+        Task<IResult> FlushQueue();
+        Task<IResult> ClearCache();
+        /// <summary>
+        /// OnResume and OnPause are expected to be called in pairs as the app moves between
+        /// foreground and background.
+        /// </summary>
+        void OnResume();
+        void OnPause();
+        void HandlePush(AnalyticsEvent analyticsEvent);
+        void HandleError(Exception exception);
+    }
+}

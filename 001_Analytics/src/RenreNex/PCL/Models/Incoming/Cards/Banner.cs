@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+namespace RenreNex.PCL.Models.Incoming.Cards
+{
+    [DataContract]
+    public class Banner : BaseCard
+    {
+        [DataMember(Name = "image")]
+        public string ImageUrl { get; set; }
+
+        [DataMember(Name = "url")]
+        public string Url { get; set; }
+
+        [DataMember(Name = "domain")]
+        public string Domain { get; set; }
+    }
+}

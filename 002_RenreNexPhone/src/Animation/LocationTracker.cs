@@ -1,0 +1,58 @@
+using System;
+using System.Threading.Tasks;
+using Windows.Devices.Geolocation;
+
+namespace RenreNex.Phone.Animation
+{
+    public class LocationTracker : IPlatformServices
+    {
+        private LocationReading _lastReading;
+        private Geolocator _geolocator;
+
+        public LocationTracker()
+        {
+            // Any failure setting up the geolocator is swallowed, leaving the tracker with no
+            // readings.
+            try
+            {
+                _geolocator = new Geolocator();
+                // Position events fire only after moving at least 1000 metres.
+                _geolocator.MovementThreshold = 1000d;
+                _geolocator.PositionChanged += OnPositionChanged;
+                // The empty continuation observes a faulted fetch so its exception is swallowed
+                // instead of left unobserved.
+                UpdatePositionAsync().ContinueWith(t => { }, TaskContinuationOptions.OnlyOnFaulted);
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private async Task UpdatePositionAsync()
+        {
+            Geoposition position = await _geolocator.GetGeopositionAsync();
+            var reading = new LocationReading
+            {
+                Latitude = position.Coordinate.Latitude,
+                Longitude = position.Coordinate.Longitude,
+                Accuracy = position.Coordinate.Accuracy,
+                Altitude = position.Coordinate.Altitude,
+                AltitudeAccuracy = position.Coordinate.AltitudeAccuracy
+            };
+            _lastReading = reading;
+        }
+
+        private void OnPositionChanged(Geolocator sender, PositionChangedEventArgs args)
+        {
+            UpdatePositionAsync().ContinueWith(t => { }, TaskContinuationOptions.OnlyOnFaulted);
+        }
+
+        /// <summary>
+        /// Returns null until the first position fetch completes.
+        /// </summary>
+        public LocationReading GetLastReading()
+        {
+            return _lastReading;
+        }
+    }
+}

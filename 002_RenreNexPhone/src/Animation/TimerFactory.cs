@@ -1,0 +1,31 @@
+using System;
+using System.Threading;
+
+namespace RenreNex.Phone.Animation
+{
+    internal class ManagedTimer : ITimer
+    {
+        private readonly System.Threading.Timer _timer;
+        public ManagedTimer(TimerCallback tickHandler, int dueMilliseconds, int peroidMilliseconds)
+        {
+            // The callback runs on a thread pool thread, not the UI thread, and gets null as its
+            // state.
+            _timer = new System.Threading.Timer(tickHandler, null, dueMilliseconds, peroidMilliseconds);
+        }
+
+        public void Reschedule(int dueMilliseconds, int peroidMilliseconds)
+        {
+            // As with Timer.Change, Timeout.Infinite for the due time stops ticks, and the same
+            // value for the period makes the timer fire only once.
+            _timer.Change(dueMilliseconds, peroidMilliseconds);
+        }
+    }
+
+    internal class TimerFactory : IDeviceInfo
+    {
+        public ITimer CreateTimer(Action<object> tickHandler, int dueMilliseconds, int peroidMilliseconds)
+        {
+            return new ManagedTimer(new TimerCallback(tickHandler), dueMilliseconds, peroidMilliseconds);
+        }
+    }
+}

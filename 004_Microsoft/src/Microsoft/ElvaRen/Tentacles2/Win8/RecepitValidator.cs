@@ -1,0 +1,34 @@
+using System;
+
+namespace Microsoft.ElvaRen.Tentacles2.Win8
+{
+    internal class RecepitValidator
+    {
+        private readonly string _receipt;
+
+        private readonly global::ElvaRen.Tentacles2Touch.IInAppPurchasable _offer;
+        private Action<bool> _responseAction;
+
+        public RecepitValidator(string receipt, global::ElvaRen.Tentacles2Touch.IInAppPurchasable offer)
+        {
+            _receipt = receipt;
+            _offer = offer;
+        }
+
+        public void Validate(Action<bool> response)
+        {
+            _responseAction = response;
+            var serviceRequest = new Lift.Infrastructure.ServiceRequest();
+            serviceRequest.CompletedCallback += ServiceRequestOnOnComplete;
+            var url = new Uri(Lift.Infrastructure.InfrastructureManager.Instance.VersionData.BaseUrl + "/2.0/receipt/validate");
+            var receipt = new { deviceType = "WINDOWS", receipt = _receipt };
+            var postData = JsonFx.Json.JsonWriter.Serialize(receipt);
+            serviceRequest.HttpPost2(url, postData, Lift.Infrastructure.InfrastructureManager.Instance.VersionData, Lift.Infrastructure.InfrastructureManager.Instance.UserProfile, false);
+        }
+
+        private void ServiceRequestOnOnComplete(Lift.Infrastructure.ServiceRequest request, ref bool logError)
+        {
+            _responseAction((int)request.StatusCode == 200);
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using System.Net.NetworkInformation;
+using Microsoft.Phone.Tasks;
+using Microsoft.Phone.UserData;
+using ElvaRen.Messages.Tentacles2Touch.CoreMessages;
+using ElvaRen.Messages.Tentacles2Touch.DialogMessages;
+using ElvaRen.Messages.Tentacles2Touch.EmailMessages;
+using ElvaRen.Messages.Tentacles2Touch.FacebookMessages;
+using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using ElvaRen.Messages.Tentacles2Touch.NotificationMessages;
+using ElvaRen.Messages.Tentacles2Touch.SessionMessages;
+using ElvaRen.Messages.Tentacles2Touch.SocialMessages;
+using ElvaRen.Messages.Tentacles2Touch.WindowsMessages;
+using Microsoft.Phone.Shell;
+using ElvaRen.Messages.Tentacles2Touch.TwitterMessages;
+using System.Windows;
+using System.Windows.Controls;
+using ElvaRen.Messages.Tentacles2Touch.SocialMessages.Dto;
+using ElvaRen.Messages.Tentacles2Touch.UIMessages.Requests;
+using ElvaRen.Framework;
+using Template.Native;
+using Windows.Networking.Connectivity;
+using Windows.Networking.PushNotifications;
+
+
+namespace Tentacles.Native
+{
+    class SocialServices
+    {
+        public void Initialize()
+        {
+            // Both handlers run on the UI dispatcher, which the phone task launchers require.
+            MessageSystemWP.Register<RateGame>(OnRateGame);
+            MessageSystemWP.Register<OpenWebsite>(OnOpenWebsite);
+        }
+
+        private void OnRateGame(RateGame message)
+        {
+            // Opens the store review page for this app.
+            MarketplaceReviewTask task = new MarketplaceReviewTask();
+            task.Show();
+        }
+
+        private void OnOpenWebsite(OpenWebsite message)
+        {
+            WebBrowserTask wtask = new WebBrowserTask();
+            // An absolute URL is required; a relative or malformed one throws here before the
+            // browser opens.
+            wtask.Uri = new Uri(message.URL, UriKind.Absolute);
+            wtask.Show();
+        }
+
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+using ElvaRen.Framework.Extensions;
+using HutongGames.PlayMaker;
+using Delegate = System.Delegate;
+
+namespace ElvaRen.Framework.PlayMaker.Actions
+{
+    [ActionCategory("GameGUI")]
+    [ObsoleteAttribute]
+    public class ButtonListenerAction : FsmStateAction
+    {
+        public FsmEvent OnClick;
+        public FsmGameObject Button;
+        public FsmGameObject TargetFsm;
+        public FsmBool IsGlobal;
+
+        public override void OnEnter()
+        {
+            if (Button.Value != null)
+            {
+                // Each entry adds another listener component, so entering this state again stacks
+                // listeners on the same button.
+                NGUIPlayMakerListener listener = Button.Value.gameObject.AddComponent<NGUIPlayMakerListener>();
+                if (TargetFsm.Value != null)
+                {
+                    listener.targetFSM = TargetFsm.Value.GetComponent<PlayMakerFSM>();
+                }
+                listener.IsGlobal = IsGlobal.Value;
+                // Only the event's name is handed over. All fields are set before Initialize is
+                // called.
+                listener.onClickEvent = OnClick.Name;
+                listener.Initialize();
+            }
+            Finish();
+        }
+    }
+}

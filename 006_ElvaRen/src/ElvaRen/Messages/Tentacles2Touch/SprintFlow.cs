@@ -1,0 +1,22 @@
+using ElvaRen.Framework;
+
+namespace ElvaRen.Messages.Tentacles2Touch
+{
+	using ElvaRen.Tentacles2Touch;
+
+	/// <summary>
+	/// Sprint flow message types; a reset restarts progress from the given tier.
+	/// </summary>
+	public struct SprintFlow
+	{
+		public struct ResetSprintFlow : Message
+		{
+			public readonly SprintTier StartingTier;
+
+			public ResetSprintFlow(SprintTier startTier)
+			{
+				StartingTier = startTier;
+			}
+		}
+	}
+}

@@ -1,0 +1,32 @@
+using ElvaRen.Framework;
+using ElvaRen.Framework.Localization;
+using UnityEngine;
+
+namespace ElvaRen.Tentacles2Touch
+{
+	/// <summary>
+	/// One name/value row in the stats panel; both properties are write-only.
+	/// </summary>
+	public class PlayerStatsWidget : MonoBehaviour
+	{
+		[SerializeField] protected UILabel labelName;
+		[SerializeField] protected UILabel labelStat;
+
+		
+		public string StatName
+		{
+			set
+			{
+				labelName.text = value;
+			}
+		}
+
+		public string StatValue
+		{
+			set
+			{
+				labelStat.text = value;
+			}
+		}
+	}
+}

@@ -1,0 +1,21 @@
+using ElvaRen.Framework;
+using UnityEngine;
+
+namespace ElvaRen.Tentacles2Touch
+{
+    public class SmallRotatorBatcher : BatchUpdater<SmallRotatorBatcher, SmallRotator>
+    {
+        private void Update()
+        {
+            // Scaled delta, so rotators stop while time scale is 0.
+            float time = Time.deltaTime;
+            i = 0;
+            count = batched.Count;
+
+            while (i < count) {
+                batched[i].BatchUpdate(time);
+                ++i;
+            }
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using ElvaRen.Framework;
+using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using ElvaRen.Messages.Tentacles2Touch.SessionMessages;
+using UnityEngine;
+
+namespace ElvaRen.Tentacles2Touch
+{
+    public class UpgradeHandler : MonoRSCSingleton<UpgradeHandler, UpgradeHandler.Creator>
+    {
+        private ScoreSettings scoreSettings;
+
+        protected override void Awake()
+        {
+            base.Awake();
+
+            gameObject.MoveToPermanentFrameworkFolder();
+            MessageSystem.Register<LemmyDeath>(LemmyDeath, gameObject);
+
+            // Find the score settings
+            scoreSettings = ItemEffectManager.Instance.GetSettings<ScoreSettings>();
+        }
+
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+
+            MessageSystem.UnRegister<LemmyDeath>(LemmyDeath);
+        }
+
+        private void LemmyDeath(LemmyDeath message)
+        {
+            // Handle add coin on death
+            if (scoreSettings.CoinsOnDeath > 0)
+            {
+                MessageSystem.Send(new AddGold(scoreSettings.CoinsOnDeath));
+            }
+        }
+
+        public struct Creator : SingletonCreator
+        {
+            public string ResourcePath
+            {
+                get { return "Core/RSC_UpgradeHandler"; }
+            }
+        }
+    }
+}

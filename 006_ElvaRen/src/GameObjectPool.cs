@@ -1,0 +1,7 @@
+/// <summary>
+/// Global-namespace subclass of Lift.GameObjectPool that adds no members.
+/// </summary>
+public class GameObjectPool : Lift.GameObjectPool
+{
+	public  GameObjectPool(){}
+}

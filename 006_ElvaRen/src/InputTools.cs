@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class InputTools 
+{	
+	/// <summary>
+	/// Returns false and a default Touch when no current touch has that finger id.
+	/// </summary>
+	public static bool GetTouchWithFingerID(int fingerID, out Touch touch)
+	{
+		foreach ( Touch t in Input.touches)
+		{
+			if(t.fingerId == fingerID)
+			{
+				touch = t;
+				return true;
+			}
+		}
+
+		touch = new Touch();
+		return false;
+	}
+
+}

@@ -1,0 +1,34 @@
+using ElvaRen.Framework;
+using ElvaRen.Messages.Fabric.VolumeMessages;
+using System;
+using UnityEngine;
+
+[RequireComponent(typeof(UIToggle))]
+public class MusicToggle : MonoBehaviour
+{
+	public UIToggle checkbox;
+
+	private void Start()
+	{
+		MessageSystem.Register<MusicVolumeChanged>(new Action<MusicVolumeChanged>(this.VolumeChanged), null);
+		EventDelegate.Add(this.checkbox.onChange, new EventDelegate.Callback(this.OnStateChange));
+	}
+
+	private void VolumeChanged(MusicVolumeChanged message)
+	{
+		// Any volume above zero counts as on; exactly zero turns the toggle off.
+		this.checkbox.value = ((double)message.NewVolume > 0.0);
+	}
+
+	private void OnEnable()
+	{
+		// Resyncs from the audio manager every time the toggle is enabled.
+		this.checkbox.value = FabricAudioManager.MusicOn;
+	}
+
+	private void OnStateChange()
+	{
+		// UIToggle.current is the toggle that raised onChange.
+		FabricAudioManager.MusicOn = UIToggle.current.value;
+	}
+}

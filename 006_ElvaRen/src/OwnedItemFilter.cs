@@ -1,0 +1,60 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class OwnedItemFilter : RuleSetFilter
+{
+	[SerializeField]
+	protected List<ItemType> _items;
+
+	public enum Option
+	{
+		AllowIfAllOwned,
+		AllowIfAnyOwned,
+		AllowIfAllNotOwned,
+		AllowIfAnyNotOwned
+	}
+
+	public OwnedItemFilter()
+	{
+	}
+
+	public override bool CanUseRuleSet(ShopItemSelector selector)
+	{
+		if (_option == OwnedItemFilter.Option.AllowIfAllOwned || _option == OwnedItemFilter.Option.AllowIfAnyOwned)
+		{
+			int i = 0;
+			while (i < _items.Count)
+			{
+				// Under AllowIfAllOwned, one unowned item rejects the rule set.
+				if (!IdentityHandler.Vault.Has(_items[i].Key))
+				{
+					return false;
+				}
+				if (_option != OwnedItemFilter.Option.AllowIfAnyOwned)
+				{
+					i++;
+				}
+				else
+				{
+					return true;
+				}
+			}
+			// An empty item list passes every option.
+			return true;
+		}
+		// Only the two NotOwned options reach here; an owned item rejects the set.
+		for (int i = 0; i < _items.Count; i++)
+		{
+			if (IdentityHandler.Vault.Has(_items[i].Key))
+			{
+				return false;
+			}
+			if (_option == OwnedItemFilter.Option.AllowIfAnyNotOwned)
+			{
+				return true;
+			}
+		}
+		return true;
+	}
+}

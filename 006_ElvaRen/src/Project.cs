@@ -1,0 +1,14 @@
+using System;
+
+using UnityEngine;
+using ElvaRen.FFWD;
+
+/// <summary>
+/// Saved record pairing a project's id with its name.
+/// </summary>
+[System.Serializable]
+public class Project
+{
+    public Guid ID;
+    public string Name;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+[ElvaRen.Framework.Category("Shop")]
+abstract public class RuleSetFilter : ScriptableObject {
+	
+	/// <summary>
+	/// Return false to keep this rule set from being used.
+	/// </summary>
+	abstract public bool CanUseRuleSet(ShopItemSelector selector);
+
+}

@@ -1,0 +1,23 @@
+using System;
+using UnityEngine;
+using UnityEngine.Internal;
+
+namespace UnityEngine.Internal.Types
+{
+    /// <summary>
+    /// Reports the provider nested in IntegrationTestRunner and creates it with its parameterless
+    /// constructor; moving the nested type breaks this file.
+    /// </summary>
+    public sealed class IntegrationTestsProviderDescriptor : RuntimeTypeInfoBase
+    {
+        public override System.Object CreateInstance()
+        {
+            return new UnityTest.IntegrationTestRunner.IntegrationTestsProvider();
+        }
+
+        public override Type GetSystemType()
+        {
+            return typeof(UnityTest.IntegrationTestRunner.IntegrationTestsProvider);
+        }
+    }
+}

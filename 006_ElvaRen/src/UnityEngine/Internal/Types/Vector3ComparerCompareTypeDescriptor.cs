@@ -1,0 +1,17 @@
+using System;
+using UnityEngine;
+using UnityEngine.Internal;
+
+namespace UnityEngine.Internal.Types
+{
+    /// <summary>
+    /// Reports the nested Vector3Comparer.CompareType; it has no CreateInstance override here.
+    /// </summary>
+    public sealed class Vector3ComparerCompareTypeDescriptor : RuntimeTypeInfoBase
+    {
+        public override Type GetSystemType()
+        {
+            return typeof(UnityTest.Vector3Comparer.CompareType);
+        }
+    }
+}

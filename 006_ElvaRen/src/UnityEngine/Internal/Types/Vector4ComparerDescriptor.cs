@@ -1,0 +1,23 @@
+using System;
+using UnityEngine;
+using UnityEngine.Internal;
+
+namespace UnityEngine.Internal.Types
+{
+    /// <summary>
+    /// Reports Vector4Comparer and builds one through its parameterless constructor, so that
+    /// constructor must stay accessible.
+    /// </summary>
+    public sealed class Vector4ComparerDescriptor : RuntimeTypeInfoBase
+    {
+        public override System.Object CreateInstance()
+        {
+            return new UnityTest.Vector4Comparer();
+        }
+
+        public override Type GetSystemType()
+        {
+            return typeof(UnityTest.Vector4Comparer);
+        }
+    }
+}
