@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows.Navigation;
+using Analytics.Data;
 using RenreNex.PCL;
 using RenreNex.PCL.Managers;
 using RenreNex.PCL.Results;
@@ -17,8 +18,8 @@ namespace RenreNex.Phone
     public sealed class Garrinia : IGarrinia
     {
         private static Garrinia _garrinia;
-        private readonly CoreManager _garriniaManager;
-        private readonly UserManager _garriniaUser;
+        private readonly UserManager _garriniaManager;
+        private readonly UserProfile _garriniaUser;
         private readonly EventLogger _eventLogger;
         private readonly PhoneSlideupManager _slideupManager;
         private readonly PushManager _wpnsManager;
@@ -30,44 +31,44 @@ namespace RenreNex.Phone
         {
             // The platform context is shared by the slideup coordinator, push manager and session
             // starter, so all three see the same installed-file provider.
-            var platformContext = new PlatformContext(new InstalledFileStreamProvider());
+            var platformContext = new GarriniaConfigurationProvider(new InstalledFileStreamProvider());
             // One notification URI store is shared so the device info sent to the server carries
             // the URI the push manager stores.
             var notificationUriStore = new NotificationUriStore();
             var deviceInfoCollector = new DeviceInfoCollector(notificationUriStore);
             var networkStatusProvider = new NetworkStatusProvider();
-            var eventTracker = new EventTracker();
-            var serviceLocator = new ServiceLocator(new LocationTracker(), new TimerFactory());
+            var eventTracker = new HttpTransport();
+            var serviceLocator = new PageCache(new LocationTracker(), new TimerFactory());
             _slideupManager = new PhoneSlideupManager();
             // The same user storage goes to the user manager and the core manager, so a user
             // change through either is seen by both.
-            var userStorage = new UserStorage();
-            _garriniaUser = new UserManager(userStorage);
+            var userStorage = new UserDataStore();
+            _garriniaUser = new UserProfile(userStorage);
 
-            var slideupCoordinator = new SlideupCoordinator(platformContext, deviceInfoCollector, serviceLocator, networkStatusProvider,
+            var slideupCoordinator = new RequestDispatcher(platformContext, deviceInfoCollector, serviceLocator, networkStatusProvider,
                 eventTracker, _garriniaUser, _slideupManager);
-            _garriniaManager = new CoreManager(slideupCoordinator, deviceInfoCollector, serviceLocator,
+            _garriniaManager = new UserManager(slideupCoordinator, deviceInfoCollector, serviceLocator,
                 new SettingsStore(), userStorage);
 
             _eventLogger = new EventLogger(_garriniaManager);
 
             // The coordinator and user manager need the core manager, which itself needs the
             // coordinator, so this link is made after all three exist.
-            slideupCoordinator.SetGarriniaManager(_garriniaManager);
-            _garriniaUser.SetGarriniaManager(_garriniaManager);
+            slideupCoordinator.ReplaceSlideupConverter(_garriniaManager);
+            _garriniaUser.AttachUserData(_garriniaManager);
 
             _wpnsManager = new PushManager(platformContext, notificationUriStore, _garriniaManager);
 
             // Session start and push registration begin only after every manager is wired, since
             // both report failures through the core manager.
-            var sessionStarter = new SessionStarter(platformContext, networkStatusProvider, _garriniaManager, new TimerFactory());
+            var sessionStarter = new FeedSynchronizer(platformContext, networkStatusProvider, _garriniaManager, new TimerFactory());
 
             // No need to wait for the tasks to finish, because they run their own thread.
-            sessionStarter.Run().ContinueWith(t => _garriniaManager.LogUnexpectedFlow(t.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted);
+            sessionStarter.RefreshAsync().ContinueWith(t => _garriniaManager.HandleError(t.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted);
             // A faulted task would otherwise go unobserved; the continuation runs only on fault
             // and logs the inner exception, so construction never waits on or throws from these
             // tasks.
-            _wpnsManager.RegisterNotificationChannelIfEnabled().ContinueWith(t => _garriniaManager.LogUnexpectedFlow(t.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted);
+            _wpnsManager.RegisterNotificationChannelIfEnabled().ContinueWith(t => _garriniaManager.HandleError(t.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>
@@ -129,12 +130,12 @@ namespace RenreNex.Phone
             // lifecycle handler.
             try
             {
-                _garriniaManager.LogSessionStart();
+                _garriniaManager.NotifyLogin();
                 return true;
             }
             catch (Exception exception)
             {
-                _garriniaManager.LogUnexpectedFlow(exception);
+                _garriniaManager.HandleError(exception);
                 return false;
             }
         }
@@ -149,12 +150,12 @@ namespace RenreNex.Phone
             // handling keeps running.
             try
             {
-                _garriniaManager.LogSessionEnd();
+                _garriniaManager.NotifyLogout();
                 return true;
             }
             catch (Exception exception)
             {
-                _garriniaManager.LogUnexpectedFlow(exception);
+                _garriniaManager.HandleError(exception);
                 return false;
             }
         }
@@ -168,7 +169,7 @@ namespace RenreNex.Phone
         {
             // Unlike the other public calls this is not wrapped, so an exception from the core
             // manager reaches the caller.
-            _garriniaManager.ChangeUser(userId);
+            _garriniaManager.SetDeviceToken(userId);
         }
 
         /// <summary>
@@ -184,11 +185,11 @@ namespace RenreNex.Phone
             // so callers never get a faulted task.
             try
             {
-                return await _garriniaManager.SubmitFeedback(replyToEmail, message, isReportingABug);
+                return await _garriniaManager.RefreshCards(replyToEmail, message, isReportingABug);
             }
             catch (Exception exception)
             {
-                _garriniaManager.LogUnexpectedFlow(exception);
+                _garriniaManager.HandleError(exception);
                 return new LocalFailureResult("Something unexpected went wrong. Please contact Garrinia support for assistance.", ErrorType.LocalUnexpectedError);
             }
         }
@@ -201,11 +202,11 @@ namespace RenreNex.Phone
         {
             try
             {
-                return await _garriniaManager.RequestFeed();
+                return await _garriniaManager.FlushQueue();
             }
             catch (Exception exception)
             {
-                _garriniaManager.LogUnexpectedFlow(exception);
+                _garriniaManager.HandleError(exception);
                 return new LocalFailureResult("Something unexpected went wrong. Please contact Garrinia support for assistance.", ErrorType.LocalUnexpectedError);
             }
         }
@@ -217,11 +218,11 @@ namespace RenreNex.Phone
         {
             try
             {
-                return await _garriniaManager.RequestSlideup();
+                return await _garriniaManager.ClearCache();
             }
             catch (Exception exception)
             {
-                _garriniaManager.LogUnexpectedFlow(exception);
+                _garriniaManager.HandleError(exception);
                 return new LocalFailureResult("Something unexpected went wrong. Please contact Garrinia support for assistance.", ErrorType.LocalUnexpectedError);
             }
         }
@@ -235,11 +236,11 @@ namespace RenreNex.Phone
             try
             {
                 // A data flush requested by the app is sent as a triggered flush.
-                return await _garriniaManager.RequestTriggeredFlush();
+                return await _garriniaManager.SyncSession();
             }
             catch (Exception exception)
             {
-                _garriniaManager.LogUnexpectedFlow(exception);
+                _garriniaManager.HandleError(exception);
                 return new LocalFailureResult("Something unexpected went wrong. Please contact Garrinia support for assistance.", ErrorType.LocalUnexpectedError);
             }
         }

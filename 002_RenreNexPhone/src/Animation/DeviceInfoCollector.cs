@@ -3,6 +3,7 @@ using System.Linq;
 using System.Xml.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
+using Analytics.Data;
 
 namespace RenreNex.Phone.Animation
 {
@@ -10,7 +11,7 @@ namespace RenreNex.Phone.Animation
     /// Every value is read once and cached in a field; later calls return the cached value even if
     /// the device setting changes. A null reading is not cached and is read again on the next call.
     /// </summary>
-    public class DeviceInfoCollector : IDataStore
+    public class DeviceInfoCollector : ISdkInfo
     {
         private string _garriniaDeviceId;
         private string _deviceManufacturer;
@@ -32,21 +33,21 @@ namespace RenreNex.Phone.Animation
         /// Get device info.
         /// </summary>
         /// <returns></returns>
-        public async Task<Device> BuildReportAsync()
+        public async Task<DeviceInfo> FetchCards()
         {
-            Device device = new Device();
+            DeviceInfo device = new DeviceInfo();
 
-            device.SetDeviceModel(DeviceModel);
-            device.SetCarrier(CarrierName);
-            device.SetLocale(CultureName);
-            device.SetOSVersion(OsVersion);
+            device.Model = DeviceModel;
+            device.Carrier = CarrierName;
+            device.Locale = CultureName;
+            device.OperatingSystem = OsVersion;
             // This is the only awaited step, so the report is not complete until the screen class
             // has been read.
-            device.SetVersionText(await GetVersionTextAsync());
-            device.SetTimezoneId(TimeZoneName);
+            device.Resolution = await GetVersionTextAsync();
+            device.TimeZone = TimeZoneName;
             // The notification uri is read on every call and not cached, so each report carries
             // the store's current value.
-            device.SetNotificationUri(_notificationUriStore.NotificationUri);
+            device.PushToken = _notificationUriStore.NotificationUri;
 
             return device;
         }
@@ -55,14 +56,14 @@ namespace RenreNex.Phone.Animation
         /// Get the sdk and application info.
         /// </summary>
         /// <returns></returns>
-        public NewSessionRequest CreateReport()
+        public AppInfo GetProfile()
         {
-            var newSessionRequest = new NewSessionRequest();
+            var newSessionRequest = new AppInfo();
 
             // The SDK version is a fixed string and does not come from the assembly.
-            newSessionRequest.SetSdkVersion("1.1.1.1");
-            newSessionRequest.SetAppName(AppName);
-            newSessionRequest.SetAppVersion(AppVersion);
+            newSessionRequest.SdkVersion = "1.1.1.1";
+            newSessionRequest.BundleIdentifier = AppName;
+            newSessionRequest.VersionName = AppVersion;
 
             return newSessionRequest;
         }
@@ -70,7 +71,7 @@ namespace RenreNex.Phone.Animation
         /// <summary>
         /// Gets the device unique identifier
         /// </summary>
-        public string PublisherId
+        public string DeviceId
         {
             get
             {

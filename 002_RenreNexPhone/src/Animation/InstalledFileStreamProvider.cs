@@ -2,10 +2,11 @@ using System.IO;
 using System.Threading.Tasks;
 using Windows.ApplicationModel;
 using Windows.Storage;
+using Analytics.Data;
 
 namespace RenreNex.Phone.Animation
 {
-    internal class InstalledFileStreamProvider : IHostBridge
+    internal class InstalledFileStreamProvider : IStreamDownloader
     {
         private readonly StorageFolder appFolder;
 
@@ -20,7 +21,7 @@ namespace RenreNex.Phone.Animation
         /// The file name is resolved relative to the installed package folder; the caller disposes
         /// the returned stream.
         /// </summary>
-        public async Task<Stream> OpenStreamAsync(string fileName)
+        public async Task<Stream> DownloadStream(string fileName)
         {
             return await appFolder.OpenStreamForReadAsync(fileName);
         }

@@ -1,12 +1,13 @@
 using System;
 using System.Threading.Tasks;
 using Windows.Devices.Geolocation;
+using Analytics.Data;
 
 namespace RenreNex.Phone.Animation
 {
-    public class LocationTracker : IPlatformServices
+    public class LocationTracker : IRequestRunner
     {
-        private LocationReading _lastReading;
+        private LocationData _lastReading;
         private Geolocator _geolocator;
 
         public LocationTracker()
@@ -31,13 +32,13 @@ namespace RenreNex.Phone.Animation
         private async Task UpdatePositionAsync()
         {
             Geoposition position = await _geolocator.GetGeopositionAsync();
-            var reading = new LocationReading
+            var reading = new LocationData
             {
                 Latitude = position.Coordinate.Latitude,
                 Longitude = position.Coordinate.Longitude,
-                Accuracy = position.Coordinate.Accuracy,
+                LlAccuracy = position.Coordinate.Accuracy,
                 Altitude = position.Coordinate.Altitude,
-                AltitudeAccuracy = position.Coordinate.AltitudeAccuracy
+                AltAccuracy = position.Coordinate.AltitudeAccuracy
             };
             _lastReading = reading;
         }
@@ -50,7 +51,7 @@ namespace RenreNex.Phone.Animation
         /// <summary>
         /// Returns null until the first position fetch completes.
         /// </summary>
-        public LocationReading GetLastReading()
+        public LocationData Execute()
         {
             return _lastReading;
         }

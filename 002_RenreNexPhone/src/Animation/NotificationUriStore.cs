@@ -29,12 +29,12 @@ namespace RenreNex.Phone.Animation
                 string result;
                 // A missing key leaves result at its default, so the getter returns null when no
                 // address was stored.
-                this._storage.TryGetSetting(NotificationUriKey, out result);
+                this._storage.TryGet(NotificationUriKey, out result);
                 return result;
             }
             set
             {
-                this._storage.SetSetting(NotificationUriKey, value);
+                this._storage.Put(NotificationUriKey, value);
             }
         }
     }

@@ -12,43 +12,43 @@ namespace RenreNex.Phone.Animation
 {
     public class PhoneSlideupManager : SlideupManagerBase, ISlideupManager, ISlideupManagerBase
     {
-        public ISlideupControlFactory ControlFactory { get; set; }
+        public ISlideupControlFactory SlideupControlFactory { get; set; }
 
         public PhoneSlideupManager()
         {
             // The display controller must exist before the base delegates are built.
-            _slideupDisplayController = new SlideupPopup();
-            base._ConstructInternalDelegates();
+            Popup = new SlideupPopup();
+            base.SubscribePopupEvents();
         }
 
-        protected override bool ShowSlideup(Slideup slideup)
+        protected override bool CanDisplay(Slideup slideup)
         {
             // Returning false tells the base class this slideup was not shown.
-            if (ControlFactory == null)
+            if (SlideupControlFactory == null)
                 return false;
 
-            UserControl inApp = ControlFactory.GetSlideupControl(slideup);
+            UserControl inApp = SlideupControlFactory.GetSlideupControl(slideup);
             if (inApp == null)
                 return false;
 
             // Only a SlideupPopup can take content, so any other controller type also reports the
             // slideup as not shown.
-            SlideupPopup phoneDisplayController = _slideupDisplayController as SlideupPopup;
+            SlideupPopup phoneDisplayController = Popup as SlideupPopup;
             if (phoneDisplayController != null)
             {
                 phoneDisplayController.SetContent(inApp, slideup);
-                _slideupDisplayController.Open(true);
+                Popup.Open(true);
                 return true;
             }
 
             return false;
         }
 
-        protected override void HandleClickAction(Slideup slideup)
+        protected override void DisplaySlideup(Slideup slideup)
         {
             switch (slideup.ClickAction)
             {
-                case ClickAction.NewsFeed:
+                case ClickAction.NEWS_FEED:
                 /**
                  * Let the app's uri mapper decide which page shows the news feed.
                  */
@@ -58,7 +58,7 @@ namespace RenreNex.Phone.Animation
                     resultUri = Garrinia.SharedInstance.UriMapper.MapUri(FeedNavigator.NewsfeedUri);
                 }
                 // The popup is closed before navigating so it does not stay over the new page.
-                _slideupDisplayController.Close(false);
+                Popup.Close(false);
                 // With no uri mapper, or a null mapping, the slideup only closes.
                 if (resultUri != null)
                 {
@@ -79,8 +79,8 @@ namespace RenreNex.Phone.Animation
                     return;
                 }
                 break;
-                case ClickAction.Uri:
-                _slideupDisplayController.Close(false);
+                case ClickAction.URI:
+                Popup.Close(false);
                 // A slideup with no uri is closed without opening a browser.
                 if (slideup.Uri != null)
                 {
@@ -92,13 +92,13 @@ namespace RenreNex.Phone.Animation
                     browserTask.Show();
                 }
                 break;
-                case ClickAction.None:
+                case ClickAction.NONE:
                 // Only a click with no action passes true to Close; every other action passes
                 // false.
-                _slideupDisplayController.Close(true);
+                Popup.Close(true);
                 break;
                 default:
-                _slideupDisplayController.Close(false);
+                Popup.Close(false);
                 break;
             }
         }
@@ -112,7 +112,7 @@ namespace RenreNex.Phone.Animation
             /**
              * Redraw the current slideup after navigation.
              */
-            _slideupDisplayController.Redraw();
+            Popup.Redraw();
         }
 
         /// <summary>
@@ -121,18 +121,18 @@ namespace RenreNex.Phone.Animation
         /// </summary>
         void ISlideupManagerBase.AddSlideup(Slideup slideup)
         {
-            base.AddSlideup(slideup);
+            base.AddSlideupInternal(slideup);
         }
 
 
         bool ISlideupManagerBase.RequestDisplaySlideup()
         {
-            return base.RequestDisplaySlideup();
+            return base.TryShowNext();
         }
 
         void ISlideupManagerBase.HideCurrentSlideup(bool wasClicked)
         {
-            base.HideCurrentSlideup(wasClicked);
+            base.CloseSlideup(wasClicked);
         }
 
         SlideupManagerBase.SlideupReceivedDelegate ISlideupManagerBase.SlideupReceived

@@ -7,6 +7,7 @@ using RenreNex.Phone.Managers.PushArgs;
 using Microsoft.Phone.Notification;
 using System.Windows.Navigation;
 using x;
+using Analytics.Data;
 
 namespace RenreNex.Phone.Animation
 {
@@ -19,14 +20,14 @@ namespace RenreNex.Phone.Animation
 
 		private const string ToastEnabledSettingsKey = "garrinia-toast-enabled";
         private const string CampaignIdKey = "_ab_pn_cid";
-        public event EventHandler<RawPushReceivedEventArgs> RawPushReceived;
-        public event EventHandler<ToastPushReceivedEventArgs> ToastPushReceived;
-        private readonly IPlatformContext _platformContext;
+        public event EventHandler<RawPushReceivedEventArgs> RawPushReceivedEvent;
+        public event EventHandler<ToastPushReceivedEventArgs> ToastPushReceivedEvent;
+        private readonly IUserDataProvider _platformContext;
         private readonly NotificationUriStore _notificationUriStore;
-        private readonly ErrorReporter _errorReporter;
+        private readonly ISessionController _errorReporter;
         private HttpNotificationChannel _httpNotificationChannel;
 
-        public PushManager(IPlatformContext platformContext, NotificationUriStore notificationUriStore, ErrorReporter errorReporter)
+        public PushManager(IUserDataProvider platformContext, NotificationUriStore notificationUriStore, ISessionController errorReporter)
         {
             _platformContext = platformContext;
             _notificationUriStore = notificationUriStore;
@@ -38,7 +39,7 @@ namespace RenreNex.Phone.Animation
         /// <summary>
         /// Used to enable/disable push notifications. If a value is not set this method will return false.
         /// </summary>
-        public bool? ToastEnabled
+        public bool? ToastOptInStatus
         {
             get
             {
@@ -78,7 +79,7 @@ namespace RenreNex.Phone.Animation
         {
             // Reading the property calls into the settings store twice; it never yields null, so
             // only false stops here.
-            if (!ToastEnabled.HasValue || !ToastEnabled.Value)
+            if (!ToastOptInStatus.HasValue || !ToastOptInStatus.Value)
                 return;
 
             var clientId = await _platformContext.h();
@@ -188,7 +189,7 @@ namespace RenreNex.Phone.Animation
             {
                 // The handler is copied to a local so a subscriber leaving between the null check
                 // and the call cannot cause a null call.
-                var rawPush = RawPushReceived;
+                var rawPush = RawPushReceivedEvent;
                 if (rawPush != null)
                     rawPush(this, args);
             }
@@ -202,7 +203,7 @@ namespace RenreNex.Phone.Animation
         {
             try
             {
-                var toastPush = ToastPushReceived;
+                var toastPush = ToastPushReceivedEvent;
                 if (toastPush != null)
                     toastPush(this, args);
             }

@@ -1,15 +1,16 @@
 using System;
 using System.IO.IsolatedStorage;
+using Analytics.Data;
 
 namespace RenreNex.Phone.Animation
 {
-	internal class SettingsStore : IDeviceListener
+	internal class SettingsStore : IKeyValueStore
     {
         /// <summary>
         /// Adds the key if new and replaces it otherwise, then saves at once so the value is kept
         /// on the device.
         /// </summary>
-        public void SetSetting(string key, string value)
+        public void Put(string key, string value)
         {
             if (IsolatedStorageSettings.ApplicationSettings.Contains(key))
             {
@@ -22,7 +23,7 @@ namespace RenreNex.Phone.Animation
             IsolatedStorageSettings.ApplicationSettings.Save();
         }
 
-        public bool TryGetSetting(string key, out string value)
+        public bool TryGet(string key, out string value)
         {
             // Gives false when the key is missing or the stored value is not a string.
             return IsolatedStorageSettings.ApplicationSettings.TryGetValue<string>(key, out value);

@@ -35,6 +35,13 @@ namespace RenreNex.Phone.Animation
 
 		public Slideup CurrentSlide { get { return currentSlide; } set { currentSlide = value; } }
 
+		// ISlideupPopup names for the same events and slideup.
+		event EventHandler ISlideupPopup.BeforeOpened { add { Opening += value; } remove { Opening -= value; } }
+		event EventHandler ISlideupPopup.AfterClosed { add { Closed += value; } remove { Closed -= value; } }
+		event EventHandler ISlideupPopup.OnClicked { add { Tapped += value; } remove { Tapped -= value; } }
+		event EventHandler ISlideupPopup.OnDismissed { add { Dismissed += value; } remove { Dismissed -= value; } }
+		Slideup ISlideupPopup.Slideup { get { return CurrentSlide; } }
+
 		public SlideupPopup()
 		{
 			popup = new Popup();
@@ -74,7 +81,7 @@ namespace RenreNex.Phone.Animation
 				slideFrom = CurrentSlide.SlideFrom;
 				switch (slideFrom)
 				{
-					case SlideFrom.Top:
+					case SlideFrom.TOP:
 						if (animated)
 						{
 							this.panelSlider.RepositionForBar(PanelSlider.PanelMode.Default);
@@ -89,7 +96,7 @@ namespace RenreNex.Phone.Animation
 							this.Opened(this, new global::System.EventArgs());
 						}
 						return;
-					case SlideFrom.Bottom:
+					case SlideFrom.BOTTOM:
 						if (animated)
 						{
 							this.panelSlider.RepositionForBar(PanelSlider.PanelMode.Minimized);
@@ -144,7 +151,7 @@ namespace RenreNex.Phone.Animation
 				slideFrom = CurrentSlide.SlideFrom;
 				switch (slideFrom)
 				{
-					case SlideFrom.Top:
+					case SlideFrom.TOP:
 						if (animated)
 						{
 							this.panelSlider.SlideOut(PanelSlider.PanelMode.Default);
@@ -159,7 +166,7 @@ namespace RenreNex.Phone.Animation
 							this.Closed(this, new global::System.EventArgs());
 						}
 						return;
-					case SlideFrom.Bottom:
+					case SlideFrom.BOTTOM:
 						if (animated)
 						{
 							this.panelSlider.SlideOut(PanelSlider.PanelMode.Minimized);
@@ -188,13 +195,13 @@ namespace RenreNex.Phone.Animation
 			{
 				if (phase == SlidePhase.Opening || phase == SlidePhase.Opened)
 				{
-					if (CurrentSlide.SlideFrom == SlideFrom.Top)
+					if (CurrentSlide.SlideFrom == SlideFrom.TOP)
 					{
 						popup.VerticalOffset = Microsoft.Phone.Shell.SystemTray.IsVisible ? 32d : 0d;
 					}
 					else
 					{
-						if (CurrentSlide.SlideFrom == SlideFrom.Bottom)
+						if (CurrentSlide.SlideFrom == SlideFrom.BOTTOM)
 						{
 							content = popup.Child as global::System.Windows.Controls.Control;
 							if (PhoneShell.ApplicationBar != null && PhoneShell.ApplicationBar.IsVisible)
@@ -219,14 +226,14 @@ namespace RenreNex.Phone.Animation
 				{
 					if (phase == SlidePhase.Closing || phase == SlidePhase.Closed)
 					{
-						if (CurrentSlide.SlideFrom == SlideFrom.Top)
+						if (CurrentSlide.SlideFrom == SlideFrom.TOP)
 						{
 							content = popup.Child as global::System.Windows.Controls.Control;
 							popup.VerticalOffset = -content.ActualHeight;
 						}
 						else
 						{
-							if (CurrentSlide.SlideFrom == SlideFrom.Bottom)
+							if (CurrentSlide.SlideFrom == SlideFrom.BOTTOM)
 							{
 								popup.VerticalOffset = PhoneShell.RootFrame.ActualHeight;
 							}
@@ -377,7 +384,7 @@ namespace RenreNex.Phone.Animation
 		private void StartDismissTimer()
 		{
 			// Only AutoDismiss slides get a timer. Duration is in milliseconds.
-			if (CurrentSlide.DismissType != DismissType.AutoDismiss)
+			if (CurrentSlide.DismissType != DismissType.AUTO_DISMISS)
 			{
 				return;
 			}

@@ -1,9 +1,10 @@
 using System;
 using System.Threading;
+using Analytics.Data;
 
 namespace RenreNex.Phone.Animation
 {
-    internal class ManagedTimer : ITimer
+    internal class ManagedTimer : IProgressReporter
     {
         private readonly System.Threading.Timer _timer;
         public ManagedTimer(TimerCallback tickHandler, int dueMilliseconds, int peroidMilliseconds)
@@ -13,7 +14,7 @@ namespace RenreNex.Phone.Animation
             _timer = new System.Threading.Timer(tickHandler, null, dueMilliseconds, peroidMilliseconds);
         }
 
-        public void Reschedule(int dueMilliseconds, int peroidMilliseconds)
+        public void ReportProgress(int dueMilliseconds, int peroidMilliseconds)
         {
             // As with Timer.Change, Timeout.Infinite for the due time stops ticks, and the same
             // value for the period makes the timer fire only once.
@@ -21,9 +22,9 @@ namespace RenreNex.Phone.Animation
         }
     }
 
-    internal class TimerFactory : IDeviceInfo
+    internal class TimerFactory : ITimerFactory
     {
-        public ITimer CreateTimer(Action<object> tickHandler, int dueMilliseconds, int peroidMilliseconds)
+        public IProgressReporter CreateTimer(Action<object> tickHandler, int dueMilliseconds, int peroidMilliseconds)
         {
             return new ManagedTimer(new TimerCallback(tickHandler), dueMilliseconds, peroidMilliseconds);
         }

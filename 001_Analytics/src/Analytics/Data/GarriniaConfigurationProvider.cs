@@ -103,10 +103,10 @@ namespace Analytics.Data
             if (this.garriniaServer != null
                 && this.garriniaServer.Equals(GarriniaSandbox, StringComparison.Ordinal))
             {
-                return GarriniaSandboxUrl;
+                return this.xmlSharedConfigurationModel.GarriniaSandboxUrl ?? GarriniaSandboxUrl;
             }
             
-            return GarriniaProductionUrl;
+            return this.xmlSharedConfigurationModel.GarriniaProductionUrl ?? GarriniaProductionUrl;
         }
 
         /// <summary>

@@ -58,7 +58,7 @@ namespace Analytics.Data
     {
       IResult result;
       // When offline, nothing is fetched or built and a local failure is returned at once.
-      if (modeProvider.Mode == NetworkStatus.NotReachable)
+      if (modeProvider.Mode == ExecutionMode.Sequential)
       {
         result = NetworkFailure();
       }

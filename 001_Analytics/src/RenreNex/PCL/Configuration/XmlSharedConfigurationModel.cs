@@ -24,6 +24,18 @@ namespace RenreNex.PCL.Configuration
         public string GarriniaServer { get; set; }
 
         /// <summary>
+        /// The address of the production server (used when GarriniaServer is PROD).
+        /// </summary>
+        [XmlElement("GarriniaProductionUrl")]
+        public string GarriniaProductionUrl { get; set; }
+
+        /// <summary>
+        /// The address of the sandbox server (used when GarriniaServer is STAGING).
+        /// </summary>
+        [XmlElement("GarriniaSandboxUrl")]
+        public string GarriniaSandboxUrl { get; set; }
+
+        /// <summary>
         /// Number of seconds between data flushes.
         /// </summary>
         [XmlElement("FlushIntervalSeconds", typeof(int))]

@@ -2,7 +2,7 @@ using RenreNex.PCL.Models.Incoming;
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using RenreNex.PCL.Utils;
+using RenreNex.PCL.Utilities;
 
 namespace RenreNex.PCL.Managers
 {

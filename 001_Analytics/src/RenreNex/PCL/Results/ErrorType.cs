@@ -9,5 +9,6 @@ namespace RenreNex.PCL.Results
         ArgumentError,
         InvalidApiKey,
         Other,
+        LocalUnexpectedError,
     }
 }

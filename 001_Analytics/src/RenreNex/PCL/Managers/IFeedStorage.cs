@@ -1,0 +1,25 @@
+using Analytics.Data;
+
+namespace RenreNex.PCL.Managers
+{
+    /// <summary>
+    /// The stored sessions of each user, their events and the server's acks for them.
+    /// </summary>
+    public interface IFeedStorage
+    {
+        /// <summary>Starts or resumes the user's session.</summary>
+        void ClearUserData(UserId user);
+        /// <summary>Pauses the current session; it ends if nothing resumes it in 5 seconds.</summary>
+        void DeleteUserCards(UserId user);
+        /// <summary>Makes the user current, marking the session they have.</summary>
+        void MarkUserCardsRead(UserId user);
+        /// <summary>Ends the user's session.</summary>
+        void ClearUserSlideups(UserId user);
+        /// <summary>Starts a new session for the user.</summary>
+        void ResetUserState(UserId user);
+        void RecordUserEvent(AnalyticsEvent analyticsEvent, UserId user);
+        void SaveCards(SessionAck[] acks, UserId user);
+        SessionAck[] LoadCards(UserId user);
+        Session[] LoadSlideups(UserId user);
+    }
+}
