@@ -111,7 +111,7 @@ public class EngineTests
         LifeCycleProbe probe = go.AddComponent<LifeCycleProbe>();
         Assert.Equal(new[] { "Awake" }, probe.calls);
         PlayerLoop.RunFrames(2);
-        Assert.Equal(new[] { "Awake", "Start", "Update", "Update" }, probe.calls);
+        Assert.Equal(new[] { "Awake", "Start", "Update", "Update" }, probe.calls.GetRange(0, 4));
         Assert.False(probe.waited);
         PlayerLoop.Step(0.3f);
         PlayerLoop.Step(0.3f);

@@ -24,4 +24,12 @@ public class SmartIAPItem
     public string formattedPrice = string.Empty;
         // The formatted price
         // Includes the price and the currency symbol, e.g. "$9.99"
+
+    public SmartIAPItem()
+    {
+    }
+
+    protected internal SmartIAPItem(System.UIntPtr dummy)
+    {
+    }
 }

@@ -18,4 +18,12 @@ public class SmartIAPReceipt
     public String originalJson = String.Empty;
     public String developerPayload = String.Empty;
     public String data = String.Empty;
+
+    public SmartIAPReceipt()
+    {
+    }
+
+    protected internal SmartIAPReceipt(UIntPtr dummy)
+    {
+    }
 }
