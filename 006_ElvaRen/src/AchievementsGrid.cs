@@ -1,4 +1,3 @@
-using ElvaRen.Messages.Tentacles2Touch.GuiMessages;
 using ElvaRen.Messages.Tentacles2Touch.SocialMessages;
 using UnityEngine;
 using ElvaRen.Framework;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.CameraMessages;
+using static ElvaRen.Messages.Tentacles2Touch.CameraMessages;
 
 [RequireComponent(typeof(BaseCondition))]
 public class ActionCameraSetController : BaseAction {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Microsoft.Lift.Services;
-using ElvaRen.Messages.Tentacles2Touch.CameraMessages;
+using static ElvaRen.Messages.Tentacles2Touch.CameraMessages;
 using ElvaRen.Framework;
 
 public class ActionCameraSetDefault : BaseAction {

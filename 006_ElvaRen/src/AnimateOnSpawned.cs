@@ -1,6 +1,4 @@
-using ElvaRen.FFWD;
 using UnityEngine;
-using ElvaRen.FFWD.Exceptions;
 using ElvaRen.Framework;
 using Messages = ElvaRen.Messages.Tentacles2Touch.UIMessages;
 

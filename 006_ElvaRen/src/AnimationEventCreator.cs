@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ElvaRen.FFWD;
 
 /// <summary>
 /// Add animation events to the animation clip in run-time

@@ -1,8 +1,6 @@
 using System;
-using ElvaRen.FFWD;
 using UnityEngine;
 
-using Messages = ElvaRen.Messages.Messages.Camera;
 
 public class AnimationTools : MonoBehaviour
 {

@@ -1,9 +1,9 @@
 using UnityEngine.Serialization;
 using ElvaRen.Framework;
 
-using ElvaRen.Messages.Tentacles2Touch.InputMessages;
-using ElvaRen.Messages.Tentacles2Touch.AdMessages;
-using ElvaRen.Messages.Tentacles2Touch.GraphicsMessages;
+using static ElvaRen.Messages.Tentacles2Touch.InputMessages;
+using static ElvaRen.Messages.Tentacles2Touch.AdMessages;
+using static ElvaRen.Messages.Tentacles2Touch.GraphicsMessages;
 using ElvaRen.Messages.Tentacles2Touch.SocialMessages;
 using ElvaRen.Messages.CommerceMessages;
 

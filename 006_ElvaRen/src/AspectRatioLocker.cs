@@ -1,6 +1,7 @@
 using UnityEngine;
+using Serialization = UnityEngine.Serialization;
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.GraphicsMessages;
+using static ElvaRen.Messages.Tentacles2Touch.GraphicsMessages;
 
 [RequireComponent(typeof(Camera))]
 [ExecuteInEditMode]

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
 
 /// <summary>
 /// Affects the AudioManager including nested FabricAudioEventTrigger.

@@ -10,6 +10,10 @@ using Object = UnityEngine.Object;
 /// Base class for all actions in the game.
 /// </summary>
 public class BaseAction : BatchedBehavior<BaseActionBatcher, BaseAction> {
+
+    public BaseAction() { }
+
+    protected internal BaseAction(UIntPtr dummy) : base(dummy) { }
     /// <summary>
     /// AND needs every non-null condition to be true. OR needs at least one. An empty list never
     /// activates under either.

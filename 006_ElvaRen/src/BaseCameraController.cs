@@ -1,6 +1,14 @@
 using UnityEngine;
 
 public class BaseCameraController:MonoBehaviour {
+    public BaseCameraController()
+    {
+    }
+
+    protected internal BaseCameraController(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
 
     public Transform lemmyRotationOffset;
     AllowHideObscuring allowObscuringComponent;

@@ -3,7 +3,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using ElvaRen.Framework;
 using UnityEngine.Serialization;
-using ElvaRen.Messages.ActionConditionMessages;
+using static ElvaRen.Messages.ActionConditionMessages;
 
 /// <summary>
 /// The base condition that the engine uses to set action 
@@ -17,6 +17,14 @@ using ElvaRen.Messages.ActionConditionMessages;
 /// </summary>
 public abstract class BaseCondition : BatchedBehavior<BaseConditionBatcher, BaseCondition>
 {
+    public BaseCondition()
+    {
+    }
+
+    protected internal BaseCondition(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
 	/// <summary>
 	/// Delegate to receive an event when condition changes to True
 	/// </summary>
@@ -195,7 +203,7 @@ public abstract class BaseCondition : BatchedBehavior<BaseConditionBatcher, Base
     /// <param name="conditions"></param>
     public static bool CheckConditions(List<BaseCondition> conditions, global::BaseAction.ActivatorBool logic)
     {
-        if (logic == global::BaseAction.ActivatorBool.And)
+        if (logic == global::BaseAction.ActivatorBool.AND)
         {
             bool allTrue = true;
 			// An empty list fails And. Null entries are skipped, so they never make And fail.

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ElvaRen.Messages.Tentacles2Touch.EnemyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.EnemyMessages;
 using UnityEngine;
 using ElvaRen.Framework;
 using UnityEngine.Serialization;

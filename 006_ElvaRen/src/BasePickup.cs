@@ -1,12 +1,19 @@
 using UnityEngine;
 using ElvaRen.Messages.Tentacles2Touch;
-using FabricSerializerBindings;
 using ElvaRen.Framework;
 using UnityEngine.Serialization;
 using ElvaRen.Tentacles2Touch;
 
 public class BasePickup : ElvaRen.Framework.BatchedBehavior<ElvaRen.Tentacles2Touch.BasePickupBatcher, BasePickup>, IUnitySerializable
 {
+	public BasePickup()
+	{
+	}
+
+	protected internal BasePickup(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	protected bool isFlyingToLemmy = false;
 	protected float toLemmyProgress = 0.0F;
 	protected float flyDuration = 0.0F;

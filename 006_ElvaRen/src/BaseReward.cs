@@ -10,6 +10,14 @@ using ElvaRen.Tentacles2Touch;
 [System.Serializable]
 public abstract class BaseReward : ReferencedObject
 {
+    public BaseReward()
+    {
+    }
+
+    protected internal BaseReward(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
     /// <summary>
     /// Per-asset rarity, stored by serialization. RandomRewardGiver compares this field, not
     /// Rarity.

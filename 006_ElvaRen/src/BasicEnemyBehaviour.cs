@@ -5,6 +5,14 @@ using UnityEngine;
 /// </summary>
 public abstract class BasicEnemyBehaviour : FSMMonoBehaviour
 {
+	public BasicEnemyBehaviour()
+	{
+	}
+
+	protected internal BasicEnemyBehaviour(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public Animator animator;
 
 	public ParticleSystem deathParticles;

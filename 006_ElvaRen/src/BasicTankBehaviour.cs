@@ -2,6 +2,14 @@ using UnityEngine;
 
 public abstract class BasicTankBehaviour : BasicEnemyBehaviour
 {
+	public BasicTankBehaviour()
+	{
+	}
+
+	protected internal BasicTankBehaviour(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	[SerializeField]
 	protected float range = 100f;
 

@@ -1,6 +1,6 @@
 using ElvaRen.Framework;
 using ElvaRen.Messages.CommerceMessages;
-using ElvaRen.Messages.Tentacles2Touch.PowerMessages;
+using static ElvaRen.Messages.Tentacles2Touch.PowerMessages;
 using UnityEngine;
 
 /// <summary>

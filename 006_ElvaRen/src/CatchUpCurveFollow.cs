@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.Serialization;
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 
 public class CatchUpCurveFollow : MonoBehaviour, IUnitySerializable {
 

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using ElvaRen.Framework;
-using ElvaRen.Framework.PPLinq;
+using PPLinqEnumerable = System.Linq.Enumerable;
 using ElvaRen.Tentacles2Touch;
 using UnityEngine;
 using UnityEngine.Serialization;

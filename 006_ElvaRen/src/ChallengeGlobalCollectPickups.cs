@@ -2,14 +2,10 @@ using UnityEngine;
 
 using ElvaRen.Framework;
 using ElvaRen.Framework.Localization;
-using ElvaRen.Framework.Serialization;
-using ElvaRen.Framework.Items;
-using ElvaRen.Framework.Spawning;
-using ElvaRen.Framework.General;
 
 using UnityEngine.Serialization;
 
-using ElvaRen.Messages.Tentacles2Touch.ItemMessages;
+using static ElvaRen.Messages.Tentacles2Touch.ItemMessages;
 
 /// <summary>
 /// Challenge that counts pickups whose PickupType equals pickupType and completes once the count

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using ElvaRen.Messages.Tentacles2Touch.EnemyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.EnemyMessages;
 using ElvaRen.Framework.Localization;
 using UnityEngine.Serialization;
 

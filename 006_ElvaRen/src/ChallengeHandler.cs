@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using Assets.Scripts.Misc;
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.InGameInfo;
+using static ElvaRen.Messages.Tentacles2Touch.InGameInfo;
 using ElvaRen.Messages.Tentacles2Touch.SessionMessages;
 using ElvaRen.Messages.Tentacles2Touch.UIMessages;
 using UnityEngine;

@@ -2,8 +2,8 @@ using ElvaRen.Framework;
 using UnityEngine;
 using UnityEngine.Serialization;
 using ElvaRen.Framework.Localization;
-using ElvaRen.Messages.Tentacles2Touch.EnemyMessages;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.EnemyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
 
 /// <summary>
 /// Counts kills of enemyType within one run; progress resets when the hero spawns and, if

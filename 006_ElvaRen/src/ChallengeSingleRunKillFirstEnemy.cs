@@ -2,7 +2,7 @@ using ElvaRen.Framework;
 using UnityEngine;
 using UnityEngine.Serialization;
 using ElvaRen.Framework.Localization;
-using ElvaRen.Messages.Tentacles2Touch.EnemyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.EnemyMessages;
 
 /// <summary>
 /// Completes on the first enemy kill of any kind; maxProgress is never checked.

@@ -2,8 +2,8 @@ using ElvaRen.Framework;
 using UnityEngine;
 using UnityEngine.Serialization;
 using ElvaRen.Framework.Localization;
-using ElvaRen.Messages.Tentacles2Touch.EnemyMessages;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.EnemyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
 
 /// <summary>
 /// Counts consecutive kills of enemyType; killing any other kind or the hero dying resets the

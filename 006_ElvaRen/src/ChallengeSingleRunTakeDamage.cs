@@ -1,8 +1,6 @@
 using System;
-using ElvaRen.Framework.Assets;
-using ElvaRen.Framework.Framework;
-using ElvaRen.Messages.InfinityRun.LevelMessages;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
 using UnityEngine;
 using UnityEngine.Serialization;
 

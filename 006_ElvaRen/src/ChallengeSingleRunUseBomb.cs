@@ -1,10 +1,8 @@
 using System;
-using ElvaRen.Framework.Assets;
-using ElvaRen.Framework.Framework;
-using ElvaRen.Messages.InfinityRun.LevelMessages;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
 using UnityEngine;
-using ElvaRen.Messages.Tentacles2Touch.PowerMessages;
+using static ElvaRen.Messages.Tentacles2Touch.PowerMessages;
 using UnityEngine.Serialization;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using ElvaRen.FFWD.Interfaces;
 using ElvaRen.Framework;
 using LemmyMessages = ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
 using ElvaRen.Tentacles2Touch;

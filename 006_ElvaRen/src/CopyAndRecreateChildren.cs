@@ -10,6 +10,10 @@ using ElvaRen.Tentacles2Touch;
 
 public class CopyAndRecreateChildren : MonoBehaviour, Assets.Code.Tentacles2Touch.Core.IPreBuildOptimizable
 {
+    public CopyAndRecreateChildren() { }
+
+    protected internal CopyAndRecreateChildren(UIntPtr dummy) : base(dummy) { }
+
     [SerializeField]
     protected bool isInitialized;
 

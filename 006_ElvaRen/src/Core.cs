@@ -8,15 +8,14 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Code.Tentacles2Touch.Advertising;
-using ElvaRen.Messages.Tentacles2Touch.Analytics;
+using static ElvaRen.Messages.Tentacles2Touch.Analytics;
 using ElvaRen.Tentacles2Touch;
-using ElvaRen.Messages.Tentacles2Touch.CoreMessages;
-using ElvaRen.Messages.Tentacles2Touch.InputMessages;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.CoreMessages;
+using static ElvaRen.Messages.Tentacles2Touch.InputMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 using ElvaRen.Messages.Tentacles2Touch.SessionMessages;
 using ElvaRen.Messages.Tentacles2Touch.SprintFlow;
-using ElvaRen.Tentacles2Touch.Upgrades;
 using ElvaRen.LevelSections;
 
 

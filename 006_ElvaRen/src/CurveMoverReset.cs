@@ -9,7 +9,7 @@ using ElvaRen.Framework;
 
 using ElvaRen.Tentacles2Touch;
 
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
 
 
 [RequireComponent(typeof(CurveMover))]

@@ -1,4 +1,3 @@
-using FabricEngine.Core;
 using System;
 using ElvaRen.Framework.Localization;
 

@@ -4,7 +4,8 @@ using System.Collections;
 using System.Collections.Generic;
 using ElvaRen.Framework;
 using ElvaRen.Messages;
-using ElvaRen.Messages.Tentacles2Touch.IdentityMessages;
+using DataSyncMessages = ElvaRen.Messages.DataSyncMessages;
+using static ElvaRen.Messages.Tentacles2Touch.IdentityMessages;
 
 using JsonFx.Json;
 using UnityEngine;

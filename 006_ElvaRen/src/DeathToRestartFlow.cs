@@ -1,7 +1,7 @@
 using UnityEngine;
 using ElvaRen.Framework ;
 using ElvaRen.Messages.Tentacles2Touch;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 using ElvaRen.Messages.Tentacles2Touch.UIMessages;
 using ElvaRen.Messages.Tentacles2Touch.SessionMessages;
 
@@ -94,7 +94,7 @@ public class DeathToRestartFlow : FSMMonoBehaviour {
 	void StartFinishLevelSequence( StartFinishLevelSequence message )
 	{
 		
-		if (SessionHandler.Instance.GameMode == TransitionOptions.Transition.Campaign)
+		if (SessionHandler.Instance.GameMode == GameMode.Campaign)
 		{
 			if (SessionHandler.Instance.SaveGame.HasBeenInPitstop)
 			{

@@ -13,7 +13,7 @@ public class DebugAction {
 	public Action action;
 	
 	// constructor
-	public DebugAction(System.String name, Action action, KeyCode shortcut){
+	public DebugAction(System.String name, Action action, KeyCode shortcut = KeyCode.None){
 		this.name = name;
 		this.action = action;
 		this.shortcut = shortcut;

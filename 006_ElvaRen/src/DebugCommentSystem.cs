@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using ElvaRen.FFWD;
 using UnityEngine;
-using ElvaRen.FFWD.Exceptions;
 using ElvaRen.Framework;
 using Messages = ElvaRen.Messages.Tentacles2Touch.DebugMessages;
 

@@ -4,13 +4,13 @@ using UnityEngine;
 using UnityEngine.Serialization;
 using ElvaRen.Framework;
 using ElvaRen.Tentacles2Touch;
-using ElvaRen.Messages.Tentacles2Touch.DebugMessages;
-using ElvaRen.Messages.Tentacles2Touch.CameraMessages;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.DebugMessages;
+using static ElvaRen.Messages.Tentacles2Touch.CameraMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 using ElvaRen.Messages.Tentacles2Touch.SessionMessages;
 using ElvaRen.Messages.Tentacles2Touch.SocialMessages;
-using ElvaRen.Messages.Tentacles2Touch.InputMessages;
+using static ElvaRen.Messages.Tentacles2Touch.InputMessages;
 using Lift.Infrastructure;
 
 /// <summary>

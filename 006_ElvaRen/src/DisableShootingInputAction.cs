@@ -1,4 +1,4 @@
-using ElvaRen.Messages.Tentacles2Touch.InputMessages;
+using static ElvaRen.Messages.Tentacles2Touch.InputMessages;
 using ElvaRen.Framework;
 using UnityEngine;
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using ElvaRen.Framework;
 
-using ElvaRen.Messages.Tentacles2Touch.InputMessages;
+using static ElvaRen.Messages.Tentacles2Touch.InputMessages;
 
 /// <summary>
 /// Sends a message that lifts the shooting block held under disablerName.

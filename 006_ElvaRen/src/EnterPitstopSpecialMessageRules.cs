@@ -1,11 +1,10 @@
 using UnityEngine;
 using ElvaRen.Framework;
-using ElvaRen.Services;
 using ElvaRen.Tentacles2Touch;
 using ElvaRen.Messages.Tentacles2Touch;
-using ElvaRen.Messages.Tentacles2Touch.ItemMessages;
+using static ElvaRen.Messages.Tentacles2Touch.ItemMessages;
 using ElvaRen.Messages.Tentacles2Touch.SessionMessages;
-using ElvaRen.Messages.Tentacles2Touch.InPitstopInfo;
+using static ElvaRen.Messages.Tentacles2Touch.InPitstopInfo;
 
 
 /// <summary>

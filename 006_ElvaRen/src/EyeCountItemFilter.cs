@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using ElvaRen.Framework;
+using UnityEngine;
 
 [Category("Shop")]
 public class EyeCountItemFilter : ItemFilter, IUnitySerializable

@@ -2,6 +2,14 @@ using UnityEngine;
 using ElvaRen.Framework;
 
 public class FSMAnimation : FSMMonoBehaviour {
+	public FSMAnimation()
+	{
+	}
+
+	protected internal FSMAnimation(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	
 	/// <summary>
 	/// The global prefix keeps this field's type bound to UnityEngine.Animation and not to any

@@ -11,6 +11,10 @@ using Object = UnityEngine.Object;
 /// </summary>
 [Serializable]
 public class FSMAnimationState : FSMStateGO {
+	protected internal FSMAnimationState(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
     public FSMAnimationState() : base() { }
 
 	public FSMAnimationState(AnimationClip animClip, FSMAnimation fsmObject, string name) : base(fsmObject, name) {

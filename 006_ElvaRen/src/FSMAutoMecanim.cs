@@ -5,6 +5,14 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 
 public class FSMAutoMecanim : FSMMecanim {
+    public FSMAutoMecanim()
+    {
+    }
+
+    protected internal FSMAutoMecanim(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
 	public override void BatchLateUpdate () {
 		base.BatchLateUpdate(); // tick the current state
 		// Once the animator has left the tracked state, the machine adopts whichever state the

@@ -8,6 +8,14 @@ using Object = UnityEngine.Object;
 	Functionality for putting a Mecanim Animation graph into our FSM world
 */
 public class FSMMecanim : FSMMonoBehaviour {
+	public FSMMecanim()
+	{
+	}
+
+	protected internal FSMMecanim(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 
 	/// <summary>
 	/// Left null to have Awake pick the first Animator found on this object or its children.

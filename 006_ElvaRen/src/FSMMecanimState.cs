@@ -10,6 +10,10 @@ using Object = UnityEngine.Object;
 /// </summary>
 [Serializable]
 public class FSMMecanimState : FSMStateGO{
+	protected internal FSMMecanimState(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 
 	public Action OnStateEnded;
 

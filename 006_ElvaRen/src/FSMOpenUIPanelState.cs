@@ -6,6 +6,14 @@ using ElvaRen.Framework;
 /// </summary>
 public class FSMOpenUIPanelState : FSMState
 {
+    public FSMOpenUIPanelState()
+    {
+    }
+
+    protected internal FSMOpenUIPanelState(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
     public UICachedPanel openThisPanel;
     public bool closePanelOnExitState = false;
     

@@ -4,6 +4,14 @@ using UnityEngine;
 [Serializable]
 public class FSMStateGOList : FSMState
 {
+    public FSMStateGOList()
+    {
+    }
+
+    protected internal FSMStateGOList(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
     public GameObject[] goList;
 
     public void ToggleListActive(bool active)

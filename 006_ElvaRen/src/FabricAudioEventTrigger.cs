@@ -13,8 +13,14 @@ public class FabricAudioEventTrigger : IUnitySerializable
     /// <summary>
     /// Copies only the references; both triggers then share the same FabricEventObject.
     /// </summary>
+    public FabricAudioEventTrigger()
+    {
+    }
+
     public FabricAudioEventTrigger(FabricAudioEventTrigger other)
     {
+        // new FabricAudioEventTrigger(null) is meant as the serialization constructor below.
+        if (other == null) return;
         this.fabricEventObject = other.fabricEventObject;
         this.eventAction = other.eventAction;
     }

@@ -2,10 +2,9 @@ using System;
 using Fabric;
 using UnityEngine;
 using UnityEngine.Serialization;
-using ElvaRen.Extensions;
 using ElvaRen.Framework;
-using ElvaRen.Messages.Fabric.VolumeMessages;
-using ElvaRen.Messages.Tentacles2Touch.GraphicsMessages;
+using static ElvaRen.Messages.Fabric.VolumeMessages;
+using static ElvaRen.Messages.Tentacles2Touch.GraphicsMessages;
 
 /// <summary>
 /// Singleton that forwards sound events and parameters to Fabric and owns one AudioListener that

@@ -1,5 +1,4 @@
 using Fabric;
-using ElvaRen.Extensions;
 using UnityEngine;
 
 [ExecuteInEditMode()]

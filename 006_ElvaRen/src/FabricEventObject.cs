@@ -1,4 +1,3 @@
-using ElvaRen.Extensions;
 using UnityEngine;
 using UnityEngine.Serialization;
 

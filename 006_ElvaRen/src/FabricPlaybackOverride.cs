@@ -8,16 +8,18 @@ using ElvaRen.Framework;
 /// A delayed trigger waiting in the queue. It is a struct, so changes to a copy must be stored back
 /// into the list.
 /// </summary>
-struct EventTriggerPlayback 
-{
-  public float countDown;
-  public Fabric.Event fabricEvent;
-
-	public EventTriggerPlayback(float countDown, Fabric.Event fabricEvent) {
-		this.countDown = countDown;
-		this.fabricEvent = fabricEvent;
-	}
-}
+// EventTriggerPlayback stands twice; the copy built is the fuller one in EventTriggerPlayback.cs,
+// this one is left out (it shares its file with FabricPlaybackOverride, so no Compile Remove):
+// struct EventTriggerPlayback 
+// {
+//   public float countDown;
+//   public Fabric.Event fabricEvent;
+// 
+// 	public EventTriggerPlayback(float countDown, Fabric.Event fabricEvent) {
+// 		this.countDown = countDown;
+// 		this.fabricEvent = fabricEvent;
+// 	}
+// }
 
 /// <summary>
 /// Listens for one named Fabric event and performs the configured action on this object's audio

@@ -1,13 +1,21 @@
 using UnityEngine;
 using ElvaRen.Framework;
 
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 
 /// <summary>
 /// On activation it starts the level-finish sequence through the message system.
 /// </summary>
 public class FinishLevelAction : BaseAction, IUnitySerializable
 {
+	public FinishLevelAction()
+	{
+	}
+
+	protected internal FinishLevelAction(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	protected override void DoOnActivate()
 	{
 		base.DoOnActivate();

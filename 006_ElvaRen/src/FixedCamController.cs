@@ -3,6 +3,14 @@ using UnityEngine.Serialization;
 
 public class FixedCamController : BaseCameraController, IUnitySerializable
 {
+    public FixedCamController()
+    {
+    }
+
+    protected internal FixedCamController(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
     public float rotateSmoothing;
     public float positionSmoothing;
 

@@ -2,6 +2,14 @@ using UnityEngine;
 
 public class FloatTowardsLemmy : MonoBehaviour
 {
+	public FloatTowardsLemmy()
+	{
+	}
+
+	protected internal FloatTowardsLemmy(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public float floatDistance = 50;
 	public float speed = 1;
 

@@ -3,6 +3,14 @@ using UnityEngine;
 
 public class FlyBurst : BasicEnemyBehaviour
 {
+    public FlyBurst()
+    {
+    }
+
+    protected internal FlyBurst(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
     public float rotateSpeed = 1f;
     public float attackSpeed = 9f;
     public float secondsBetweenShots = 2.0f;

@@ -2,6 +2,14 @@ using UnityEngine;
 
 public class ForceAndSpeedParticles : MonoBehaviour
 {
+	public ForceAndSpeedParticles()
+	{
+	}
+
+	protected internal ForceAndSpeedParticles(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public float EmissionFromSpeed = 0.0f;
 	public float EmissionFromForceOnLemmy = 0.0f;
 	public float EmissionBase = 0.0f;

@@ -3,6 +3,14 @@ using System.Collections.Generic;
 using ElvaRen.Framework;
 public class ForceFieldHandler : MonoSingleton<ForceFieldHandler>
 {
+	public ForceFieldHandler()
+	{
+	}
+
+	protected internal ForceFieldHandler(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public readonly List<BaseForceField> allForceFields = new List<BaseForceField>();
 
 	// Use this for initialization

@@ -2,6 +2,14 @@ using UnityEngine;
 using ElvaRen.Framework;
 public class ForceReceiver : MonoBehaviour
 {
+	public ForceReceiver()
+	{
+	}
+
+	protected internal ForceReceiver(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public FieldForce force = new FieldForce();
 
 	public bool receiveForce = true;

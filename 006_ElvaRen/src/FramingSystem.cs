@@ -10,6 +10,14 @@ using System.Linq;
 /// </summary>
 public class FramingSystem
 {
+	public FramingSystem()
+	{
+	}
+
+	protected internal FramingSystem(System.UIntPtr dummy)
+	{
+	}
+
 	public static int MIN_FRAMING_DISTANCE = 10;
 
 	public static void SetFramingFromRotation(ref framingTransform_t outTransform_t, Camera camera, List<framingParams_t> objectList, Vector3 forward)

@@ -2,6 +2,14 @@ using System.Collections.Generic;
 
 public sealed class FramingWeightSorter : IComparer<framingParams_t>
 {
+	public FramingWeightSorter()
+	{
+	}
+
+	internal FramingWeightSorter(System.UIntPtr dummy)
+	{
+	}
+
 	/// <summary>
 	/// Higher screenWeight sorts first, and equal weights compare as 0.
 	/// </summary>

@@ -4,6 +4,14 @@ using UnityEngine.Serialization;
 
 public class GameObjectActiveController : MonoBehaviour, IUnitySerializable
 {
+	public GameObjectActiveController()
+	{
+	}
+
+	protected internal GameObjectActiveController(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	
 	/// <summary>
 	/// enabled group index

@@ -3,5 +3,9 @@
 /// </summary>
 public class GameObjectPool : Lift.GameObjectPool
 {
+	protected internal GameObjectPool(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public  GameObjectPool(){}
 }

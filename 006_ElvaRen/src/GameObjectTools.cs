@@ -5,6 +5,14 @@ using UnityEngine;
 
 public class GameObjectTools
 {
+	public GameObjectTools()
+	{
+	}
+
+	protected internal GameObjectTools(System.UIntPtr dummy)
+	{
+	}
+
 	/// <summary>
 	/// Copies every instance field, public and private, declared by T and its bases down to
 	/// UnityEngine.Object, via reflection. Fields of a runtime type more derived than T are not

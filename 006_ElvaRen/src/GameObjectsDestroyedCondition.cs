@@ -7,6 +7,14 @@ using UnityEngine.Serialization;
 /// </summary>
 public class GameObjectsDestroyedCondition : BaseCondition
 {
+	public GameObjectsDestroyedCondition()
+	{
+	}
+
+	protected internal GameObjectsDestroyedCondition(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	/// <summary>
 	/// An unassigned slot reads as null and counts as destroyed.
 	/// </summary>

@@ -1,11 +1,18 @@
 using System.Globalization;
 using ElvaRen.Framework;
-using ElvaRen.Framework.Messages;
-using ElvaRen.Messages.Tentacles2Touch.AchievementMessages;
+using ElvaRen.Messages;
 using UnityEngine;
 
 public class GamerScoreToLabel : MonoBehaviour
 {
+    public GamerScoreToLabel()
+    {
+    }
+
+    protected internal GamerScoreToLabel(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
     [SerializeField] protected UILabel _label;
 
     /// <summary>

@@ -7,6 +7,14 @@ using Lift;
 /// </summary>
 [ExecuteInEditMode, RequireComponent(typeof(MeshRenderer)), RequireComponent(typeof(MeshFilter))]
 public class GeneratedMeshLine : MonoBehaviour {
+	public GeneratedMeshLine()
+	{
+	}
+
+	protected internal GeneratedMeshLine(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 
 	private Mesh Mesh = null;
 	public float Length = 10;

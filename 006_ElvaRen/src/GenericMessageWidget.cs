@@ -4,6 +4,14 @@ using UnityEngine;
 
 public class GenericMessageWidget : MonoBehaviour
 {
+    public GenericMessageWidget()
+    {
+    }
+
+    protected internal GenericMessageWidget(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
     public UILabel messageLabel;
 
     public void UpdateWidget(LocalizedString message)

@@ -5,6 +5,14 @@ using UnityEngine;
 public class GeometryChunk :
     MonoBehaviour
 {
+    public GeometryChunk()
+    {
+    }
+
+    protected internal GeometryChunk(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
     [SerializeField]
     protected MeshFilter _meshFilter;
     public MeshFilter MeshFilter

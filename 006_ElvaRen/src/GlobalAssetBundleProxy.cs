@@ -8,6 +8,14 @@ using Lift;
 /// </remarks>
 public class GlobalAssetBundleProxy : AssetBundleProxy 
 {
+	public GlobalAssetBundleProxy()
+	{
+	}
+
+	protected internal GlobalAssetBundleProxy(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	#region Serialization
 	
 	/// <summary>

@@ -1,12 +1,20 @@
-using FabricSerializerBindings;
 using ElvaRen.Framework;
 using ElvaRen.Messages.Tentacles2Touch;
+using SessionMessages = ElvaRen.Messages.Tentacles2Touch.SessionMessages;
 using ElvaRen.Tentacles2Touch;
 using UnityEngine;
 using UnityEngine.Serialization;
 
 public class GoldPickup : ElvaRen.Framework.BatchedBehavior<ElvaRen.Tentacles2Touch.GoldPickupBatcher, GoldPickup>, IUnitySerializable
 {
+	public GoldPickup()
+	{
+	}
+
+	protected internal GoldPickup(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public BasePickup Pickup { get { return pickup; } }
 
 	bool extraRangeActive;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using ElvaRen.Framework;
-using ElvaRen.Framework.PPLinq;
+using PPLinqEnumerable = System.Linq.Enumerable;
 using ElvaRen.Tentacles2Touch;
 using UnityEngine;
 using UnityEngine.Serialization;
@@ -8,6 +8,14 @@ using UnityEngine.Serialization;
 [Category("Shop")]
 public class HammerRule : OfferRule, IUnitySerializable
 {
+	public HammerRule()
+	{
+	}
+
+	protected internal HammerRule(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public int CurrentDifficulty;
 
 	public override ItemType CreateItem(IEnumerable<ItemType> items)

@@ -5,6 +5,14 @@ using UnityEngine;
 /// </summary>
 public class HealLemmyAction : BaseAction, IUnitySerializable
 {
+	public HealLemmyAction()
+	{
+	}
+
+	protected internal HealLemmyAction(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	/// <summary>
 	/// Overridden with an empty body and without calling base.DoOnActivate, so any work the base
 	/// class does on activation is skipped.

@@ -4,6 +4,14 @@ using UnityEngine;
 /// </summary>
 public class HealthHUDHeart : MonoBehaviour
 {
+    public HealthHUDHeart()
+    {
+    }
+
+    protected internal HealthHUDHeart(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
     private void Awake()
     {
         this.fillableHeart.fillAmount = 0f;

@@ -9,6 +9,14 @@ using UnityEngine;
 [RequireComponent(typeof(Renderer))]
 public class HideObscuringGeometry : MonoBehaviour
 {
+	public HideObscuringGeometry()
+	{
+	}
+
+	protected internal HideObscuringGeometry(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public Camera cam;
 	public Material transparentMaterial;
 

@@ -1,6 +1,14 @@
 using UnityEngine;
 public class HighScoreToLabel : MonoBehaviour
 {
+    public HighScoreToLabel()
+    {
+    }
+
+    protected internal HighScoreToLabel(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
     /// <summary>
     /// Both labels are emptied on every panel update.
     /// </summary>

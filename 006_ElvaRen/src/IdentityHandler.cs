@@ -9,8 +9,8 @@ using Lift.Infrastructure.XboxLive;
 using ElvaRen.Framework;
 using ElvaRen.Messages.DataSyncMessages;
 using ElvaRen.Messages.Tentacles2Touch;
-using ElvaRen.Messages.Tentacles2Touch.AdMessages; 
-using ElvaRen.Messages.Tentacles2Touch.IdentityMessages; 
+using static ElvaRen.Messages.Tentacles2Touch.AdMessages; 
+using static ElvaRen.Messages.Tentacles2Touch.IdentityMessages; 
 using ElvaRen.Messages.Tentacles2Touch.SessionMessages; 
 using ElvaRen.Messages.Tentacles2Touch.SocialMessages;  
 using ElvaRen.Tentacles2Touch;
@@ -22,6 +22,14 @@ using UnityEngine;
 /// </summary>
 public class IdentityHandler : MonoSingleton<IdentityHandler>
 {
+    public IdentityHandler()
+    {
+    }
+
+    protected internal IdentityHandler(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
     private bool _saveGameLoaded;
 	private bool _initDone; 
     private bool _isLoggingIn;  
@@ -343,7 +351,7 @@ public class IdentityHandler : MonoSingleton<IdentityHandler>
                 if (reloadOnSuccess)
                     SessionHandler.Instance.ReloadGame();
                 else
-                    SessionHandler.Instance.LoadCloud();
+                    SessionHandler.Instance.LoadCloud(false, false);
             }
             else
             {

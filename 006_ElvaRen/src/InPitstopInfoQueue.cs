@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using ElvaRen.Messages.Tentacles2Touch;
+using UIMessages = ElvaRen.Messages.Tentacles2Touch.UIMessages;
 using ElvaRen.Framework;
 using UnityEngine;
 
@@ -9,6 +10,14 @@ using UnityEngine;
 /// </summary>
 public class InPitstopInfoQueue : MonoBehaviour
 {
+	public InPitstopInfoQueue()
+	{
+	}
+
+	protected internal InPitstopInfoQueue(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	[SerializeField]
 	protected UICachedPanel _speechbubble;
 	[SerializeField]

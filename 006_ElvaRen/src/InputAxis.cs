@@ -2,6 +2,10 @@ using UnityEngine;
 
 public class InputAxis
 {
+	protected internal InputAxis(System.UIntPtr dummy)
+	{
+	}
+
 	string key;
 	float _axisValue;
 	float rawAxis;

@@ -2,6 +2,10 @@ using UnityEngine;
 
 
 public class InputButton {
+	protected internal InputButton(System.UIntPtr dummy)
+	{
+	}
+
 
 	public delegate void InputButtonDelegate ();
 

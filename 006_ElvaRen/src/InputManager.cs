@@ -3,6 +3,14 @@ using Lift;
 
 [AddComponentMenu("Lift/Input Manager")]
 public class InputManager : ManualSingleton<InputManager> {
+	public InputManager()
+	{
+	}
+
+	protected internal InputManager(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 
 	/// <summary>
 	/// True if there was an input event this frame which was processed by one of the DoubleTap consumers

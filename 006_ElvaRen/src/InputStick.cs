@@ -5,6 +5,10 @@ using UnityEngine;
 /// from different frames.
 /// </summary>
 public class InputStick {
+	protected internal InputStick(System.UIntPtr dummy)
+	{
+	}
+
 
 	private InputAxis xAxis;
 	private InputAxis yAxis;

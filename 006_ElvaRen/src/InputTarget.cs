@@ -7,6 +7,14 @@ using UnityEngine;
 // Helper class to make it easier to hit a target with the Lemmy aiming
 public class InputTarget : MonoBehaviour
 {
+	public InputTarget()
+	{
+	}
+
+	protected internal InputTarget(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public static readonly List<InputTarget> renderedCreatureTargets = new List<InputTarget>();
 
 	public static readonly List<InputTarget> renderedTentacleMagnetTargets = new List<InputTarget>();

@@ -2,6 +2,14 @@ using UnityEngine;
 
 public class InputTools 
 {	
+	public InputTools()
+	{
+	}
+
+	protected internal InputTools(System.UIntPtr dummy)
+	{
+	}
+
 	/// <summary>
 	/// Returns false and a default Touch when no current touch has that finger id.
 	/// </summary>

@@ -3,6 +3,14 @@ using UnityEngine;
 
 public class InterpolateSpriteColor : MonoBehaviour, IUnitySerializable
 {
+	public InterpolateSpriteColor()
+	{
+	}
+
+	protected internal InterpolateSpriteColor(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public Color startColor;
 	public Color endColor;
 

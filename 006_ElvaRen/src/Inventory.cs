@@ -1,7 +1,7 @@
 using ElvaRen.Framework;
 using ElvaRen.Messages.CommerceMessages;
 using ElvaRen.Tentacles2Touch;
-using ElvaRen.Messages.Tentacles2Touch.AdMessages;
+using static ElvaRen.Messages.Tentacles2Touch.AdMessages;
 
 public static class Inventory
 {

@@ -7,6 +7,10 @@ using UnityEngine;
 /// </summary>
 public class InvincibleFilter : LemmyDamageFilter
 {
+	protected internal InvincibleFilter(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	private float duration;
 
 	public InvincibleFilter(float duration)

@@ -11,6 +11,14 @@ using UnityEngine.Serialization;
 
 public class ItemLibrary : MonoRSCSingleton<ItemLibrary, ItemLibrary.Creator>, IUnitySerializable
 {
+    public ItemLibrary()
+    {
+    }
+
+    protected internal ItemLibrary(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
     public struct Creator : SingletonCreator
     {
         string SingletonCreator.ResourcePath { get { return "Core/RSC_ItemLibrary"; } }
@@ -464,6 +472,14 @@ public class ItemLibrary : MonoRSCSingleton<ItemLibrary, ItemLibrary.Creator>, I
 [System.Serializable]
 public class ItemList : IEnumerable<ItemType>, IComparer<ItemType>, IUnitySerializable
 {
+    public ItemList()
+    {
+    }
+
+    protected internal ItemList(System.UIntPtr dummy)
+    {
+    }
+
     public enum SortType { NotSorted, SortByPriority, SortByName }
 
     [EnumMask]

@@ -1,5 +1,5 @@
 using System;
-using ElvaRen.Messages.Tentacles2Touch.InGameInfo;
+using static ElvaRen.Messages.Tentacles2Touch.InGameInfo;
 using UnityEngine;
 
 /// <summary>

@@ -5,6 +5,10 @@ using UnityEngine;
 [ElvaRen.Framework.Category("Shop")]
 public class ItemRule : OfferRule
 {
+	protected internal ItemRule(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public List<ItemType> AllowedItems;
 
 	public ItemRule()

@@ -2,7 +2,6 @@ using System;
 using ElvaRen.Framework;
 using ElvaRen.Framework.Localization;
 using UnityEngine;
-using Category = ElvaRen.Framework.CategoryAttribute;
 
 [Category("Items")]
 public class ItemTypeAmmoPack : ItemType, IUnitySerializable

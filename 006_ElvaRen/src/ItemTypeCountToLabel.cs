@@ -9,6 +9,14 @@ using UnityEngine;
 /// </summary>
 public class ItemTypeCountToLabel : MonoBehaviour
 {
+	public ItemTypeCountToLabel()
+	{
+	}
+
+	protected internal ItemTypeCountToLabel(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public UILabel label;
 	public bool updateEveryFrame = false;
 

@@ -1,6 +1,5 @@
 using System.Globalization;
 using UnityEngine;
-using ElvaRen.Difference;
 using ElvaRen.Framework;
 
 /// <summary>
@@ -9,6 +8,14 @@ using ElvaRen.Framework;
 /// </summary>
 public class ItemTypePriceToLabel : MonoBehaviour
 {
+	public ItemTypePriceToLabel()
+	{
+	}
+
+	protected internal ItemTypePriceToLabel(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public UILabel label;
 	public bool updateEveryFrame = false;
 

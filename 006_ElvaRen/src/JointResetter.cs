@@ -7,9 +7,25 @@ using UnityEngine;
 /// </summary>
 public class JointResetter : MonoBehaviour
 {
+    public JointResetter()
+    {
+    }
+
+    protected internal JointResetter(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
     [System.Serializable]
     public class ResetterStage
     {
+        public ResetterStage()
+        {
+        }
+
+        protected internal ResetterStage(System.UIntPtr dummy)
+        {
+        }
+
         public List<Transform> transforms;
     }
 

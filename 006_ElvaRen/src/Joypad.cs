@@ -5,6 +5,10 @@ using UnityEngine;
 /// </summary>
 public class Joypad
 {
+	protected internal Joypad(System.UIntPtr dummy)
+	{
+	}
+
 	/// <summary>
 	/// Column 0 uses the any-joypad "joystick button" name and columns 1 to 3 the numbered joypads,
 	/// so slot 0 responds to every pad.

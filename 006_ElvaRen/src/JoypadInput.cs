@@ -2,6 +2,14 @@ using UnityEngine;
 
 public class JoypadInput : MonoBehaviour 
 {
+	public JoypadInput()
+	{
+	}
+
+	protected internal JoypadInput(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public Joypad joypad1;
 	public Joypad joypad2;
 	public Joypad joypad3;

@@ -6,6 +6,14 @@ using System.Collections.Generic;
 /// </summary>
 public class JsonDiffer
 {
+    public JsonDiffer()
+    {
+    }
+
+    protected internal JsonDiffer(System.UIntPtr dummy)
+    {
+    }
+
 
     /// <summary>
     /// Takes to 2 dictionary objects and finds the changed fields. 

@@ -4,6 +4,14 @@ using UnityEngine.Serialization;
 
 public class Kamikaze : BasicEnemyBehaviour
 {
+	public Kamikaze()
+	{
+	}
+
+	protected internal Kamikaze(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public float attackDistance = 125f;
 	public float kamikazeDistance = 20f;
 	public float moveSpeed = 15.0f;

@@ -3,6 +3,14 @@ using UnityEngine;
 [RequireComponent(typeof(UILabel))]
 public class LabelFPS : MonoBehaviour
 {
+	public LabelFPS()
+	{
+	}
+
+	protected internal LabelFPS(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	private UILabel label;
 
 	private int lastCount = -1;

@@ -6,6 +6,14 @@ using UnityEngine;
 [RequireComponent(typeof(UILabel))]
 public class LabelSectionInfo : MonoBehaviour
 {
+	public LabelSectionInfo()
+	{
+	}
+
+	protected internal LabelSectionInfo(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	private UILabel label;
 
 	private string lastSection;

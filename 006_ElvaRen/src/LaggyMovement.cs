@@ -2,6 +2,14 @@ using UnityEngine;
 using UnityEngine.Serialization;
 
 public class LaggyMovement : MonoBehaviour {
+	public LaggyMovement()
+	{
+	}
+
+	protected internal LaggyMovement(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 
 	public float lag = 10;
 

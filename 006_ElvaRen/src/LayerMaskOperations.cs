@@ -1,6 +1,14 @@
 using UnityEngine;
 
 public class LayerMaskOperations {
+	public LayerMaskOperations()
+	{
+	}
+
+	protected internal LayerMaskOperations(System.UIntPtr dummy)
+	{
+	}
+
 	public static LayerMask Combine(LayerMask one, LayerMask other){
 		return one|other;
 	}

@@ -7,6 +7,14 @@ using UnityEngine;
 /// </summary>
 public class LeaderboardEntry : MonoBehaviour
 {
+	public LeaderboardEntry()
+	{
+	}
+
+	protected internal LeaderboardEntry(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	[SerializeField] protected UILabel _name;
 	[SerializeField] protected UILabel _score;
 	[SerializeField] protected FacebookImageController _picture;

@@ -1,7 +1,6 @@
 using System;
 using JsonFx.Json;
 using ElvaRen.Framework;
-using ElvaRen.Framework.Commands;
 using ElvaRen.Tentacles2Touch;
 using UnityEngine;
 using UnityEngine.Serialization;
@@ -12,6 +11,14 @@ using UnityEngine.Serialization;
 /// </summary>
 public class Lemmy : MonoBehaviour, IUnitySerializable
 {
+	public Lemmy()
+	{
+	}
+
+	protected internal Lemmy(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	private static Lemmy _instance;
 	public static Lemmy Instance { get { return _instance; } }
 

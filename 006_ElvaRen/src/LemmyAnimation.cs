@@ -7,6 +7,14 @@ using UnityEngine.Serialization;
 /// </summary>
 public class LemmyAnimation : FSMAnimation, IUnitySerializable
 {
+	public LemmyAnimation()
+	{
+	}
+
+	protected internal LemmyAnimation(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public FSMAnimationState idle;
 	public FSMAnimationState eatEye;
 	public FSMAnimationState chewEye;

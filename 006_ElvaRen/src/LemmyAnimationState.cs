@@ -10,6 +10,14 @@ using ElvaRen.Framework;
 [Serializable]
 public class LemmyAnimationState : FSMAnimationState, IUnitySerializable
 {
+	public LemmyAnimationState()
+	{
+	}
+
+	protected internal LemmyAnimationState(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public override void Unity_Serialize()
 	{
 		SerializedStateWriter.Instance.WriteString(this.name);

@@ -1,12 +1,20 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
-using ElvaRen.Messages.Tentacles2Touch.ItemMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.ItemMessages;
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.PowerMessages;
+using static ElvaRen.Messages.Tentacles2Touch.PowerMessages;
 
 [RequireComponent(typeof(LemmyPowers), typeof(LemmyTentacleLogic))]
 public class LemmyAnimator : MonoBehaviour {
+	public LemmyAnimator()
+	{
+	}
+
+	protected internal LemmyAnimator(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	
 	#region members
 	private int DoBombHash, FullHeartHash, SpawnHash, GoToIdleHash, GrabEyeHash,

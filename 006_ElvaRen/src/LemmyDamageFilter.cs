@@ -3,6 +3,14 @@ using UnityEngine;
 /* An object that filters some of the values in DamageData.  This is the abstract
  * base class for such filters.*/
 public abstract class LemmyDamageFilter {
+	public LemmyDamageFilter()
+	{
+	}
+
+	protected internal LemmyDamageFilter(System.UIntPtr dummy)
+	{
+	}
+
 	
 	//Reduce the size of the damage by some amount.
 	public abstract void ApplySoak(ref DamageData damage);

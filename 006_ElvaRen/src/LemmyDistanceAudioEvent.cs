@@ -1,9 +1,17 @@
 using UnityEngine;
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
 
 public class LemmyDistanceAudioEvent : MonoBehaviour
 {
+	public LemmyDistanceAudioEvent()
+	{
+	}
+
+	protected internal LemmyDistanceAudioEvent(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public FabricAudioEventTrigger OnEnter;
 	public FabricAudioEventTrigger OnExit;
 

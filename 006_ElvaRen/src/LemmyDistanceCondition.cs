@@ -2,6 +2,14 @@ using UnityEngine;
 
 public class LemmyDistanceCondition : BaseCondition
 {
+	public LemmyDistanceCondition()
+	{
+	}
+
+	protected internal LemmyDistanceCondition(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	[SerializeField]
 	protected float	distance = 50.0f;
 

@@ -1,10 +1,18 @@
 using UnityEngine;
 using ElvaRen.Framework;
 using ElvaRen.Messages;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
 
 public class LemmyEnterTriggerAudioEvent : MonoBehaviour
 {
+	public LemmyEnterTriggerAudioEvent()
+	{
+	}
+
+	protected internal LemmyEnterTriggerAudioEvent(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public FabricAudioEventTrigger OnEnter;
 	public FabricAudioEventTrigger OnExit;
 	

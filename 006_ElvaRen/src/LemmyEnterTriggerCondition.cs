@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.Serialization;
-using Pathfinding;
 using ElvaRen.Messages.Tentacles2Touch;
 using ElvaRen.Tentacles2Touch;
-using ElvaRen.Tentacles2Touch.Actions;
 
 /// <summary>
 /// Marks its objective met when the trigger calls TriggeredByLemmyEnter; the status is only ever
@@ -11,6 +9,14 @@ using ElvaRen.Tentacles2Touch.Actions;
 /// </summary>
 public class LemmyEnterTriggerCondition : BaseCondition
 {
+	public LemmyEnterTriggerCondition()
+	{
+	}
+
+	protected internal LemmyEnterTriggerCondition(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 		void TriggeredByLemmyEnter()
 		{
 				SetConditionStatus(true);

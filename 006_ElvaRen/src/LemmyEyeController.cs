@@ -5,6 +5,14 @@ using UnityEngine;
 /// must be assigned.
 /// </summary>
 public class LemmyEyeController : MonoBehaviour {
+	public LemmyEyeController()
+	{
+	}
+
+	protected internal LemmyEyeController(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 
 	public GameObject normalEye;
 	public GameObject closedEye;

@@ -3,18 +3,27 @@ using System.Collections.Generic;
 using JsonFx.Json;
 using ElvaRen.Framework;
 using ElvaRen.Messages.Tentacles2Touch;
+using SprintFlow = ElvaRen.Messages.Tentacles2Touch.SprintFlow;
 using ElvaRen.Tentacles2Touch;
 using UnityEngine;
 using UnityEngine.Serialization;
 
 using Debug = UnityEngine.Debug;
-using ElvaRen.Messages.Tentacles2Touch.Analytics;
+using static ElvaRen.Messages.Tentacles2Touch.Analytics;
 
 /// <summary>
 /// An optional script that controls the health of lemmy.
 /// </summary>
 public class LemmyHealthLogic : MonoBehaviour, IUnitySerializable
 {
+    public LemmyHealthLogic()
+    {
+    }
+
+    protected internal LemmyHealthLogic(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
     private Lemmy lemmy;
     private HealthSettings settings;
     private int totalDamageTaken = 0;
@@ -345,7 +354,7 @@ public class LemmyHealthLogic : MonoBehaviour, IUnitySerializable
         // Looked up lazily because the graphics root may not exist until first hide or show;
         // FindOrCreate makes it if missing.
         if (lemmyGFX == null)
-            lemmyGFX = OrganizeSceneHierachy.FindOrCreateOrganizationGO("++LemmyGFX");
+            lemmyGFX = OrganizeSceneHierachy.FindOrCreateOrganizationGO("++LemmyGFX", true);
 
         lemmyGFX.gameObject.SetActive(false);
 
@@ -361,7 +370,7 @@ public class LemmyHealthLogic : MonoBehaviour, IUnitySerializable
         }
 
         if (lemmyGFX == null)
-            lemmyGFX = OrganizeSceneHierachy.FindOrCreateOrganizationGO("++LemmyGFX");
+            lemmyGFX = OrganizeSceneHierachy.FindOrCreateOrganizationGO("++LemmyGFX", true);
 
         lemmyGFX.gameObject.SetActive(true);
 

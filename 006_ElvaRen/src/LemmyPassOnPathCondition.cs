@@ -1,12 +1,18 @@
 using UnityEngine;
 using UnityEngine.Serialization;
-using Pathfinding;
 using ElvaRen.Messages.Tentacles2Touch;
 using ElvaRen.Tentacles2Touch;
-using ElvaRen.Tentacles2Touch.Actions;
 
 [RequireComponent(typeof(PositionOnMainPath))]
 public class LemmyPassOnPathCondition : BaseCondition {
+    public LemmyPassOnPathCondition()
+    {
+    }
+
+    protected internal LemmyPassOnPathCondition(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
     PositionOnMainPath posOnPath;
 
     /// <summary>

@@ -1,11 +1,19 @@
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.PowerMessages;
+using static ElvaRen.Messages.Tentacles2Touch.PowerMessages;
 using ElvaRen.Tentacles2Touch;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 public class LemmyPowerAutoClaw : MonoBehaviour, ILemmyPower {
+    public LemmyPowerAutoClaw()
+    {
+    }
+
+    protected internal LemmyPowerAutoClaw(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
 
     public LemmyTentacleLogic tentacleLogic;
     public GameObject gfx;

@@ -3,7 +3,11 @@ using UnityEngine;
 
 public class LemmyPowerBomb : FSMMonoBehaviour, ILemmyPower
 {
-	private struct BombTarget
+	protected internal LemmyPowerBomb(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
+	internal struct BombTarget
 	{
 		public readonly float Distance;
 

@@ -1,5 +1,5 @@
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
 using UnityEngine;
 
 /// <summary>
@@ -8,6 +8,14 @@ using UnityEngine;
 /// </summary>
 public class LemmyReviveSequence : FSMMonoBehaviour
 {
+	public LemmyReviveSequence()
+	{
+	}
+
+	protected internal LemmyReviveSequence(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 
 	public LemmyTentacleLogic tentacleLogic;
 	

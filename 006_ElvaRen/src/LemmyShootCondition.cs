@@ -1,13 +1,19 @@
 using UnityEngine;
 using UnityEngine.Serialization;
-using Pathfinding;
 using ElvaRen.Framework;
 using ElvaRen.Messages.Tentacles2Touch;
 using ElvaRen.Tentacles2Touch;
-using ElvaRen.Tentacles2Touch.Actions;
 
 public class LemmyShootCondition : BaseCondition
 {
+	public LemmyShootCondition()
+	{
+	}
+
+	protected internal LemmyShootCondition(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	/// <summary>
 	/// Registers in Start rather than Awake and does not call base.Start, so anything the base
 	/// class does in Start does not run for this condition.

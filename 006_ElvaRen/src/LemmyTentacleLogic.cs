@@ -2,10 +2,18 @@ using UnityEngine;
 using System.Collections.Generic;
 using ElvaRen.Tentacles2Touch;
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
 
 public class LemmyTentacleLogic : MonoBehaviour
 {
+    public LemmyTentacleLogic()
+    {
+    }
+
+    protected internal LemmyTentacleLogic(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
     public GameObject body;
     public GameObject clawRoot;
 	public Transform eyeEndLocation;

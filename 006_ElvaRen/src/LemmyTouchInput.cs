@@ -1,9 +1,9 @@
 using UnityEngine;
 using System;
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.InputMessages;
-using ElvaRen.Messages.Tentacles2Touch.MouseKeyboardMessages;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.InputMessages;
+using static ElvaRen.Messages.Tentacles2Touch.MouseKeyboardMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 using System.Collections.Generic;
 
 /// <summary>
@@ -12,6 +12,14 @@ using System.Collections.Generic;
 /// </summary>
 public class LemmyTouchInput : MonoBehaviour
 {
+	public LemmyTouchInput()
+	{
+	}
+
+	protected internal LemmyTouchInput(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	[SerializeField] protected LemmyTentacleLogic tentacleLogic;
 	public static List<Collider> ignoreTheseColliders = new List<Collider>();
 

@@ -6,6 +6,14 @@ using UnityEngine;
 /// </summary>
 public class LerpLookAtLemmy : MonoBehaviour
 {
+	public LerpLookAtLemmy()
+	{
+	}
+
+	protected internal LerpLookAtLemmy(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public enum State { inactive, activating, active, deactivating }
 	[ReadOnly]
 	public State state = State.active;

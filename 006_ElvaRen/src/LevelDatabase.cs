@@ -4,6 +4,14 @@ using ElvaRen.Framework;
 [System.Serializable]
 public class LevelDatabase : MonoRSCSingleton<LevelDatabase, LevelDatabase.Creator>
 {
+	public LevelDatabase()
+	{
+	}
+
+	protected internal LevelDatabase(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public SceneAsset preloaderAsset;
 	public SceneAsset mainMenuAsset;
 	public SceneAsset campaignAsset;

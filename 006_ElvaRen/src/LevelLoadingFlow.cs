@@ -2,13 +2,12 @@ using UnityEngine;
 
 using ElvaRen.Framework;
 using ElvaRen.Messages.Tentacles2Touch.UIMessages;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
-using ElvaRen.Messages.Tentacles2Touch.InputMessages;
-using ElvaRen.Messages.Fabric.VolumeMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.InputMessages;
+using static ElvaRen.Messages.Fabric.VolumeMessages;
 
 using ElvaRen.Tentacles2Touch;
 
-using Microsoft.Lift.Services.OpenAuth;
 public class LevelLoadingFlow : MonoSingleton<LevelLoadingFlow>, IUnitySerializable {
 
 	const	bool				simultanouesLevelAndComponentLoading	= true;
@@ -181,7 +180,7 @@ public class LevelLoadingFlow : MonoSingleton<LevelLoadingFlow>, IUnitySerializa
 		// Without waiting for a tap, the transition exits and time resumes right away. Otherwise
 		// both wait for the next AnyInput.
 		if(!waitingForTapInput) {
-			TransitionManagerGlobal.ExitTransitionFromLoopingMid();
+			TransitionManagerGlobal.ExitTransitionFromLoopingMid(null);
 			TimeUtils.RemoveStopTime("LoadingLevel");
 
 		} else {
@@ -195,7 +194,7 @@ public class LevelLoadingFlow : MonoSingleton<LevelLoadingFlow>, IUnitySerializa
 			TimeUtils.RemoveStopTime("LoadingLevel");
 
 			MessageSystem.UnRegister<AnyInput>( OnAnyKey );		
-			TransitionManagerGlobal.ExitTransitionFromLoopingMid();
+			TransitionManagerGlobal.ExitTransitionFromLoopingMid(null);
 			waitingForTapInput = false;
 		}
 	}

@@ -1,10 +1,8 @@
 using UnityEngine;
 using UnityEngine.Serialization;
-using Pathfinding;
 using ElvaRen.Framework;
 using ElvaRen.Messages.Tentacles2Touch;
 using ElvaRen.Tentacles2Touch;
-using ElvaRen.Tentacles2Touch.Actions;
 
 public class LevelPreloadDoneCondition : BaseCondition
 {

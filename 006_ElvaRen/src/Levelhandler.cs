@@ -9,12 +9,11 @@ using Object = UnityEngine.Object;
 using ElvaRen.Framework;
 
 using ElvaRen.Tentacles2Touch;
-using ElvaRen.Tentacles2Touch.StartMenu;
 
 
 using ElvaRen.Messages;
 using ElvaRen.Messages.Tentacles2Touch;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
 
 
 /// <summary>

@@ -2,6 +2,14 @@ using UnityEngine;
 
 public class LoadScene : MonoBehaviour
 {
+    public LoadScene()
+    {
+    }
+
+    protected internal LoadScene(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
     /// <summary>
     /// Build index passed to Application.LoadLevel; 0 is the first scene in the build settings.
     /// </summary>

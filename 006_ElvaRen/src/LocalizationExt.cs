@@ -9,6 +9,14 @@ using System.Collections.Generic;
 /// </summary>
 public class LocalizationExt : Singleton<LocalizationExt>, IUnitySerializable
 {
+	public LocalizationExt()
+	{
+	}
+
+	protected internal LocalizationExt(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	string language = null;
 	Dictionary<string, int> variantCounters;
 	

@@ -2,6 +2,14 @@ using UnityEngine;
 
 
 public class LockWorldTransform : MonoBehaviour {
+	public LockWorldTransform()
+	{
+	}
+
+	protected internal LockWorldTransform(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 
 	public bool lockPosition = false;
 	public bool lockRotation = false;

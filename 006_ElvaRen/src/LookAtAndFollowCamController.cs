@@ -2,6 +2,14 @@ using UnityEngine;
 
 public class LookAtAndFollowCamController : BaseCameraController 
 {
+	public LookAtAndFollowCamController()
+	{
+	}
+
+	protected internal LookAtAndFollowCamController(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	Vector3 offset {
 		get { return cameraAngle.localPosition; }
 	}

@@ -2,6 +2,14 @@ using UnityEngine.Serialization;
 using UnityEngine;
 
 public class LookAtTaggedTarget : MonoBehaviour {
+	public LookAtTaggedTarget()
+	{
+	}
+
+	protected internal LookAtTaggedTarget(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	
 	public string lookAtTagged;
 	private Transform lookAt;

@@ -2,6 +2,14 @@ using UnityEngine;
 
 public class LookAwayAndFollowCamController : BaseCameraController 
 {
+	public LookAwayAndFollowCamController()
+	{
+	}
+
+	protected internal LookAwayAndFollowCamController(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	Vector3 offset {
 		get { return cameraAngle.localPosition; }
 	}

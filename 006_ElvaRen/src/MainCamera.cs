@@ -1,14 +1,22 @@
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Serialization;
-using ElvaRen.Messages.Tentacles2Touch.CameraMessages;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.CameraMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
 using ElvaRen.Framework;
 
 public class MainCamera : MonoBehaviour, IUnitySerializable
 {
+    public MainCamera()
+    {
+    }
+
+    protected internal MainCamera(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
     public ShakeObject camShake;
     [SerializeField]
     protected Camera _gameplayInputCam;

@@ -5,7 +5,7 @@ using Hashtable = System.Collections.Generic.Dictionary<object,object>;
 #endif
 
 using UnityEngine;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
 using ElvaRen.Framework;
 
 public class MaterializeAfterRespawnAction : BaseAction, UnityEngine.IUnitySerializable

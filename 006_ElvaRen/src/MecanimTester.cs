@@ -2,12 +2,28 @@ using UnityEngine;
 using System;
 
 public class MecanimTester : MonoBehaviour {
+	public MecanimTester()
+	{
+	}
+
+	protected internal MecanimTester(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	
 	public Animator animator;
 	public AnimatorInput[] inputs;
 	
 	[Serializable]
 	public class AnimatorInput{
+		public AnimatorInput()
+		{
+		}
+
+		protected internal AnimatorInput(System.UIntPtr dummy)
+		{
+		}
+
 		
 		public enum InputType{
 			BOOL,

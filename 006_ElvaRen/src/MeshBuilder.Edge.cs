@@ -6,6 +6,10 @@ public partial class MeshBuilder
     [Serializable]
     public class Edge
     {
+        protected internal Edge(System.UIntPtr dummy)
+        {
+        }
+
         public int a;
         public int b;
 

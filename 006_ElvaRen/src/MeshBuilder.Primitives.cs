@@ -7,12 +7,28 @@ public partial class MeshBuilder
     [Serializable]
     public class Triangle
     {
+        public Triangle()
+        {
+        }
+
+        protected internal Triangle(System.UIntPtr dummy)
+        {
+        }
+
         public int v0, v1, v2;
     }
 
     [Serializable]
     public class Vertex
     {
+        public Vertex()
+        {
+        }
+
+        protected internal Vertex(System.UIntPtr dummy)
+        {
+        }
+
         public Vector3 position;
         public Vector3 normal;
         public Vector4 tangent;
@@ -78,6 +94,10 @@ public partial class MeshBuilder
     [Serializable]
     public class Mesh
     {
+        protected internal Mesh(System.UIntPtr dummy)
+        {
+        }
+
         public bool forceChunk = false;
 
         public List<Vertex> vertices = new List<Vertex>();

@@ -5,6 +5,10 @@ using System.Collections.Generic;
 [Serializable]
 public partial class MeshBuilder
 {
+    protected internal MeshBuilder(System.UIntPtr dummy)
+    {
+    }
+
     public Transform parent;
     public Material material;
     public bool splitZeroZ;
@@ -244,7 +248,7 @@ public partial class MeshBuilder
     /// projection on sortDir (sum of three positions, so scale is 3x). With splitZ the result is
     /// cut into forceChunk pieces.
     /// </summary>
-    public List<Mesh> DepthSortMesh(Mesh source, Vector3 sortDir, bool splitZ, bool sortVerts)
+    public List<Mesh> DepthSortMesh(Mesh source, Vector3 sortDir, bool splitZ, bool sortVerts = false)
     {
         if (sortVerts)
         {

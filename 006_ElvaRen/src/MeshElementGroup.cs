@@ -6,6 +6,10 @@ using System.Linq;
 [System.Serializable]
 public sealed class MeshElementGroup
 {
+    internal MeshElementGroup(System.UIntPtr dummy)
+    {
+    }
+
     public meshElement_t[] meshElements;
 
     List<triangle_t> _triangleList = new List<triangle_t>(0);
@@ -137,7 +141,7 @@ public sealed class MeshElementGroup
         }
     }
 
-    struct triangle_t
+    internal struct triangle_t
     {
         public int Vertex0, Vertex1, Vertex2;
         public List<int> links;

@@ -7,7 +7,15 @@ using JsonFx.Json;
 
 public class MeshUtilities
 {
-    struct triangle_t
+    public MeshUtilities()
+    {
+    }
+
+    protected internal MeshUtilities(System.UIntPtr dummy)
+    {
+    }
+
+    internal struct triangle_t
     {
         public int Vertex0, Vertex1, Vertex2;
         public List<int> links;

@@ -7,6 +7,14 @@ using UnityEngine.Serialization;
 /// </summary>
 public class MessageCondition : BaseCondition
 {
+	public MessageCondition()
+	{
+	}
+
+	protected internal MessageCondition(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public string message = "ConditionTrue";
 
     /// <summary>

@@ -5,6 +5,14 @@ using UnityEngine;
 /// </summary>
 public sealed class MotionTracker
 {
+	public MotionTracker()
+	{
+	}
+
+	internal MotionTracker(System.UIntPtr dummy)
+	{
+	}
+
 	Transform				_transform;
 	Vector3					_lastPosition;
 	Quaternion				_lastRotation;

@@ -9,6 +9,14 @@ using ElvaRen.Messages.Tentacles2Touch;
 /// </summary>
 public class MouseOrTouchGOActivator : MonoBehaviour, IUnitySerializable
 {
+	public MouseOrTouchGOActivator()
+	{
+	}
+
+	protected internal MouseOrTouchGOActivator(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public GameObject[] MouseAndKeyboardObjects;
 	public GameObject[] TouchObjects;
 

@@ -1,7 +1,14 @@
 using UnityEngine;
-using FenteRia.ExtensionMethods;
 
 public class MouseTouchWrapperUpdater : ElvaRen.Framework.MonoSingleton<MouseTouchWrapperUpdater> {
+	public MouseTouchWrapperUpdater()
+	{
+	}
+
+	protected internal MouseTouchWrapperUpdater(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	
 	public Vector2 lastFrameMousePosition;
 

@@ -1,12 +1,18 @@
 using ElvaRen.Framework;
-using ElvaRen.Framework.Attributes;
-using ElvaRen.Logging;
 using ElvaRen.Messages.Tentacles2Touch.SessionMessages;
 using System;
 using UnityEngine;
 
 public class MultiplierHUD : MonoBehaviour
 {
+	public MultiplierHUD()
+	{
+	}
+
+	protected internal MultiplierHUD(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	[SerializeField]
 	protected ScrubbingAnimation coolDownAnimation;
 

@@ -1,11 +1,19 @@
 using ElvaRen.Framework;
-using ElvaRen.Messages.Fabric.VolumeMessages;
+using static ElvaRen.Messages.Fabric.VolumeMessages;
 using System;
 using UnityEngine;
 
 [RequireComponent(typeof(UIToggle))]
 public class MusicToggle : MonoBehaviour
 {
+	public MusicToggle()
+	{
+	}
+
+	protected internal MusicToggle(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public UIToggle checkbox;
 
 	private void Start()

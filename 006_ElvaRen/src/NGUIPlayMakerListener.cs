@@ -6,6 +6,14 @@ using UnityEngine.Serialization;
 /// to every FSM. Only OnClick is forwarded; the other event names are only stored and serialized.
 /// </summary>
 public class NGUIPlayMakerListener : MonoBehaviour, IUnitySerializable {
+	public NGUIPlayMakerListener()
+	{
+	}
+
+	protected internal NGUIPlayMakerListener(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	
 	public bool debug = true;
 	

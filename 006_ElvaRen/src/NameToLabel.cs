@@ -3,6 +3,14 @@ using UnityEngine;
 
 public class NameToLabel : MonoBehaviour
 {
+	public NameToLabel()
+	{
+	}
+
+	protected internal NameToLabel(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public UILabel label;
 
 	private void OnEnable()

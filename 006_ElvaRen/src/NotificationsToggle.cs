@@ -5,6 +5,14 @@ using UnityEngine;
 [RequireComponent(typeof(UIToggle))]
 public class NotificationsToggle : MonoBehaviour
 {
+	public NotificationsToggle()
+	{
+	}
+
+	protected internal NotificationsToggle(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	public UIToggle checkbox;
 
 	private void Start()

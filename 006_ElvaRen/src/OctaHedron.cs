@@ -2,6 +2,14 @@ using UnityEngine;
 
 public class OctaHedron : MonoBehaviour
 {
+    public OctaHedron()
+    {
+    }
+
+    protected internal OctaHedron(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
 
 /// <summary>
 /// Returns the facet count, 8 * 4^iterations; f must hold that many, e.g. 128 for iterations = 2.

@@ -6,6 +6,10 @@ using ElvaRen.Tentacles2Touch;
 [ElvaRen.Framework.Category("Shop")]
 public abstract class OfferRule : ScriptableObject, IOfferRule
 {
+	protected internal OfferRule(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	[SerializeField]
 	protected RuleOption[] options;
 

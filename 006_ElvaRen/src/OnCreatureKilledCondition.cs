@@ -1,12 +1,18 @@
 using UnityEngine;
 using UnityEngine.Serialization;
-using Pathfinding;
 using ElvaRen.Messages.Tentacles2Touch;
 using ElvaRen.Tentacles2Touch;
-using ElvaRen.Tentacles2Touch.Actions;
 
 public class OnCreatureKilledCondition : BaseCondition
 {
+	public OnCreatureKilledCondition()
+	{
+	}
+
+	protected internal OnCreatureKilledCondition(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 		/// <summary>
 		/// Any call marks the objective met; the status is never set back to false here.
 		/// </summary>

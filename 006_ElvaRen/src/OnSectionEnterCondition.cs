@@ -1,8 +1,15 @@
 using UnityEngine;
-using ElvaRen.Tentacles2Touch.Story;
 using Messages = ElvaRen.Messages.Tentacles2Touch;
 
 public class OnSectionEnterCondition : BaseCondition {
+    public OnSectionEnterCondition()
+    {
+    }
+
+    protected internal OnSectionEnterCondition(System.UIntPtr dummy) : base(dummy)
+    {
+    }
+
 
     /// <summary>
     /// Marks the condition as met whenever a section entry is received.

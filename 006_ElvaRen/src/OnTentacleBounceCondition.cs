@@ -1,12 +1,18 @@
 using UnityEngine;
 using UnityEngine.Serialization;
-using Pathfinding;
 using ElvaRen.Messages.Tentacles2Touch;
 using ElvaRen.Tentacles2Touch;
-using ElvaRen.Tentacles2Touch.Actions;
 
 public class OnTentacleBounceCondition : BaseCondition
 {
+	public OnTentacleBounceCondition()
+	{
+	}
+
+	protected internal OnTentacleBounceCondition(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 		/// <summary>
 		/// The tip argument is ignored; any bounce marks the objective met.
 		/// </summary>

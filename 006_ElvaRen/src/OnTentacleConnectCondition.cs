@@ -2,13 +2,19 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using UnityEngine.Serialization;
-using Pathfinding;
 using ElvaRen.Messages.Tentacles2Touch;
 using ElvaRen.Tentacles2Touch;
-using ElvaRen.Tentacles2Touch.Actions;
 
 public class OnTentacleConnectCondition : BaseCondition
 {
+	public OnTentacleConnectCondition()
+	{
+	}
+
+	protected internal OnTentacleConnectCondition(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	/// <summary>
 	/// Holds one entry per connect call; a tip connected twice is listed twice and needs two
 	/// disconnects.

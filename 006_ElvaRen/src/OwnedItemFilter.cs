@@ -4,8 +4,15 @@ using UnityEngine;
 
 public class OwnedItemFilter : RuleSetFilter
 {
+	protected internal OwnedItemFilter(System.UIntPtr dummy) : base(dummy)
+	{
+	}
+
 	[SerializeField]
 	protected List<ItemType> _items;
+
+	[SerializeField]
+	protected Option _option;
 
 	public enum Option
 	{

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using ElvaRen.Framework;
 using UnityEngine.Serialization;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 using ElvaRen.LevelSections;
 
 public class PathFollowCameraController : BaseCameraController

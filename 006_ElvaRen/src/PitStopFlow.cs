@@ -6,13 +6,10 @@ using System.Collections.Generic;
 using ElvaRen.Framework;
 using ElvaRen.Tentacles2Touch;
 using ElvaRen.Messages.Tentacles2Touch.UIMessages;
-using ElvaRen.Messages.Fabric.AudioMessages;
-using ElvaRen.Messages.Fabric.VolumeMessages;
-using ElvaRen.Messages.Tentacles2Touch.ItemMessages;
+using static ElvaRen.Messages.Fabric.VolumeMessages;
+using static ElvaRen.Messages.Tentacles2Touch.ItemMessages;
 
-using Microsoft.Lift.Services.OpenAuth;
 
-using Song = ElvaRen.Tentacles2Touch.ProceduralMusicDescription.Song;
 
 /// <summary>
 /// Singleton loaded from the resource at "Core/RSC_PitStopFlow". It opens the shop between sprints

@@ -1,18 +1,14 @@
 using UnityEngine;
-using ElvaRen.FFWD;
-using ElvaRen.Tentacles2Touch.Data;
 using ElvaRen.Tentacles2Touch;
-using ElvaRen.Floats;
-using ElvaRen.Messages.InputMessages;
-using ElvaRen.Tentacles2Touch.Utils;
+using static ElvaRen.Messages.Tentacles2Touch.InputMessages;
 using ElvaRen.Messages;
-using ElvaRen.Messages.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 using ElvaRen.Messages.CommerceMessages;
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
 using ElvaRen.Messages.Tentacles2Touch.SprintFlow;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
-using ElvaRen.Messages.Tentacles2Touch.InputMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.InputMessages;
 
 
 public class PowerHUD : MonoBehaviour 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using ElvaRen.Framework;
-using ElvaRen.Core.Attributes;
-using ElvaRen.Framework.GameFramework;
 using UnityEngine.Serialization;
 
 using System;

@@ -1,7 +1,6 @@
 using System;
 
 using UnityEngine;
-using ElvaRen.FFWD;
 
 /// <summary>
 /// Saved record pairing a project's id with its name.

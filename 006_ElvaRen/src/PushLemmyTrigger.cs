@@ -1,8 +1,8 @@
 using UnityEngine;
 
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 
 [RequireComponent( typeof( Collider ) )]
 public class PushLemmyTrigger : MonoBehaviour

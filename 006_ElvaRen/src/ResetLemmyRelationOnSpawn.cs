@@ -2,8 +2,8 @@ using UnityEngine;
 
 using ElvaRen.Messages;
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 
 public class ResetLemmyRelationOnSpawn : MonoBehaviour
 {

@@ -2,7 +2,7 @@ using System;
 using ElvaRen.Framework;
 using UnityEngine;
 using UnityEngine.Serialization;
-using ElvaRen.Messages.Tentacles2Touch.InputMessages;
+using static ElvaRen.Messages.Tentacles2Touch.InputMessages;
 
  /// <summary>
  /// Fills a reward card with its texts, a rarity badge and the one sub-widget that matches the

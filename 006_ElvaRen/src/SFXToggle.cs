@@ -1,5 +1,5 @@
 using ElvaRen.Framework;
-using ElvaRen.Messages.Fabric.VolumeMessages;
+using static ElvaRen.Messages.Fabric.VolumeMessages;
 using UnityEngine;
 
 [RequireComponent(typeof(UIToggle))]

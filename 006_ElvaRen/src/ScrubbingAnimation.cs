@@ -1,4 +1,5 @@
 using UnityEngine;
+using Serialization = UnityEngine.Serialization;
 
 public class ScrubbingAnimation : MonoBehaviour {
 	

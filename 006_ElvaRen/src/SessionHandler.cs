@@ -8,15 +8,14 @@ using Lift.Infrastructure;
 
 using JsonFx.Json;
 
-using ElvaRen.CommerceExtensions;
 using ElvaRen.Framework;
 using ElvaRen.LevelSections;
 using ElvaRen.Messages.CommerceMessages;
 using ElvaRen.Messages.Tentacles2Touch;
-using ElvaRen.Messages.Tentacles2Touch.Analytics;
-using ElvaRen.Messages.Tentacles2Touch.IdentityMessages;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.Analytics;
+using static ElvaRen.Messages.Tentacles2Touch.IdentityMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 using ElvaRen.Messages.Tentacles2Touch.SessionMessages;
 using ElvaRen.Messages.Tentacles2Touch.SocialMessages;
 using ElvaRen.Messages.Tentacles2Touch.SprintFlow;
@@ -318,7 +317,7 @@ public class SessionHandler : MonoSingleton<SessionHandler>
 		Save(message.LocalOnly);
 	}
 	
-	public void Save(bool offlineSaveOnly)
+	public void Save(bool offlineSaveOnly = false)
 	{
 		// BeforeSave is sent first so listeners can write their state; the actual save runs in the
 		// completion callback.
@@ -346,7 +345,7 @@ public class SessionHandler : MonoSingleton<SessionHandler>
             {
                 // Only the global board may raise the local campaign highscore; a lower server
                 // score never lowers it.
-                if (message.Leaderboard == ScoreBoardType.GLOBAL)
+                if (message.Leaderboard == GameMode.Campaign)
                 {
                     if (SaveGame.Highscore < row.Score)
                     {

@@ -1,5 +1,5 @@
 using System;
-using ElvaRen.Messages.Tentacles2Touch.CameraMessages;
+using static ElvaRen.Messages.Tentacles2Touch.CameraMessages;
 using System.Collections.Generic;
 using ElvaRen.Framework;
 using UnityEngine;

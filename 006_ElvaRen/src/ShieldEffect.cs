@@ -1,5 +1,4 @@
 using ElvaRen.Framework;
-using ElvaRen.Framework.Audio;
 using ElvaRen.Framework.Localization;
 using ElvaRen.Tentacles2Touch;
 using System;

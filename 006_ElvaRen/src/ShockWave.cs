@@ -4,6 +4,10 @@ using System.Linq;
 
 public class WaveChild
 {
+	public WaveChild()
+	{
+	}
+
 	// The the time the wave was activated / hit a given segment of the seaweed
 	float currentTime = float.MaxValue;
 	// the total time the wave hits a given segment of the seaweed

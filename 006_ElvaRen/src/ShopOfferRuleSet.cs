@@ -109,6 +109,14 @@ public class ShopOfferRuleSet : ScriptableObject, IUnitySerializable
 [System.Serializable]
 public class OfferRuleWithChance: IUnitySerializable
 {
+	public OfferRuleWithChance()
+	{
+	}
+
+	protected internal OfferRuleWithChance(System.UIntPtr dummy)
+	{
+	}
+
     /// <summary>
     /// The inspector limits the chance to 0 to 1; values set through InvokeChance or loaded data
     /// are not clamped.

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using ElvaRen.Tentacles2Touch.Scripting;
 
 /// <summary>
 /// Level card. The children "Name", "Info" and "Button_Play" are found by name on first use and

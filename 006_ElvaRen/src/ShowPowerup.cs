@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.Serialization;
 using ElvaRen.Tentacles2Touch;
-using ElvaRen.Tentacles2Touch.Scripting;
 
 /// <summary>
 /// Power-up card for the item named by consumableId. Labels left unassigned are skipped.

@@ -20,7 +20,7 @@ public sealed class SkinnedMeshBaker: MonoBehaviour, IUnitySerializable{
 	{
 		// These lists are readonly fields, so they are emptied in place rather than reassigned.
 		bakedObjects.Clear();
-		skinnedMeshRenderers.Clear();
+		this.skinnedMeshRenderers.Clear();
 		
 		SkinnedMeshRenderer[] skinnedMeshRenderers = (SkinnedMeshRenderer[])FindObjectsOfType(typeof(SkinnedMeshRenderer));
 

@@ -1,4 +1,4 @@
-using ElvaRen.Messages.Tentacles2Touch.CameraMessages;
+using static ElvaRen.Messages.Tentacles2Touch.CameraMessages;
 using ElvaRen.Framework;
 using System.Collections.Generic;
 using UnityEngine;

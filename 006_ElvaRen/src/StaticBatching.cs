@@ -293,13 +293,13 @@ public class StaticBatching
 							for(int j = 0 ; j < props.Length ; j++)
 							{
 								if(props[j] == "NORMAL")
-									builder.buildData &= ~(MeshBuilder.BuildData.Normals);
+									builder.buildData &= ~(MeshBuilder.BuildData.Normal);
 
 								if(props[j] == "TANGENT")
-									builder.buildData &= ~(MeshBuilder.BuildData.Tangents);
+									builder.buildData &= ~(MeshBuilder.BuildData.Tangent);
 
 								if(props[j] == "COLOR")
-									builder.buildData &= ~(MeshBuilder.BuildData.Colors);
+									builder.buildData &= ~(MeshBuilder.BuildData.Color);
 
 								if(props[j] == "UV")
 									builder.buildData &= ~(MeshBuilder.BuildData.UV);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
 using ElvaRen.Tentacles2Touch;
 
 public class TankBoss : FSMMecanim

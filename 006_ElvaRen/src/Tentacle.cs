@@ -103,7 +103,7 @@ public class Tentacle : MonoBehaviour, IUnitySerializable
             t = 1;
         }
 
-        var controlPts = controlledSpline.pts;
+        var controlPts = controlledSpline.Points;
         // The guide point sits one rootNormal behind the root, so the curve leaves the root along
         // rootNormal.
         controlPts[0] = root - rootNormal; 
@@ -124,7 +124,7 @@ public class Tentacle : MonoBehaviour, IUnitySerializable
     
     private void LerpControlledSplineVal(int index, Vector3 newPos, float fraction)
     {
-        controlledSpline.pts[index] = Vector3.Lerp(controlledSpline.pts[index], newPos, fraction);
+        controlledSpline.Points[index] = Vector3.Lerp(controlledSpline.Points[index], newPos, fraction);
     }
 
     public void SetStraightSlightBend(Vector3 root, Vector3 tip, Vector3 rootNormal, Vector3 tipNormal, float speed)
@@ -137,7 +137,7 @@ public class Tentacle : MonoBehaviour, IUnitySerializable
         // Bend strength grows with distance: a step length of 10 gives 0.7 + 0.85 = 1.55.
         float strengthBoost = 0.7f + center.magnitude * 0.085f;
 
-        var controlPts = controlledSpline.pts;
+        var controlPts = controlledSpline.Points;
         controlPts[0] = root - rootNormal * 1.2f;
         controlPts[1] = root;
         controlPts[2] = root + rootNormal * 1.5f + center;
@@ -158,7 +158,7 @@ public class Tentacle : MonoBehaviour, IUnitySerializable
 
         float strengthBoost = 0.7f + center.magnitude * 0.085f;
 
-        var controlPts = controlledSpline.pts;
+        var controlPts = controlledSpline.Points;
         controlPts[0] = root - rootNormal * 1.2f;
         controlPts[1] = root;
         controlPts[2] = root + rootNormal * 1.5f + center;
@@ -179,7 +179,7 @@ public class Tentacle : MonoBehaviour, IUnitySerializable
         // the guide points sit one step beyond each end, so the curve stays straight.
         Vector3 center = (tip - root) / 5;
 
-        var controlPts = controlledSpline.pts;
+        var controlPts = controlledSpline.Points;
         controlPts[0] = root-center; 
         controlPts[1] = root;        
         controlPts[2] = Vector3.Lerp(controlPts[2], root + center, t);
@@ -212,9 +212,9 @@ public class Tentacle : MonoBehaviour, IUnitySerializable
 
         // Copies values only: Vector3 is a struct, so the two splines keep separate control
         // points.
-        for (int i = 0; i < controlledSpline.pts.Length; i++)
+        for (int i = 0; i < controlledSpline.Points.Length; i++)
         {
-            controlledSpline.pts[i] = oldTentacle.controlledSpline.pts[i]; 
+            controlledSpline.Points[i] = oldTentacle.controlledSpline.Points[i]; 
         }
     }
 

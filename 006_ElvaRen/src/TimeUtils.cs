@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.Analytics;
+using static ElvaRen.Messages.Tentacles2Touch.Analytics;
 using System.Collections;
 using UnityEngine;
 
@@ -337,7 +337,7 @@ public class TimeUtils : MonoSingleton<TimeUtils>
 
         // If game wasn't already paused, send pause game stat (mental note: analytics)
         if (Instance.timeStoppers.Count == 1)
-            MessageSystem.Send(new PauseGame());
+            MessageSystem.Send(new ElvaRen.Messages.Tentacles2Touch.Analytics.PauseGame());
     }
 
     public static void RemoveStopTime(string name)

@@ -1,7 +1,8 @@
 using UnityEngine;
+using UnityEngine.Serialization;
 
 [System.Serializable]
-public class UIBlingData
+public class UIBlingData : IUnitySerializable
 {
 	public UIBlingPosition.BlingPositionID startPositionID;
 	public UIBlingPosition.BlingPositionID endPositionID;
@@ -55,5 +56,34 @@ public class UIBlingData
 		}
 
 		return newBling;
+	}
+
+	/// <summary>
+	/// Writes the fields in declaration order; Unity_Deserialize reads them back in the same order.
+	/// </summary>
+	public virtual void Unity_Serialize()
+	{
+		SerializedStateWriter.Instance.WriteInt32((int)startPositionID);
+		SerializedStateWriter.Instance.WriteInt32((int)endPositionID);
+		SerializedStateWriter.Instance.WriteSingle(duration);
+		SerializedStateWriter.Instance.WriteSingle(effectLayerZDepth);
+		SerializedStateWriter.Instance.WriteUnityEngineObject(blingPrefab);
+	}
+
+	public virtual void Unity_Deserialize()
+	{
+		startPositionID = (UIBlingPosition.BlingPositionID)SerializedStateReader.Instance.ReadInt32();
+		endPositionID = (UIBlingPosition.BlingPositionID)SerializedStateReader.Instance.ReadInt32();
+		duration = SerializedStateReader.Instance.ReadSingle();
+		effectLayerZDepth = SerializedStateReader.Instance.ReadSingle();
+		blingPrefab = SerializedStateReader.Instance.ReadUnityEngineObject() as UIBling;
+	}
+
+	public virtual void Unity_RemapPPtrs()
+	{
+		if ((object)blingPrefab != null)
+		{
+			blingPrefab = PPtrRemapper.Instance.GetNewInstanceToReplaceOldInstance(blingPrefab) as UIBling;
+		}
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.Serialization;
-using System.Runtime.InteropServices.WindowsRuntime;
 using WinRTBridge;
 using ElvaRen.Tentacles2Touch;
 

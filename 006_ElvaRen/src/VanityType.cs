@@ -4,6 +4,8 @@ using ElvaRen.Tentacles2Touch;
 [ElvaRen.Framework.Category("Vanity")]
 public abstract class VanityEffect : ScriptableObject, IUnitySerializable
 {
+    public VanityEffect() { }
+    protected internal VanityEffect(System.UIntPtr dummy) : base(dummy) { }
     public abstract VanityType VanityType { get; }
     public abstract void ApplyEffect(LemmyVanityItemsHandler handler);
     public virtual void Free() { }

@@ -14,6 +14,10 @@ class XBoxLiveLogin : IXboxLive
     private string _securityToken;
     private UserProfile _userProfile;
     
+    public XBoxLiveLogin()
+    {
+    }
+
     public XBoxLiveLogin(Person me)
     {
         if (me.Network == SocialAccount.XBoxLive)

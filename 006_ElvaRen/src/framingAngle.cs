@@ -2,6 +2,14 @@ using UnityEngine;
 
 public sealed class framingAngle
 {
+	public framingAngle()
+	{
+	}
+
+	internal framingAngle(System.UIntPtr dummy)
+	{
+	}
+
 	/// <summary>
 	/// ALL returns (1,1,1), which is not a unit vector. Any value not listed returns down.
 	/// </summary>

@@ -189,7 +189,7 @@ namespace JsonFx.Json
 			}
 		}
 
-		/// <summary>Honours JsonIgnore.</summary>
+		/// <summary>Honours JsonIgnore; a property is read into through whatever setter it has, public or not, as JsonFx does.</summary>
 		private sealed class IgnoreResolver : DefaultContractResolver
 		{
 			protected override JsonProperty CreateProperty(MemberInfo member, NJ.MemberSerialization memberSerialization)
@@ -197,6 +197,8 @@ namespace JsonFx.Json
 				JsonProperty property = base.CreateProperty(member, memberSerialization);
 				if (member.IsDefined(typeof(JsonIgnoreAttribute), true))
 					property.Ignored = true;
+				if (member is PropertyInfo info && info.SetMethod != null)
+					property.Writable = true;
 				return property;
 			}
 		}

@@ -10,6 +10,10 @@ namespace Lift
     /// </summary>
     public class AssetBundleProxy : MonoBehaviour
     {
+        protected internal AssetBundleProxy(System.UIntPtr dummy) : base(dummy)
+        {
+        }
+
 
 
         /// <summary>

@@ -5,6 +5,10 @@ namespace Lift
 {
 	public class GameObjectPool : ManualSingleton<GameObjectPool>
 	{
+		protected internal GameObjectPool(System.UIntPtr dummy) : base(dummy)
+		{
+		}
+
 		/// <summary>
 		/// One entry per template, keyed by the template's GetInstanceID, so two scene copies of
 		/// the same prefab get separate pools.

@@ -12,6 +12,8 @@ namespace Lift
 	/// </summary>
 	public class KeyValueStorage
 	{
+		public KeyValueStorage() { }
+		protected internal KeyValueStorage(System.UIntPtr dummy) { }
 		/// <summary>
 		/// Dictionary of resource config items keyed by strings.  The value part can be any type: bool,
 		/// number, string, array (dictionary), or { dictionary }.

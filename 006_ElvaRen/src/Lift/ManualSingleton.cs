@@ -8,6 +8,14 @@ namespace Lift
     [AddComponentMenu("")]
 	public class ManualSingleton<T> : MonoBehaviour where T : MonoBehaviour
 	{
+		public ManualSingleton()
+		{
+		}
+
+		protected internal ManualSingleton(System.UIntPtr dummy) : base(dummy)
+		{
+		}
+
 		public bool DestroyOnSceneChange;
 		
 		/// <summary>

@@ -20,6 +20,7 @@ namespace Lift
     /// </summary>
     public class SaveLoadCrypto
     {
+        protected internal SaveLoadCrypto(System.UIntPtr dummy) { }
         private readonly byte[] key_ = {0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 
                                         0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00};
         private readonly byte[] vector_ = {0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
@@ -98,7 +99,9 @@ namespace Lift
 
                 using (CryptoStream cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read))
                 {
-                    cryptoStream.Read(unencryptedData, 0, outsize);
+                    // Read may stop short of outsize on this runtime (it holds back the last block), so it reads on
+                    // until outsize bytes or the end.
+                    cryptoStream.ReadAtLeast(unencryptedData, outsize, false);
                     return unencryptedData;
                 }
             }

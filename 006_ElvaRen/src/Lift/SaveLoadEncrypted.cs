@@ -11,6 +11,7 @@ namespace Lift
     /// </summary>
     public class SaveLoadEncrypted : ISaveLoad
     {
+        protected internal SaveLoadEncrypted(System.UIntPtr dummy) { }
         /// <summary>
         /// The path is cached once for all instances, on first construction.
         /// </summary>
@@ -40,7 +41,8 @@ namespace Lift
                 path += '/';
             }
 
-            int saltWithEnvHashCode = InfrastructureManager.Instance.VersionData.BaseUrl.GetHashCode();
+            // string.GetHashCode differs from run to run on this runtime; the archive's djb2 hash is stable.
+            int saltWithEnvHashCode = (int)SaveLoadEncryptedArchive.Hash(System.Text.Encoding.UTF8.GetBytes(InfrastructureManager.Instance.VersionData.BaseUrl));
             path += saltWithEnvHashCode.ToString();
 
             path += fileName;

@@ -6,6 +6,7 @@ namespace Lift
 {
 	public class SaveLoadEncryptedArchive
 	{
+		protected internal SaveLoadEncryptedArchive(System.UIntPtr dummy) { }
 		private readonly SaveLoadCrypto Crypto;
 
 		// header layout
@@ -34,7 +35,7 @@ namespace Lift
 		/// This computes hash = hash * 33 + b, with overflow wrapping modulo 2^32. Empty data gives
 		/// 5381, and the single byte 1 gives 5381 * 33 + 1 = 177574.
 		/// </summary>
-		private static UInt32 Hash(byte[] data)
+		internal static UInt32 Hash(byte[] data)
 		{
 			// Simple hash based on djb2
 			UInt32 hash = 5381;

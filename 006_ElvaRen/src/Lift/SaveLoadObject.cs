@@ -10,6 +10,7 @@ namespace Lift
     /// </summary>
     public class SaveLoadObject : SaveLoadEncrypted
     {
+        protected internal SaveLoadObject(System.UIntPtr dummy) : base(dummy) { }
         /// <summary>
         /// Constructor.
         /// </summary>

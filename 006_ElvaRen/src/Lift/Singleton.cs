@@ -6,6 +6,14 @@ namespace Lift {
 	// A copy of the Unity component Singleton
     [AddComponentMenu("")]
         public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
+            public Singleton()
+            {
+            }
+
+            protected internal Singleton(System.UIntPtr dummy) : base(dummy)
+            {
+            }
+
             /// <summary>
             /// This is one static per closed generic type, so each T has its own instance.
             /// </summary>

@@ -9,6 +9,8 @@ namespace Lift {
     // SplineFunction(0) and SplineFunction(1).
     //
     public class StripGenerator {
+        public StripGenerator() { }
+        protected internal StripGenerator(System.UIntPtr dummy) { }
 
         // Delegate functions - functions used to return points on a spline at various percensages
         // along the spline {0-1}

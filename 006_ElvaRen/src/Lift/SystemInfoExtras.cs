@@ -2,6 +2,8 @@ using UnityEngine;
 
 namespace Lift {
     public class SystemInfoExtras {
+        public SystemInfoExtras() { }
+        protected internal SystemInfoExtras(System.UIntPtr dummy) { }
 
         public enum HandHeldType {
             NotHandHeld = 0,

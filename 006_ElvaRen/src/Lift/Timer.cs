@@ -4,6 +4,7 @@ namespace Lift {
     // Basic timer class which allows specific named event timers based around current
     // Time.time
     public class Timer {
+        protected internal Timer(System.UIntPtr dummy) { }
         private float StartTime;
         private float Duration;
 

@@ -121,7 +121,7 @@ namespace UnityEngine.Serialization
         public void WriteBoolean(bool value) { Write(value); }
         public void WriteString(string value) { Write(value); }
         public void WriteUnityEngineObject(object value) { Write(value); }
-        public void WriteAnimationCurve(AnimationCurve value) { Write(value); }
+        public void WriteAnimationCurve(object value) { Write((AnimationCurve)value); }
         public void Align() { }
     }
 
@@ -145,7 +145,7 @@ namespace UnityEngine.Serialization
         public bool ReadBoolean() { return (bool)Read(); }
         public string ReadString() { return (string)Read(); }
         public object ReadUnityEngineObject() { return Read(); }
-        public AnimationCurve ReadAnimationCurve() { return (AnimationCurve)Read(); }
+        public object ReadAnimationCurve() { return (AnimationCurve)Read(); }
         public void Align() { }
     }
 

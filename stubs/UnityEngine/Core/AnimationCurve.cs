@@ -1,5 +1,5 @@
 // Stand-in for the Unity 4 engine: AnimationCurve evaluated from its keys (cubic Hermite between keys, with
-// the wrap modes before and after them), Keyframe and Gradient.
+// the wrap modes before and after them) and Keyframe.
 using System;
 using System.Collections.Generic;
 
@@ -116,60 +116,6 @@ namespace UnityEngine
         public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
-        }
-    }
-
-    public struct GradientColorKey
-    {
-        public Color color;
-        public float time;
-
-        public GradientColorKey(Color col, float time) { color = col; this.time = time; }
-    }
-
-    public struct GradientAlphaKey
-    {
-        public float alpha;
-        public float time;
-
-        public GradientAlphaKey(float alpha, float time) { this.alpha = alpha; this.time = time; }
-    }
-
-    [Serializable]
-    public sealed class Gradient
-    {
-        GradientColorKey[] m_ColorKeys = { new GradientColorKey(Color.white, 0f), new GradientColorKey(Color.white, 1f) };
-        GradientAlphaKey[] m_AlphaKeys = { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
-
-        public GradientColorKey[] colorKeys { get { return m_ColorKeys; } set { m_ColorKeys = value; } }
-        public GradientAlphaKey[] alphaKeys { get { return m_AlphaKeys; } set { m_AlphaKeys = value; } }
-
-        public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
-        {
-            m_ColorKeys = colorKeys;
-            m_AlphaKeys = alphaKeys;
-        }
-
-        public Color Evaluate(float time)
-        {
-            Color c = Blend(m_ColorKeys, time, k => k.time, k => k.color, (a, b, t) => Color.Lerp(a, b, t), Color.white);
-            c.a = Blend(m_AlphaKeys, time, k => k.time, k => k.alpha, (a, b, t) => Mathf.Lerp(a, b, t), 1f);
-            return c;
-        }
-
-        static V Blend<K, V>(K[] keys, float time, Func<K, float> timeOf, Func<K, V> valueOf, Func<V, V, float, V> lerp, V fallback)
-        {
-            if (keys == null || keys.Length == 0) return fallback;
-            K[] sorted = (K[])keys.Clone();
-            Array.Sort(sorted, (a, b) => timeOf(a).CompareTo(timeOf(b)));
-            if (time <= timeOf(sorted[0])) return valueOf(sorted[0]);
-            for (int i = 1; i < sorted.Length; i++)
-                if (time <= timeOf(sorted[i]))
-                {
-                    float span = timeOf(sorted[i]) - timeOf(sorted[i - 1]);
-                    return lerp(valueOf(sorted[i - 1]), valueOf(sorted[i]), span <= 0f ? 1f : (time - timeOf(sorted[i - 1])) / span);
-                }
-            return valueOf(sorted[sorted.Length - 1]);
         }
     }
 }

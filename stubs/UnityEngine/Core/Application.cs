@@ -17,16 +17,13 @@ namespace UnityEngine
         public static float deltaTime { get { return s_InFixedStep ? fixedDeltaTime : s_DeltaTime; } }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static float fixedTime { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float maximumDeltaTime { get { return s_MaximumDeltaTime; } set { s_MaximumDeltaTime = value; } }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
-        public static int renderedFrameCount { get { return frameCount; } }
         public static float realtimeSinceStartup { get; private set; }
         public static float timeSinceLevelLoad { get { return time - s_LevelLoadTime; } }
-        public static int captureFramerate { get; set; }
 
         internal static void BeginFrame(float realDeltaTime)
         {
@@ -63,7 +60,6 @@ namespace UnityEngine
     {
         public static bool isDebugBuild { get { return true; } }
 
-        public static bool developerConsoleVisible { get; set; }
 
         public static void Log(object message) { Write(LogType.Log, message, null); }
 
@@ -99,7 +95,6 @@ namespace UnityEngine
 
         public static void Break() { }
 
-        public static void ClearDeveloperConsole() { }
 
         static void Write(LogType type, object message, string stackTrace)
         {
@@ -131,11 +126,7 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return RuntimePlatform.WP8Player; } }
         public static bool isPlaying { get { return true; } }
         public static bool isEditor { get { return false; } }
-        public static bool isWebPlayer { get { return false; } }
-        public static bool isMobilePlatform { get { return true; } }
         public static bool isLoadingLevel { get { return PlayerLoop.LevelPending; } }
-        public static bool runInBackground { get; set; }
-        public static int targetFrameRate { get; set; } = -1;
         public static string unityVersion { get { return "4.6.0f3"; } }
         public static string version { get { return "1.0"; } }
         public static string productName { get { return "Game"; } }
@@ -143,35 +134,21 @@ namespace UnityEngine
         public static int loadedLevel { get; private set; }
         public static string loadedLevelName { get; private set; } = "";
         public static int levelCount { get { return 1; } }
-        public static bool genuine { get { return true; } }
-        public static bool genuineCheckAvailable { get { return false; } }
         public static ThreadPriority backgroundLoadingPriority { get; set; }
 
-        /// <summary>The app's own writable folder: $UNITY_PERSISTENT_DATA_PATH, else a folder under the user's
-        /// local application data.</summary>
+        /// <summary>On the phone, the app's local folder: the same folder the phone stand-in uses
+        /// ($PHONE_APP_DATA, else ./appdata).</summary>
         public static string persistentDataPath
         {
             get
             {
                 if (s_PersistentDataPath == null)
                 {
-                    string path = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-                    if (string.IsNullOrEmpty(path))
-                        path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "UnityPlayer");
-                    Directory.CreateDirectory(path);
-                    s_PersistentDataPath = path;
+                    string path = Environment.GetEnvironmentVariable("PHONE_APP_DATA");
+                    if (string.IsNullOrEmpty(path)) path = Path.Combine(Directory.GetCurrentDirectory(), "appdata");
+                    s_PersistentDataPath = Directory.CreateDirectory(path).FullName;
                 }
                 return s_PersistentDataPath;
-            }
-        }
-
-        public static string temporaryCachePath
-        {
-            get
-            {
-                string path = Path.Combine(Path.GetTempPath(), "UnityPlayerCache");
-                Directory.CreateDirectory(path);
-                return path;
             }
         }
 
@@ -181,7 +158,9 @@ namespace UnityEngine
 
         public static void Quit() { PlayerLoop.QuitRequested = true; }
 
-        public static void CancelQuit() { PlayerLoop.QuitRequested = false; }
+
+        /// <summary>Nothing is rendered, so there is no picture to save.</summary>
+        public static void CaptureScreenshot(string filename) { Console.Out.WriteLine("Application.CaptureScreenshot: nothing is rendered, no " + filename); }
 
         public static void OpenURL(string url) { Console.Out.WriteLine("Application.OpenURL: " + url); }
 
@@ -194,7 +173,6 @@ namespace UnityEngine
             }
         }
 
-        public static void RegisterLogCallbackThreaded(LogCallback handler) { RegisterLogCallback(handler); }
 
         internal static void RaiseLog(string condition, string stackTrace, LogType type)
         {
@@ -203,7 +181,7 @@ namespace UnityEngine
             foreach (LogCallback handler in handlers) handler(condition, stackTrace, type);
         }
 
-        public static void LoadLevel(int index) { PlayerLoop.LoadLevel("Level" + index, index); }
+        public static void LoadLevel(int index) { PlayerLoop.LoadLevel("", index); }
 
         public static void LoadLevel(string name) { PlayerLoop.LoadLevel(name, loadedLevel); }
 
@@ -239,9 +217,7 @@ namespace UnityEngine
             }
         }
 
-        public static bool CanStreamedLevelBeLoaded(string levelName) { return true; }
 
-        public static bool CanStreamedLevelBeLoaded(int levelIndex) { return true; }
     }
 
     public sealed class PlayerPrefs
@@ -381,7 +357,6 @@ namespace UnityEngine
 
         public static Object[] FindObjectsOfTypeAll(Type type) { return Object.FindObjectsOfType(type); }
 
-        public static void UnloadAsset(Object assetToUnload) { }
 
         public static AsyncOperation UnloadUnusedAssets() { return Application.Done(); }
     }

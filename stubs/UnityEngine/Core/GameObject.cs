@@ -73,12 +73,6 @@ namespace UnityEngine
             if (was != now) PlayerLoop.ActivationChanged(this, now);
         }
 
-        public void SetActiveRecursively(bool state)
-        {
-            foreach (Transform child in transform.m_Children.ToArray()) child.m_GameObject.SetActiveRecursively(state);
-            SetActive(state);
-        }
-
         // ---- components ----
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }

@@ -121,7 +121,6 @@ namespace UnityEngine
             return result;
         }
 
-        public static Object[] FindSceneObjectsOfType(Type type) { return FindObjectsOfType(type); }
     }
 
     internal struct Pose

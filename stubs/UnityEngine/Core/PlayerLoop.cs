@@ -22,6 +22,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
         static string s_PendingLevel;
         static int s_PendingLevelIndex;
+        static bool s_QuitSent;
 
         class PendingInvoke
         {
@@ -31,7 +32,8 @@ namespace UnityEngine
             public float repeat;
         }
 
-        /// <summary>Set by Application.Quit; the host reads it to stop running frames.</summary>
+        /// <summary>Set by Application.Quit; the frame that sees it sends OnApplicationQuit, and the host stops
+        /// running frames.</summary>
         public static bool QuitRequested { get; internal set; }
 
         /// <summary>The frame length used by Step() when none is given.</summary>
@@ -54,17 +56,22 @@ namespace UnityEngine
                 while (Time.fixedTime + Time.fixedDeltaTime <= Time.time)
                 {
                     Time.BeginFixedStep();
-                    foreach (MonoBehaviour mb in Running()) if (mb.m_Started) Messages.Call(mb, "FixedUpdate");
+                    foreach (MonoBehaviour mb in Running()) if (mb.m_Running && mb.m_Started) Messages.Call(mb, "FixedUpdate");
                     RunCoroutines(Coroutine.Wait.FixedUpdate);
                     Time.EndFixedStep();
                 }
-                foreach (MonoBehaviour mb in Running()) if (mb.m_Started) Messages.Call(mb, "Update");
+                foreach (MonoBehaviour mb in Running()) if (mb.m_Running && mb.m_Started) Messages.Call(mb, "Update");
                 RunInvokes();
                 RunCoroutines(Coroutine.Wait.Update);
-                foreach (MonoBehaviour mb in Running()) if (mb.m_Started) Messages.Call(mb, "LateUpdate");
+                foreach (MonoBehaviour mb in Running()) if (mb.m_Running && mb.m_Started) Messages.Call(mb, "LateUpdate");
                 RunCoroutines(Coroutine.Wait.EndOfFrame);
                 RunDestroys();
                 RunLevelLoad();
+                if (QuitRequested && !s_QuitSent)
+                {
+                    s_QuitSent = true;
+                    foreach (MonoBehaviour mb in s_Behaviours.ToArray()) if (mb.m_GameObject.activeInHierarchy) Messages.Call(mb, "OnApplicationQuit");
+                }
             }
         }
 

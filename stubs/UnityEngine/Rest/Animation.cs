@@ -1,8 +1,7 @@
 // Stand-in for the Unity 4 engine's animation: the legacy Animation component with its clips and states, and the
 // Mecanim Animator with its parameters. Nothing is posed. Play records the state; a playing state's time runs on with
 // the stand-in's Time (read when asked), so a clip that doesn't loop stops once its length has passed. Clip events are
-// kept but not sent.
-using System.Collections;
+// not sent.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -20,20 +19,10 @@ namespace UnityEngine
 
     public class AnimationClip : Object
     {
-        private readonly List<AnimationEvent> _events = new List<AnimationEvent>();
-
-        public float length { get; set; }
+        public float length { get; internal set; }
         public float frameRate { get; set; } = 60f;
-        public WrapMode wrapMode { get; set; }
-        public Bounds localBounds { get; set; }
 
-        public AnimationEvent[] events
-        {
-            get { return _events.ToArray(); }
-            set { _events.Clear(); if (value != null) _events.AddRange(value); }
-        }
-
-        public void AddEvent(AnimationEvent evt) { _events.Add(evt); }
+        public void AddEvent(AnimationEvent evt) { }
     }
 
     // A reference to something the engine tracks (an animation state): it tests true while it exists.
@@ -49,27 +38,25 @@ namespace UnityEngine
 
         internal AnimationState(AnimationClip clip, string name)
         {
-            this.clip = clip;
-            this.name = name;
+            Clip = clip;
+            Name = name;
         }
 
-        public AnimationClip clip { get; private set; }
-        public string name { get; set; }
+        internal AnimationClip Clip { get; private set; }
+        internal string Name { get; private set; }
         public float speed { get; set; } = 1f;
         public float weight { get; set; }
-        public int layer { get; set; }
         public WrapMode wrapMode { get; set; }
-        public float length { get { return clip != null ? clip.length : 0f; } }
+        public float length { get { return Clip != null ? Clip.length : 0f; } }
 
         // Brings the time up to the stand-in's clock; a clip played once stops (and rewinds) at its end.
-        internal void Sync()
+        private void Sync()
         {
             float now = Time.time;
             if (_enabled)
             {
                 _time += (now - _stamp) * speed;
-                WrapMode mode = wrapMode == WrapMode.Default && clip != null ? clip.wrapMode : wrapMode;
-                bool once = mode == WrapMode.Default || mode == WrapMode.Once;
+                bool once = wrapMode == WrapMode.Default || wrapMode == WrapMode.Once;
                 if (once && (speed >= 0f ? _time >= length : _time <= 0f))
                 {
                     _enabled = false;
@@ -98,48 +85,36 @@ namespace UnityEngine
         }
     }
 
-    public class Animation : Behaviour, IEnumerable
+    public class Animation : Behaviour
     {
         private readonly List<AnimationState> _states = new List<AnimationState>();
         private readonly List<AnimationState> _queue = new List<AnimationState>();
 
         public AnimationClip clip { get; set; }
         public bool playAutomatically { get; set; } = true;
-        public WrapMode wrapMode { get; set; }
-        public bool animatePhysics { get; set; }
 
         public AnimationState this[string name]
         {
             get
             {
-                foreach (AnimationState s in _states) if (s.name == name) return s;
+                foreach (AnimationState s in _states) if (s.Name == name) return s;
                 return null;
             }
         }
 
-        public IEnumerator GetEnumerator() { return new List<AnimationState>(_states).GetEnumerator(); }
-
-        public int GetClipCount() { return _states.Count; }
-
         public void AddClip(AnimationClip clip, string newName)
         {
-            RemoveClip(newName);
-            _states.Add(new AnimationState(clip, newName) { wrapMode = wrapMode });
+            _states.RemoveAll(s => s.Name == newName);
+            _states.Add(new AnimationState(clip, newName));
         }
-
-        public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame) { AddClip(clip, newName); }
-
-        public void RemoveClip(string clipName) { _states.RemoveAll(s => s.name == clipName); }
-
-        public void RemoveClip(AnimationClip clip) { _states.RemoveAll(s => s.clip == clip); }
 
         public AnimationClip GetClip(string name)
         {
             AnimationState s = this[name];
-            return s != null ? s.clip : null;
+            return s != null ? s.Clip : null;
         }
 
-        // Starts queued states once nothing else plays.
+        // Starts the queued states, one after another, once nothing else plays.
         private void RunQueue()
         {
             if (_queue.Count == 0) return;
@@ -159,13 +134,6 @@ namespace UnityEngine
             }
         }
 
-        public bool IsPlaying(string name)
-        {
-            RunQueue();
-            AnimationState s = this[name];
-            return s != null && s.enabled;
-        }
-
         private static void Start(AnimationState s)
         {
             if (!s.enabled) s.time = 0f;
@@ -173,13 +141,10 @@ namespace UnityEngine
             s.weight = 1f;
         }
 
-        public bool Play() { return Play(PlayMode.StopSameLayer); }
+        public bool Play() { return clip != null && Play(clip.name); }
 
-        public bool Play(PlayMode mode) { return clip != null && Play(clip.name, mode); }
-
-        public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
-
-        public bool Play(string animation, PlayMode mode)
+        // Stops the other states and plays this one (from its start unless it already plays).
+        public bool Play(string animation)
         {
             AnimationState state = this[animation];
             if (state == null)
@@ -188,29 +153,20 @@ namespace UnityEngine
                 return false;
             }
             _queue.Clear();
-            foreach (AnimationState s in _states)
-                if (s != state && (mode == PlayMode.StopAll || s.layer == state.layer)) s.enabled = false;
+            foreach (AnimationState s in _states) if (s != state) s.enabled = false;
             Start(state);
             return true;
         }
 
-        public void CrossFade(string animation) { Play(animation); }
-        public void CrossFade(string animation, float fadeLength) { Play(animation); }
-        public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
+        // No blending: a cross-fade plays at once.
+        public void CrossFade(string animation, float fadeLength = 0.3f) { Play(animation); }
 
-        public AnimationState CrossFadeQueued(string animation) { return PlayQueued(animation, QueueMode.CompleteOthers); }
-        public AnimationState CrossFadeQueued(string animation, float fadeLength) { return PlayQueued(animation, QueueMode.CompleteOthers); }
-        public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { return PlayQueued(animation, queue); }
-        public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue, PlayMode mode) { return PlayQueued(animation, queue); }
-
-        public AnimationState PlayQueued(string animation) { return PlayQueued(animation, QueueMode.CompleteOthers); }
-
-        public AnimationState PlayQueued(string animation, QueueMode queue)
+        public AnimationState CrossFadeQueued(string animation, float fadeLength = 0.3f, QueueMode queue = QueueMode.CompleteOthers)
         {
             AnimationState state = this[animation];
             if (state == null) return null;
-            if (queue == QueueMode.PlayNow) Start(state);
-            else { _queue.Add(state); RunQueue(); }
+            _queue.Add(state);
+            RunQueue();
             return state;
         }
 
@@ -219,55 +175,22 @@ namespace UnityEngine
             _queue.Clear();
             foreach (AnimationState s in _states) { s.enabled = false; s.time = 0f; }
         }
-
-        public void Stop(string name)
-        {
-            AnimationState s = this[name];
-            if (s == null) return;
-            s.enabled = false;
-            s.time = 0f;
-        }
-
-        public void Rewind() { foreach (AnimationState s in _states) s.time = 0f; }
-
-        public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
-
-        public void Sample() { }
-
-        public void Blend(string animation, float targetWeight = 1f, float fadeLength = 0.3f)
-        {
-            AnimationState s = this[animation];
-            if (s == null) return;
-            s.enabled = true;
-            s.weight = targetWeight;
-        }
     }
 
     public struct AnimatorStateInfo
     {
         internal int m_Name;
         internal float m_NormalizedTime;
-        internal float m_Length;
-        internal int m_Tag;
-        internal bool m_Loop;
 
         public int nameHash { get { return m_Name; } }
         public float normalizedTime { get { return m_NormalizedTime; } }
-        public float length { get { return m_Length; } }
-        public int tagHash { get { return m_Tag; } }
-        public bool loop { get { return m_Loop; } }
-
-        public bool IsName(string name) { return Animator.StringToHash(name) == m_Name; }
-        public bool IsTag(string tag) { return Animator.StringToHash(tag) == m_Tag; }
+        public float length { get { return 0f; } }
     }
 
     public class Avatar : Object
     {
         public bool isValid { get { return true; } }
-        public bool isHuman { get { return false; } }
     }
-
-    public class RuntimeAnimatorController : Object { }
 
     public class Animator : Behaviour
     {
@@ -277,9 +200,6 @@ namespace UnityEngine
 
         // The avatar the animator was given with its model: a placeholder, as the models are not here.
         public Avatar avatar { get; set; } = new Avatar();
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
 
         // The layers the game has addressed (the base layer at least).
         public int layerCount
@@ -293,12 +213,6 @@ namespace UnityEngine
         }
 
         public string GetLayerName(int layerIndex) { return layerIndex == 0 ? "Base Layer" : "Layer " + layerIndex; }
-
-        public float GetLayerWeight(int layerIndex)
-        {
-            float w;
-            return _layerWeights.TryGetValue(layerIndex, out w) ? w : (layerIndex == 0 ? 1f : 0f);
-        }
 
         public void SetLayerWeight(int layerIndex, float weight) { _layerWeights[layerIndex] = weight; }
 
@@ -318,22 +232,9 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
         public void SetBool(int id, bool value) { _parameters[id] = value; }
-        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
-        public bool GetBool(int id) { return Get<bool>(id); }
-        public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
         public void SetFloat(int id, float value) { _parameters[id] = value; }
-        public void SetFloat(string name, float value, float dampTime, float deltaTime) { SetFloat(name, value); }
         public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
         public float GetFloat(int id) { return Get<float>(id); }
-        public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
-        public void SetInteger(int id, int value) { _parameters[id] = value; }
-        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
-        public int GetInteger(int id) { return Get<int>(id); }
-        public void SetTrigger(string name) { SetBool(name, true); }
-        public void SetTrigger(int id) { SetBool(id, true); }
-        public void ResetTrigger(string name) { SetBool(name, false); }
-
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { Play(StringToHash(stateName), layer, normalizedTime); }
 
         // Records the state as the layer's current one.
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
@@ -345,8 +246,6 @@ namespace UnityEngine
             };
         }
 
-        public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity) { Play(stateName, layer, normalizedTime); }
-
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             AnimatorStateInfo info;
@@ -356,7 +255,5 @@ namespace UnityEngine
 
         // No transitions run: there is never a next state.
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return default(AnimatorStateInfo); }
-
-        public bool IsInTransition(int layerIndex) { return false; }
     }
 }

@@ -5,8 +5,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        private float? _aspect;
-
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
@@ -55,26 +53,17 @@ namespace UnityEngine
             }
         }
 
-        public float pixelWidth { get { return pixelRect.width; } }
-        public float pixelHeight { get { return pixelRect.height; } }
-
+        // Width over height of the camera's part of the screen.
         public float aspect
         {
-            get { return _aspect ?? (pixelHeight > 0f ? pixelWidth / pixelHeight : 1f); }
-            set { _aspect = value; }
+            get { Rect r = pixelRect; return r.height > 0f ? r.width / r.height : 1f; }
         }
-
-        public void ResetAspect() { _aspect = null; }
-
-        public void Render() { }
 
         // World to camera space: the camera looks down its -z axis.
         public Matrix4x4 worldToCameraMatrix
         {
             get { return Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one).inverse; }
         }
-
-        public Matrix4x4 cameraToWorldMatrix { get { return worldToCameraMatrix.inverse; } }
 
         public Matrix4x4 projectionMatrix
         {

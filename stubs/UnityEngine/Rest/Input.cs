@@ -14,8 +14,6 @@ namespace UnityEngine
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -23,13 +21,9 @@ namespace UnityEngine
     {
         private static Touch[] _touches = new Touch[0];
 
-        public static bool multiTouchEnabled { get; set; } = true;
         public static bool simulateMouseWithTouches { get; set; } = true;
         public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static Vector3 acceleration { get { return Vector3.zero; } }
         public static DeviceOrientation deviceOrientation { get { return DeviceOrientation.Unknown; } }
-        public static bool anyKey { get { return false; } }
-        public static bool anyKeyDown { get { return false; } }
 
         public static int touchCount { get { return _touches.Length; } }
         public static Touch[] touches { get { return (Touch[])_touches.Clone(); } }
@@ -49,15 +43,11 @@ namespace UnityEngine
         public static bool GetKeyDown(string name) { return false; }
         public static bool GetKeyUp(KeyCode key) { return false; }
         public static bool GetKeyUp(string name) { return false; }
-        public static bool GetButton(string buttonName) { return false; }
-        public static bool GetButtonDown(string buttonName) { return false; }
-        public static bool GetButtonUp(string buttonName) { return false; }
         public static bool GetMouseButton(int button) { return false; }
         public static bool GetMouseButtonDown(int button) { return false; }
         public static bool GetMouseButtonUp(int button) { return false; }
         public static float GetAxis(string axisName) { return 0f; }
         public static float GetAxisRaw(string axisName) { return 0f; }
-        public static void ResetInputAxes() { }
     }
 
     public struct Resolution
@@ -74,21 +64,12 @@ namespace UnityEngine
         public static int width { get { return _width; } }
         public static int height { get { return _height; } }
         public static float dpi { get { return 240f; } }
-        public static bool fullScreen { get; set; } = true;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static int sleepTimeout { get; set; }
-
         public static Resolution currentResolution { get { return new Resolution { width = _width, height = _height, refreshRate = 60 }; } }
 
-        public static Resolution[] resolutions { get { return new[] { currentResolution }; } }
-
-        public static void SetResolution(int width, int height, bool fullscreen) { SetResolution(width, height, fullscreen, 0); }
-
-        public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)
+        public static void SetResolution(int width, int height, bool fullscreen)
         {
             _width = width;
             _height = height;
-            fullScreen = fullscreen;
         }
     }
 

@@ -19,7 +19,6 @@ namespace UnityEngine
     public struct CombineInstance
     {
         public Mesh mesh { get; set; }
-        public int subMeshIndex { get; set; }
         public Matrix4x4 transform { get; set; }
     }
 
@@ -63,7 +62,7 @@ namespace UnityEngine
             }
         }
 
-        // All sub-meshes' triangles; setting them makes one sub-mesh.
+        // All sub-meshes' triangles; setting them makes one sub-mesh. Setting triangles updates the bounds, as the engine does.
         public int[] triangles
         {
             get
@@ -75,7 +74,7 @@ namespace UnityEngine
             set
             {
                 _subMeshes = new List<int[]> { Copy(value) };
-                RecalculateBoundsIfEmpty();
+                RecalculateBounds();
             }
         }
 
@@ -85,15 +84,10 @@ namespace UnityEngine
         {
             if (submesh >= _subMeshes.Count) subMeshCount = submesh + 1;
             _subMeshes[submesh] = Copy(triangles);
-            RecalculateBoundsIfEmpty();
+            RecalculateBounds();
         }
 
-        // Setting triangles also updates the bounds, as the engine does.
-        private void RecalculateBoundsIfEmpty() { RecalculateBounds(); }
-
-        public void Clear() { Clear(true); }
-
-        public void Clear(bool keepVertexLayout)
+        public void Clear()
         {
             _vertices = new Vector3[0];
             _normals = new Vector3[0];
@@ -145,8 +139,6 @@ namespace UnityEngine
 
         public void Optimize() { }
 
-        public void MarkDynamic() { }
-
         // Appends the given meshes (through their matrices when useMatrices) into this one: one sub-mesh in all when
         // merging, else one per instance.
         public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes = true, bool useMatrices = true)
@@ -179,7 +171,7 @@ namespace UnityEngine
                 if (m._uv.Length == n) uvs.AddRange(m._uv);
                 if (m._uv2.Length == n) uvs2.AddRange(m._uv2);
                 if (m._colors.Length == n) cols.AddRange(m._colors);
-                int[] src = m._subMeshes[Mathf.Clamp(ci.subMeshIndex, 0, m._subMeshes.Count - 1)];
+                int[] src = m._subMeshes[0];
                 int[] tris = new int[src.Length];
                 for (int i = 0; i < src.Length; i++) tris[i] = src[i] + offset;
                 if (mergeSubMeshes) merged.AddRange(tris); else subs.Add(tris);

@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ElvaRen.Messages.Tentacles2Touch.GraphicsMessages;
-using ElvaRen.Messages.Tentacles2Touch.Analytics;
+using Serialization = UnityEngine.Serialization;
+using static ElvaRen.Messages.Tentacles2Touch.GraphicsMessages;
+using static ElvaRen.Messages.Tentacles2Touch.Analytics;
 
 namespace ElvaRen.Framework {
     /// <summary>

@@ -12,6 +12,10 @@ namespace ElvaRen.Framework
 
         protected static readonly List<B> batched = new List<B>(100);
 
+        public BatchUpdater() { }
+
+        protected internal BatchUpdater(System.UIntPtr dummy) : base(dummy) { }
+
         public static void Register(B batchedBehavior)
         {
             // Creates the updater on first use so registering before the singleton exists still

@@ -13,6 +13,10 @@ namespace ElvaRen.Framework
         {
         }
 
+        protected internal BatchedBehavior(System.UIntPtr dummy) : base(dummy)
+        {
+        }
+
         /// <summary>
         /// Virtual so subclasses can extend it. An override must call the base, or the component is
         /// never registered and the batch never updates it.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ElvaRen.Tweening;
 using ElvaRen;
 using ElvaRen.Framework;
 

@@ -367,6 +367,14 @@ namespace ElvaRen.Framework
                 queuPool.Enqueue(typedSender, message, callBack);
         }
 
+        /// <summary>
+        /// Sends a message that carries no payload.
+        /// </summary>
+        public static void Send<T>() where T : struct, Message
+        {
+            Send(new T());
+        }
+
         private static void SendQueued()
         {
             if (!sendQueued)

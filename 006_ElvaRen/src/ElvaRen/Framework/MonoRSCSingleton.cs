@@ -18,6 +18,10 @@ namespace ElvaRen.Framework
 	    /// longer be created and Instance returns null.
 	    /// </summary>
 	    private static bool hasBeenDestroyed = false;
+
+	    public MonoRSCSingleton() { }
+
+	    protected internal MonoRSCSingleton(UIntPtr dummy) : base(dummy) { }
 	    #region Singleton members
 	    public static bool IsLoaded { get { return instance != null; } }
 	

@@ -5,6 +5,10 @@ namespace ElvaRen.Framework
     public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
     {
         private static T instance;
+
+        public MonoSingleton() { }
+
+        protected internal MonoSingleton(System.UIntPtr dummy) : base(dummy) { }
 		/// <summary>
 		/// Static per closed type T, so each manager type keeps its own flag; once set it is never
 		/// cleared.

@@ -5,6 +5,14 @@ namespace ElvaRen.Framework
 {
 	public class ReferencedObject : ScriptableObject
 	{
+		public ReferencedObject()
+		{
+		}
+
+		protected internal ReferencedObject(System.UIntPtr dummy) : base(dummy)
+		{
+		}
+
 		/// <summary>
 		/// Zero means unassigned; the manager refuses to register such objects.
 		/// </summary>

@@ -3,7 +3,7 @@ using UnityEngine.Serialization;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ElvaRen.Framework.Messages;
+using ElvaRen.Messages;
 using ElvaRen.Messages.DataSyncMessages;
 using ElvaRen.Framework;
 

@@ -89,7 +89,7 @@ namespace ElvaRen.LevelSections {
             LevelSectionsLoader.Instance.SetActiveSectionsInScene(sections);
 
             // Lining Up the sections.
-            sections[0].AlignFrom(origin);
+            sections[0].AlignFrom(origin, true);
             // Each section aligns to the previous one's end node, so alignment must run in list
             // order.
             for (int i = 0; i < sections.Count - 1; i++)
@@ -105,7 +105,7 @@ namespace ElvaRen.LevelSections {
             for (int i = 0; i < sections.Count; i++)
             {
                 sections[i].SetDifficulty(currentCalculatedDifficulty, random);
-				if (((SessionHandler.SessionMode)MonoSingleton<SessionHandler>.Instance.GameMode) == SessionHandler.SessionMode.Classic)
+				if (MonoSingleton<SessionHandler>.Instance.GameMode == GameMode.Campaign)
 				{
 			        // Classic mode adds duration times modifier, e.g. duration 20 with modifier
 			        // 1.5 adds 30.

@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 using ElvaRen.LevelSections;
 using ElvaRen.Tentacles2Touch;
-using Core;
+using static Core;
 using UnityEngine;
 
 
 namespace ElvaRen.LevelSections
 {
 	[System.Serializable]
-	public class SprintData
+	public partial class SprintData
 	{
 		public int GameplayStartDuration
 		{

@@ -56,7 +56,7 @@ namespace ElvaRen.LevelSections
 
             // Only the first slot can be pinned to the signature section. In multiplayer it is
             // never pinned.
-            if (ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.GameMode == GameModes.singleplayer)
+            if (ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.GameMode == GameMode.Campaign)
             {
                 //SIGNATURE SECTION (Only in the first sprint, or when the tier changes - or the signature section will be added everytime)
                 if (newSprint.sprintNumber == 1 || lastSprint.CurrentTierIndex != Tentacles2Touch.SprintTier.CurrentTier.TierIndex)

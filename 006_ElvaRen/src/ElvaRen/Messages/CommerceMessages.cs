@@ -7,7 +7,7 @@ namespace ElvaRen.Messages
 	/// Groups the shop's message payloads. Every field is readonly except the array in
 	/// ReceivedInAppData.
 	/// </summary>
-	public struct CommerceMessages
+	namespace CommerceMessages
 	{
 		public struct VaultError : Message
 		{
@@ -112,6 +112,12 @@ namespace ElvaRen.Messages
 			{
 				InAppData = inAppData;
 			}
+		}
+		public struct GetInAppData : Message
+		{
+		}
+		public struct VaultChanged : Message
+		{
 		}
 	}
 }

@@ -6,7 +6,7 @@ using ElvaRen.Framework;
 
 namespace ElvaRen.Messages
 {
-    public struct DataSyncMessages
+    namespace DataSyncMessages
     {
         public struct NewSyncData : Message
         {
@@ -69,6 +69,9 @@ namespace ElvaRen.Messages
                 Syncer = syncer;
                 OfflineSync = offlineSync;
             }
+        }
+        public struct SyncAllDone : Message
+        {
         }
     }
 }

@@ -4,9 +4,9 @@ using ElvaRen.Framework;
 using ElvaRen.Messages;
 using ElvaRen.Messages.CommerceMessages;
 using ElvaRen.Messages.DataSyncMessages;
-using ElvaRen.Messages.Tentacles2Touch.AdMessages;
-using ElvaRen.Messages.Tentacles2Touch.Analytics;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.AdMessages;
+using static ElvaRen.Messages.Tentacles2Touch.Analytics;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 using ElvaRen.Messages.Tentacles2Touch.SessionMessages;
 using ElvaRen.Messages.Tentacles2Touch.UIMessages;
 using ElvaRen.Tentacles2Touch;
@@ -40,12 +40,12 @@ namespace ElvaRen.Tentacles2Touch
       // OnExitPitstop return early, so no interval adverts are ever shown.
       if (this._settings.PitstopsBetweenAds <= 0)
         this._settings.AdStartingPitstop = 0;
-      MessageSystem.Register<SyncDone>(new Action<SyncDone>(this.OnSyncDone), (object) null);
-      MessageSystem.Register<ExitPitStop>(new Action<ExitPitStop>(this.OnExitPitstop), (object) null);
-      MessageSystem.Register<ElvaRen.Messages.Tentacles2Touch.AdMessages.AdShown>(new Action<ElvaRen.Messages.Tentacles2Touch.AdMessages.AdShown>(this.OnAdShown), (object) null);
-      MessageSystem.Register<WatchAdForReward>(new Action<WatchAdForReward>(this.WatchAdForReward), (object) null);
-      MessageSystem.Register<IAPPurchaseDone>(new Action<IAPPurchaseDone>(this.OnPurchaseDone), (object) null);
-      MessageSystem.Register<SavegameLoadDone>(new Action<SavegameLoadDone>(this.OnSaveGameLoaded), (object) null);
+      MessageSystem.Register<SyncDone>(new Action<SyncDone>(this.OnSyncDone), null);
+      MessageSystem.Register<ExitPitStop>(new Action<ExitPitStop>(this.OnExitPitstop), null);
+      MessageSystem.Register<ElvaRen.Messages.Tentacles2Touch.AdMessages.AdShown>(new Action<ElvaRen.Messages.Tentacles2Touch.AdMessages.AdShown>(this.OnAdShown), null);
+      MessageSystem.Register<WatchAdForReward>(new Action<WatchAdForReward>(this.WatchAdForReward), null);
+      MessageSystem.Register<IAPPurchaseDone>(new Action<IAPPurchaseDone>(this.OnPurchaseDone), null);
+      MessageSystem.Register<SavegameLoadDone>(new Action<SavegameLoadDone>(this.OnSaveGameLoaded), null);
       // The handler object is moved to the permanent framework folder, so it is kept out of normal
       // scene cleanup.
       OrganizeSceneHierachy.MoveToPermanentFrameworkFolder(this.gameObject);
@@ -83,7 +83,7 @@ namespace ElvaRen.Tentacles2Touch
       // Nothing is sent without both an app id and a unit, so the previous ad settings stay in
       // effect.
       if (!string.IsNullOrEmpty(appId) && adUnit1 != null)
-        MessageSystem.Send<UpdatedAdSettings>(new UpdatedAdSettings(appId, adUnit1), (object) null);
+        MessageSystem.Send<UpdatedAdSettings>(new UpdatedAdSettings(appId, adUnit1), null);
       else
         Debug.Log((object) ("No Ad unit present for language " + lang));
     }
@@ -104,7 +104,7 @@ namespace ElvaRen.Tentacles2Touch
         return;
       // The pending reward marks the next AdShown as a reward advert rather than an interstitial.
       this._reward = signal.Item;
-      MessageSystem.Send<ShowAd>(new ShowAd(true), (object) null);
+      MessageSystem.Send<ShowAd>(new ShowAd(true), null);
     }
 
     private void OnAdShown(ElvaRen.Messages.Tentacles2Touch.AdMessages.AdShown signal)
@@ -118,7 +118,7 @@ namespace ElvaRen.Tentacles2Touch
         MessageSystem.Send<ElvaRen.Messages.Tentacles2Touch.Analytics.AdShown>(new ElvaRen.Messages.Tentacles2Touch.Analytics.AdShown()
         {
           Reward = this._reward
-        }, (object) null);
+        }, null);
       if ((UnityEngine.Object) this._reward != (UnityEngine.Object) null)
       {
         if (signal.WasAdShown)
@@ -128,17 +128,17 @@ namespace ElvaRen.Tentacles2Touch
           if (signal.SecondsOfUserEngagement > (double) this._reward.SecondsToWatch)
           {
             IdentityHandler.Vault.Credit("Watching ad " + this._reward.Name, (uint) this._reward.GoldReward, false);
-            MessageSystem.Send<ShowInfoDialouge>(new ShowInfoDialouge(MonoRSCSingleton<GlobalLocalizationsManager, GlobalLocalizationsManager.Creator>.Instance.IAPS.IAPPurchasedTitle, this._reward.MessageAfterWatching, MonoRSCSingleton<GlobalLocalizationsManager, GlobalLocalizationsManager.Creator>.Instance.IAPS.IAPPurchasedOK, (Action) null), (object) null);
+            MessageSystem.Send<ShowInfoDialouge>(new ShowInfoDialouge(MonoRSCSingleton<GlobalLocalizationsManager, GlobalLocalizationsManager.Creator>.Instance.IAPS.IAPPurchasedTitle, this._reward.MessageAfterWatching, MonoRSCSingleton<GlobalLocalizationsManager, GlobalLocalizationsManager.Creator>.Instance.IAPS.IAPPurchasedOK, (Action) null), null);
             // The watch date is saved right after crediting, so it persists even if the app
             // closes.
             MonoSingleton<SessionHandler>.Instance.SaveGame.LastWatchedAd = ServerTime.UtcNow.Date;
             MonoSingleton<SessionHandler>.Instance.Save(false);
           }
           else
-            MessageSystem.Send<ShowInfoDialouge>(new ShowInfoDialouge(MonoRSCSingleton<GlobalLocalizationsManager, GlobalLocalizationsManager.Creator>.Instance.Ads.AdMustBeWatchedText, MonoRSCSingleton<GlobalLocalizationsManager, GlobalLocalizationsManager.Creator>.Instance.BasicOK, (Action) null), (object) null);
+            MessageSystem.Send<ShowInfoDialouge>(new ShowInfoDialouge(MonoRSCSingleton<GlobalLocalizationsManager, GlobalLocalizationsManager.Creator>.Instance.Ads.AdMustBeWatchedText, MonoRSCSingleton<GlobalLocalizationsManager, GlobalLocalizationsManager.Creator>.Instance.BasicOK, (Action) null), null);
         }
         else
-          MessageSystem.Send<ShowInfoDialouge>(new ShowInfoDialouge(MonoRSCSingleton<GlobalLocalizationsManager, GlobalLocalizationsManager.Creator>.Instance.Ads.NoRewardAdText, MonoRSCSingleton<GlobalLocalizationsManager, GlobalLocalizationsManager.Creator>.Instance.BasicOK, (Action) null), (object) null);
+          MessageSystem.Send<ShowInfoDialouge>(new ShowInfoDialouge(MonoRSCSingleton<GlobalLocalizationsManager, GlobalLocalizationsManager.Creator>.Instance.Ads.NoRewardAdText, MonoRSCSingleton<GlobalLocalizationsManager, GlobalLocalizationsManager.Creator>.Instance.BasicOK, (Action) null), null);
         // The reward is cleared on every outcome, so each request pays at most once and the next
         // AdShown counts as an interstitial.
         this._reward = (ItemTypeAdReward) null;
@@ -155,7 +155,7 @@ namespace ElvaRen.Tentacles2Touch
 
     private void OnPurchaseDone(IAPPurchaseDone message)
     {
-      if (message.Status != IAPDoneStatus.Success)
+      if (message.Status != IAPPurchaseDone.PurchaseStatus.Success)
         return;
       ItemTypeDisableAds offer = message.Offer as ItemTypeDisableAds;
       if (!((UnityEngine.Object) offer != (UnityEngine.Object) null))
@@ -188,7 +188,7 @@ namespace ElvaRen.Tentacles2Touch
         return;
       // The sound is faded before the advert request; OnAdShown restores it.
       this._settings.FadeSoundBeforeAd.PostEvent();
-      MessageSystem.Send<ShowAd>(new ShowAd(this._settings.SecondsDelayBeforeShowingAd, this._settings.ShowAdForSeconds), (object) null);
+      MessageSystem.Send<ShowAd>(new ShowAd(this._settings.SecondsDelayBeforeShowingAd, this._settings.ShowAdForSeconds), null);
     }
 
     /// <summary>

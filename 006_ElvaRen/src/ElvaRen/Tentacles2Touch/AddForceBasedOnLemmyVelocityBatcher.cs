@@ -1,10 +1,8 @@
 using UnityEngine;
-using ElvaRen.FFWD;
 using System;
 using Random = UnityEngine.Random;
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
-using ElvaRen.Framework.Controllers;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
 
 namespace ElvaRen.Tentacles2Touch
 {

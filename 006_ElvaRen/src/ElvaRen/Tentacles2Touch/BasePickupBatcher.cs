@@ -1,7 +1,6 @@
 using UnityEngine;
 using ElvaRen.Tentacles2Touch;
 using ElvaRen.Framework;
-using FabricSerializerBindings;
 using UnityEngine.Serialization;
 
 namespace ElvaRen.Tentacles2Touch

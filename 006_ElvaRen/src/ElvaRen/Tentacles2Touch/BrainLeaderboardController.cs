@@ -1,7 +1,6 @@
 namespace ElvaRen.Tentacles2Touch
 {
 	using UnityEngine;
-	using ElvaRen.FFWD;
 	using System.Collections;
 	using System.Collections.Generic;
 	using Lift.Infrastructure;
@@ -41,7 +40,7 @@ namespace ElvaRen.Tentacles2Touch
 		{
 			get 
 			{
-				return ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.GameMode == ElvaRen.Framework.GameMode.Campaign ? brainTiersCampaign : brainTiersEndless;
+				return ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.GameMode == GameMode.Campaign ? brainTiersCampaign : brainTiersEndless;
 			}
 		}
 		public AnimatedPanel PlayerImageDoodle;
@@ -58,7 +57,7 @@ namespace ElvaRen.Tentacles2Touch
 		{
 			get
 			{
-				return ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.GameMode == ElvaRen.Framework.GameMode.Campaign ? scrollViewCampaign : scrollViewEndless;
+				return ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.GameMode == GameMode.Campaign ? scrollViewCampaign : scrollViewEndless;
 			}
 		}
 
@@ -66,7 +65,7 @@ namespace ElvaRen.Tentacles2Touch
 		{
 			get
 			{
-				return ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.GameMode == ElvaRen.Framework.GameMode.Campaign ? leaderboardTableCampaign : leaderboardTableEndless;
+				return ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.GameMode == GameMode.Campaign ? leaderboardTableCampaign : leaderboardTableEndless;
 			}
 		}
 
@@ -253,7 +252,7 @@ namespace ElvaRen.Tentacles2Touch
 			{
 				MessageSystem.Send<LoadLeaderboard>(new LoadLeaderboard(ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.GameMode));
 			}
-			if (ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.GameMode == ElvaRen.Framework.GameMode.Campaign)
+			if (ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.GameMode == GameMode.Campaign)
 			{
 				LeaderBrainScroller.GetComponent<UIDragScrollView>().scrollView = scrollViewCampaign;
 			}
@@ -270,7 +269,7 @@ namespace ElvaRen.Tentacles2Touch
 		{
 			base.OnDisable();
 			fabricBrainLeaderboardClosed.PostEvent(Lemmy.Instance.gameObject);
-			if (ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.GameMode == ElvaRen.Framework.GameMode.Campaign)
+			if (ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.GameMode == GameMode.Campaign)
 			{
 				ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.SaveGame.LastCampaignLeaderboardScore = this.Highscore;
 			}
@@ -288,7 +287,7 @@ namespace ElvaRen.Tentacles2Touch
 		{
 			this.DraggablePanel.ResetPosition();
 			Reset();
-			if (ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.GameMode == ElvaRen.Framework.GameMode.Campaign)
+			if (ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.GameMode == GameMode.Campaign)
 			{
 				oldHighscore = ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.SaveGame.LastCampaignLeaderboardScore;
 			}
@@ -329,7 +328,7 @@ namespace ElvaRen.Tentacles2Touch
 		{
 			get 
 			{
-				return ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.GameMode == ElvaRen.Framework.GameMode.Campaign ? ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.SaveGame.Highscore : ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.SaveGame.EndlessHighscore;
+				return ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.GameMode == GameMode.Campaign ? ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.SaveGame.Highscore : ElvaRen.Framework.MonoSingleton<SessionHandler>.Instance.SaveGame.EndlessHighscore;
 			}
 		}
 

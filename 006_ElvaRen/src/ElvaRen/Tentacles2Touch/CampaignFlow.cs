@@ -3,19 +3,19 @@ using System.Collections;
 using System.Collections.Generic;
 using ElvaRen.Framework;
 using ElvaRen.Messages.Tentacles2Touch;
-using ElvaRen.Messages.Tentacles2Touch.Analytics;
-using ElvaRen.Messages.Tentacles2Touch.CameraMessages;
-using ElvaRen.Messages.Tentacles2Touch.CutsceneMessages;
-using ElvaRen.Messages.Tentacles2Touch.DebugMessages;
-using ElvaRen.Messages.Tentacles2Touch.IdentityMessages;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.Analytics;
+using static ElvaRen.Messages.Tentacles2Touch.CameraMessages;
+using static ElvaRen.Messages.Tentacles2Touch.CutsceneMessages;
+using static ElvaRen.Messages.Tentacles2Touch.DebugMessages;
+using static ElvaRen.Messages.Tentacles2Touch.IdentityMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 using ElvaRen.Messages.Tentacles2Touch.SessionMessages;
 using ElvaRen.Messages.Tentacles2Touch.SprintFlow;
 using ElvaRen.Messages.Tentacles2Touch.UIMessages;
 using ElvaRen.LevelSections;
 
-using Core;
+using static Core;
 
 using UnityEngine;
 using UnityEngine.Serialization;

@@ -2,10 +2,6 @@ using UnityEngine;
 
 using ElvaRen.Framework;
 using ElvaRen.Framework.Localization;
-using ElvaRen.Framework.Serialization;
-using ElvaRen.Framework.Items;
-using ElvaRen.Framework.Spawning;
-using ElvaRen.Framework.General;
 
 using UnityEngine.Serialization;
 

@@ -4,10 +4,10 @@ using System.Collections.Generic;
 using ElvaRen.Framework;
 using ElvaRen.Framework.Localization;
 using ElvaRen.Messages.Tentacles2Touch;
+using SocialMessages = ElvaRen.Messages.Tentacles2Touch.SocialMessages;
 
 using Lift.Infrastructure;
 using Lift;
-using Lift.Foundation.Services.SocialServices;
 using Lift.Services.Providers.Xbox.Framework;
 
 namespace ElvaRen.Tentacles2Touch {
@@ -138,7 +138,7 @@ namespace ElvaRen.Tentacles2Touch {
 			// Both the cancelled and the failed case show the gaming-account image; only the label
 			// text differs.
 			_imageController.SocialAccount = SocialAccount.XBoxLive;
-			if (failedMessage.Reason == AuthenticationReason.LocalPlayerCancelled)
+			if (failedMessage.Reason == SocialMessages.ConnectionFailed.Reasons.UserCancelled)
 			{
 				_label.text = _connectXboxCancelledMessage.Text;
 			}

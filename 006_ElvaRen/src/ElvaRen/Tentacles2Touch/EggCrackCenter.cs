@@ -1,5 +1,6 @@
 using ElvaRen.Framework;
 using ElvaRen.Messages.Tentacles2Touch;
+using UIMessages = ElvaRen.Messages.Tentacles2Touch.UIMessages;
 using UnityEngine;
 using UnityEngine.Serialization;
 using JsonFx.Json;

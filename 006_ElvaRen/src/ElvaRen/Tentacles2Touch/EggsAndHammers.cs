@@ -2,6 +2,7 @@ using ElvaRen.Framework;
 using ElvaRen.Framework.Localization;
 using ElvaRen.LevelSections;
 using ElvaRen.Messages.Tentacles2Touch;
+using SessionMessages = ElvaRen.Messages.Tentacles2Touch.SessionMessages;
 using ElvaRen.Tentacles2Touch;
 using System.Collections.Generic;
 using UnityEngine;

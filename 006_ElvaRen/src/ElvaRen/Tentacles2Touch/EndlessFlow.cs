@@ -2,6 +2,8 @@ using Lift.Infrastructure;
 using ElvaRen.Framework;
 using ElvaRen.LevelSections;
 using ElvaRen.Messages.Tentacles2Touch;
+using UIMessages = ElvaRen.Messages.Tentacles2Touch.UIMessages;
+using SprintFlow = ElvaRen.Messages.Tentacles2Touch.SprintFlow;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -58,7 +60,7 @@ namespace ElvaRen.Tentacles2Touch
 			// taken off on the first SprintIsReady.
 			if (Preloader.gameStartedThroughPreloader == false)
 			{
-				ElvaRen.TransitionManagerGlobal.StartTransitionToLoopingMid();
+				TransitionManagerGlobal.StartTransitionToLoopingMid(null, null);
 				MessageSystem.Register<LevelMessages.SprintIsReady>(RemoveTransitionOnSprintReady, this.gameObject);
 			}
 		}
@@ -79,7 +81,7 @@ namespace ElvaRen.Tentacles2Touch
 		{
 			// Unregisters first, so only the first SprintIsReady ends the transition.
 			MessageSystem.UnRegister<LevelMessages.SprintIsReady>(RemoveTransitionOnSprintReady);
-			ElvaRen.TransitionManagerGlobal.ExitTransitionFromLoopingMid();
+			TransitionManagerGlobal.ExitTransitionFromLoopingMid(null);
 		}
 
 		private void LemmyInLimbo(LemmyMessages.LemmyInLimbo message)

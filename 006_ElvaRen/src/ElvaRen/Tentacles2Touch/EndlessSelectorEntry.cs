@@ -1,6 +1,8 @@
 using UnityEngine;
 using ElvaRen.Framework;
 using ElvaRen.Messages.Tentacles2Touch;
+using SessionMessages = ElvaRen.Messages.Tentacles2Touch.SessionMessages;
+using SocialMessages = ElvaRen.Messages.Tentacles2Touch.SocialMessages;
 using ElvaRen.Messages.Tentacles2Touch.UIMessages;
 using ElvaRen.Framework.Localization;
 

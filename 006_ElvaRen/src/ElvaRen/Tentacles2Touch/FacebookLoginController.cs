@@ -4,7 +4,7 @@ using Assets.Code.Framework.Social;
 using Lift.Infrastructure;
 using ElvaRen.Framework;
 using ElvaRen.Framework.Localization;
-using ElvaRen.Messages.Tentacles2Touch.IdentityMessages;
+using static ElvaRen.Messages.Tentacles2Touch.IdentityMessages;
 using ElvaRen.Messages.Tentacles2Touch.SocialMessages;
 using ElvaRen.Messages.Tentacles2Touch.UIMessages;
 
@@ -190,7 +190,7 @@ public class FacebookLoginController : MonoBehaviour, IUnitySerializable
         // ranks above Disconnected in the enum order. Any other failure, including a plain
         // disconnect or one nobody requested here, just closes the panel without a dialog.
         // Reordering PersonConnectionChangeReason changes which reasons reach the user.
-        if(_wasConnectionRequested && message.Reason > PersonConnectionChangeReason.Disconnected)
+        if(_wasConnectionRequested && message.Reason > ConnectionFailed.Reasons.UserCancelled)
         {
             // Every network other than Facebook takes the Xbox dialog.
             if(message.Network == SocialAccount.Facebook)

@@ -1,9 +1,9 @@
 using System;
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
 using ElvaRen.Messages.Tentacles2Touch.SessionMessages;
 using UnityEngine;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 
 namespace ElvaRen.Tentacles2Touch
 {

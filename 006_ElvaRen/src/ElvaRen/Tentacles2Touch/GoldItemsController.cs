@@ -16,6 +16,7 @@ namespace ElvaRen.Tentacles2Touch
     /// </summary>
     public class GoldItemsController : MonoBehaviour
     {
+        protected internal GoldItemsController(System.UIntPtr dummy) : base(dummy) { }
         public UIScrollView ParentDraggable;
         public UIFastTable ParentTable;
 

@@ -16,6 +16,7 @@ namespace ElvaRen.Tentacles2Touch
 	/// </summary>
 	public class InfoController : MonoBehaviour
 	{
+		protected internal InfoController(System.UIntPtr dummy) : base(dummy) { }
 
 		[SerializeField]
 		protected AnimatedPanel _panel = null;

@@ -1,11 +1,10 @@
 using Lift.Infrastructure;
-using ElvaRen.Difference;
 using ElvaRen.Framework;
 using ElvaRen.Messages.Tentacles2Touch;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 using ElvaRen.Messages.Tentacles2Touch.UIMessages;
 using ElvaRen.Messages.Tentacles2Touch.SocialMessages;
-using ElvaRen.Messages.Tentacles2Touch.IdentityMessages;
+using static ElvaRen.Messages.Tentacles2Touch.IdentityMessages;
 
 namespace ElvaRen.Tentacles2Touch
 {
@@ -14,6 +13,7 @@ namespace ElvaRen.Tentacles2Touch
 	/// </summary>
 	public class InfoMessageHandler : MonoSingleton<InfoMessageHandler>
 	{
+		protected internal InfoMessageHandler(System.UIntPtr dummy) : base(dummy) { }
 		protected override void Awake()
 		{
 			base.Awake();

@@ -13,6 +13,7 @@ namespace ElvaRen.Tentacles2Touch
 	/// </summary>
 	public class LayerSelectorEntry : MonoBehaviour
 	{
+		protected internal LayerSelectorEntry(System.UIntPtr dummy) : base(dummy) { }
 		
 		[SerializeField]
 		protected int _tierIndex = 0;

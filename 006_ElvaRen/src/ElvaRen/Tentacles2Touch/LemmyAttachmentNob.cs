@@ -7,6 +7,7 @@ namespace ElvaRen.Tentacles2Touch{
 	/// </summary>
 	public class LemmyAttachmentNob : MonoBehaviour
 	{	
+		protected internal LemmyAttachmentNob(System.UIntPtr dummy) : base(dummy) { }
 		//This is how we can reference these if we're taking him over:
 		public static Dictionary<string,LemmyAttachmentNob> nobs;
 		public string attachmentNobID = string.Empty;

@@ -10,6 +10,7 @@ namespace ElvaRen.Tentacles2Touch
 	/// </summary>
 	public class LemmyCombinedTentacle : MonoBehaviour
 	{	
+		protected internal LemmyCombinedTentacle(System.UIntPtr dummy) : base(dummy) { }
 		private int		_numberOfTentacles;
 		private SkinnedMeshRenderer renderer;
 		private Mesh	combinedMesh;

@@ -1,14 +1,14 @@
 using System;
 using UnityEngine;
-using ElvaRen.Framework.Extensions;
 using ElvaRen.Framework;
 using ElvaRen.Messages.Tentacles2Touch.SessionMessages;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
 
 namespace ElvaRen.Tentacles2Touch
 {
 	public class LemmyVanityItemsHandler : MonoBehaviour
 	{
+		protected internal LemmyVanityItemsHandler(System.UIntPtr dummy) : base(dummy) { }
 		/// <summary>
 		/// Set in Awake and cleared in OnDestroy, so it is null before Awake and after this handler
 		/// is destroyed.

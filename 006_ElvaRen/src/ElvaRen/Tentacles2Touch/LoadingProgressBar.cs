@@ -1,8 +1,7 @@
 using System;
 using UnityEngine;
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
-using ElvaRen.Core.Attributes;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 using ElvaRen.Framework.Localization;
 using UnityEngine.Serialization;
 

@@ -12,6 +12,7 @@ namespace ElvaRen.Tentacles2Touch
 	/// </summary>
 	public class MusicAndSFXHandler : MonoBehaviour 
 	{
+		protected internal MusicAndSFXHandler(System.UIntPtr dummy) : base(dummy) { }
 		private void Start()
 		{
 			MessageSystem.Register<LevelMessages.StartPitStopApproach>(OnStartPitstopApproach);

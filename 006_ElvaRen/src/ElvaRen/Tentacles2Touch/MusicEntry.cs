@@ -12,6 +12,8 @@ namespace ElvaRen.Tentacles2Touch
 	[Serializable]
 	public class MusicEntry : IUnitySerializable
 	{
+		public MusicEntry() { }
+		protected internal MusicEntry(System.UIntPtr dummy) { }
 		public string TrackName;
 		
 		public AudioComponent AudioComponent;

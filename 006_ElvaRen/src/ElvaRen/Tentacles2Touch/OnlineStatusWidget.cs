@@ -7,6 +7,7 @@ namespace ElvaRen.Tentacles2Touch
 {
 	public class OnlineStatusWidget : MonoBehaviour
 	{
+		protected internal OnlineStatusWidget(System.UIntPtr dummy) : base(dummy) { }
 		public GameObject _onlineObject;
 
 		public GameObject _offlineObject;

@@ -58,7 +58,7 @@ namespace ElvaRen.Tentacles2Touch
 
 		public override void Unity_Deserialize()
 		{
- 			this.flyToLemmyPickup = UnityEngine.Serialization.SerializedStateReader.Instance.ReadUnityEngineObject() as ElvaRen.Tentacles2Touch.BasePickup;
+ 			this.flyToLemmyPickup = UnityEngine.Serialization.SerializedStateReader.Instance.ReadUnityEngineObject() as BasePickup;
  			this.popInSectionPickup = UnityEngine.Serialization.SerializedStateReader.Instance.ReadUnityEngineObject() as ElvaRen.Tentacles2Touch.PoppingPickup;
 		}
 
@@ -66,7 +66,7 @@ namespace ElvaRen.Tentacles2Touch
 		{
 			if (this.flyToLemmyPickup != null)
 			{
-				this.flyToLemmyPickup = UnityEngine.Serialization.PPtrRemapper.Instance.GetNewInstanceToReplaceOldInstance(this.flyToLemmyPickup) as ElvaRen.Tentacles2Touch.BasePickup;
+				this.flyToLemmyPickup = UnityEngine.Serialization.PPtrRemapper.Instance.GetNewInstanceToReplaceOldInstance(this.flyToLemmyPickup) as BasePickup;
 			}
 			if (this.popInSectionPickup != null)
 			{

@@ -1,13 +1,10 @@
 using UnityEngine;
-using ElvaRen.FFWD;
-using ElvaRen.FFWD.Components;
-using ElvaRen.Tentacles2Touch.Utils;
-using ElvaRen.Tentacles2Touch.Data;
 
 namespace ElvaRen.Tentacles2Touch
 {
 	public class PitstopBanner : MonoBehaviour
 	{
+		protected internal PitstopBanner(System.UIntPtr dummy) : base(dummy) { }
 		
 		public UILabel	SleepCycleLabel;
 		public UILabel	TierNameLabel;

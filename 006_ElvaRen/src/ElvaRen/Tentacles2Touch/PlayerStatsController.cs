@@ -13,6 +13,7 @@ namespace ElvaRen.Tentacles2Touch
 	/// </summary>
 	public class PlayerStatsController : MonoBehaviour
 	{
+		protected internal PlayerStatsController(System.UIntPtr dummy) : base(dummy) { }
 		const int NumStats = 4;
 		[SerializeField] protected UIGrid StatsTable;
 		[SerializeField] protected PlayerStatsWidget StatEntryPrefab;

@@ -9,6 +9,7 @@ namespace ElvaRen.Tentacles2Touch
 	/// </summary>
 	public class PlayerStatsWidget : MonoBehaviour
 	{
+		protected internal PlayerStatsWidget(System.UIntPtr dummy) : base(dummy) { }
 		[SerializeField] protected UILabel labelName;
 		[SerializeField] protected UILabel labelStat;
 

@@ -31,9 +31,9 @@ namespace ElvaRen.Tentacles2Touch
  			UnityEngine.Serialization.SerializedStateWriter.Instance.WriteUnityEngineObject(this.ExpireParticles);
 			// Audio triggers are created if missing so that Serialize and Deserialize always
 			// handle both and keep the stream layout intact.
-			if (this.PopAudioEvent == null) { this.PopAudioEvent = new ElvaRen.Tentacles2Touch.FabricAudioEventTrigger(null); }
+			if (this.PopAudioEvent == null) { this.PopAudioEvent = new FabricAudioEventTrigger(null); }
 			this.PopAudioEvent.Unity_Serialize();
-			if (this.ExpireAudioEvent == null) { this.ExpireAudioEvent = new ElvaRen.Tentacles2Touch.FabricAudioEventTrigger(null); }
+			if (this.ExpireAudioEvent == null) { this.ExpireAudioEvent = new FabricAudioEventTrigger(null); }
 			this.ExpireAudioEvent.Unity_Serialize();
 		}
 
@@ -47,9 +47,9 @@ namespace ElvaRen.Tentacles2Touch
  			this.ExpireParticles = UnityEngine.Serialization.SerializedStateReader.Instance.ReadUnityEngineObject() as UnityEngine.ParticleSystem;
 			// Deserialize creates missing triggers first because each trigger reads its own fields
 			// from the stream in place.
-			if (this.PopAudioEvent == null) { this.PopAudioEvent = new ElvaRen.Tentacles2Touch.FabricAudioEventTrigger(null); }
+			if (this.PopAudioEvent == null) { this.PopAudioEvent = new FabricAudioEventTrigger(null); }
 			this.PopAudioEvent.Unity_Deserialize();
-			if (this.ExpireAudioEvent == null) { this.ExpireAudioEvent = new ElvaRen.Tentacles2Touch.FabricAudioEventTrigger(null); }
+			if (this.ExpireAudioEvent == null) { this.ExpireAudioEvent = new FabricAudioEventTrigger(null); }
 			this.ExpireAudioEvent.Unity_Deserialize();
 		}
 

@@ -11,9 +11,12 @@ namespace ElvaRen.Tentacles2Touch
 	/// </summary>
 	public class PowerButtonController : MonoBehaviour
 	{
+		protected internal PowerButtonController(System.UIntPtr dummy) : base(dummy) { }
 		[Serializable]
 		public class PowerLevel
 		{
+			public PowerLevel() { }
+			protected internal PowerLevel(System.UIntPtr dummy) { }
 			public GameObject LeftInactive;
 			public GameObject LeftActive;
 			public GameObject RightInactive;

@@ -10,6 +10,7 @@ namespace ElvaRen.Tentacles2Touch
     /// </summary>
     public class PowerUnlockController : UnityEngine.MonoBehaviour
     {
+        protected internal PowerUnlockController(System.UIntPtr dummy) : base(dummy) { }
         [UnityEngine.SerializeField]
         protected AnimatedPanel _unlockBomb = null;
         [UnityEngine.SerializeField]
@@ -25,7 +26,7 @@ namespace ElvaRen.Tentacles2Touch
         [UnityEngine.SerializeField]
         protected AnimatedPanel _panel = null;
 
-        private PowerMessages.UnlockPower _message = null;
+        private PowerMessages.UnlockPower _message;
 
         private bool _isOpen = false;
 

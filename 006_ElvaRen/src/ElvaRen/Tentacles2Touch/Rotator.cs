@@ -7,6 +7,7 @@ namespace ElvaRen.Tentacles2Touch
 	
 	public class Rotator :  BatchedBehavior<RotatorBatcher, Rotator>
 	{
+		protected internal Rotator(System.UIntPtr dummy) : base(dummy) { }
 		public Axis rotationAxis = Axis.Z;
 		public Space axisSpace = Space.Self;
 		public RotationDir rotationDir;

@@ -3,7 +3,9 @@ using UnityEngine;
 namespace ElvaRen.Tentacles2Touch {
 
 	[System.Serializable]
-	public class RuleOption {
+	public class RuleOption : IUnitySerializable {
+		public RuleOption() { }
+		protected internal RuleOption(System.UIntPtr dummy) { }
 
 		public string	Name;
 		/// <summary>
@@ -12,6 +14,23 @@ namespace ElvaRen.Tentacles2Touch {
 		public float	Chance;
 		public float	Value1;
 		public float	Value2;
+
+		public void Unity_Serialize() {
+			UnityEngine.Serialization.SerializedStateWriter.Instance.WriteString(Name);
+			UnityEngine.Serialization.SerializedStateWriter.Instance.WriteSingle(Chance);
+			UnityEngine.Serialization.SerializedStateWriter.Instance.WriteSingle(Value1);
+			UnityEngine.Serialization.SerializedStateWriter.Instance.WriteSingle(Value2);
+		}
+
+		public void Unity_Deserialize() {
+			Name = UnityEngine.Serialization.SerializedStateReader.Instance.ReadString() as string;
+			Chance = UnityEngine.Serialization.SerializedStateReader.Instance.ReadSingle();
+			Value1 = UnityEngine.Serialization.SerializedStateReader.Instance.ReadSingle();
+			Value2 = UnityEngine.Serialization.SerializedStateReader.Instance.ReadSingle();
+		}
+
+		public void Unity_RemapPPtrs() {
+		}
 	}
 
 }

@@ -1,12 +1,13 @@
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 using UnityEngine;
 
 namespace ElvaRen.Tentacles2Touch
 {
 	public class SessionScoreToLabel : MonoBehaviour
 	{
+		protected internal SessionScoreToLabel(System.UIntPtr dummy) : base(dummy) { }
 		[SerializeField]
 		protected GameObject slash;
 

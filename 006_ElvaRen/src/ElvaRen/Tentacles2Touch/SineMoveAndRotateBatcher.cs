@@ -5,6 +5,7 @@ namespace ElvaRen.Tentacles2Touch
 {
     public class SineMoveAndRotateBatcher : BatchUpdater<SineMoveAndRotateBatcher, SineMoveAndRotate>
     {
+        protected internal SineMoveAndRotateBatcher(System.UIntPtr dummy) : base(dummy) { }
         private void Update()
         {
 

@@ -5,6 +5,7 @@ namespace ElvaRen.Tentacles2Touch
 {
 	public class SmallRotator : BatchedBehavior<SmallRotatorBatcher, SmallRotator>
 	{
+		protected internal SmallRotator(System.UIntPtr dummy) : base(dummy) { }
 		#region private variables
 
 		[SerializeField]
@@ -61,7 +62,7 @@ namespace ElvaRen.Tentacles2Touch
 				time = 0.0f;
 			
 			if (data.rotationDir == Rotator.RotationDir.Random)
-				rotationDir = Random.Range(0,2) == 0 ? Rotator.RotationDir.Normal : Rotator.RotationDir.Opposite;
+				rotationDir = Random.Range(0,2) == 0 ? Rotator.RotationDir.Clockwise : Rotator.RotationDir.CounterClockwise;
 			else
 				rotationDir = data.rotationDir;
 		}
@@ -81,7 +82,7 @@ namespace ElvaRen.Tentacles2Touch
 			else
 				time = Mathf.Clamp(time, 0, period);
 			
-			if (rotationDir == Rotator.RotationDir.Normal)
+			if (rotationDir == Rotator.RotationDir.Clockwise)
 				SetRotation(360.0f * (time/period));
 			else
 				SetRotation(-360.0f * (time/period));

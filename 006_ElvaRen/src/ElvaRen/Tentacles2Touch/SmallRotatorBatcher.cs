@@ -5,6 +5,7 @@ namespace ElvaRen.Tentacles2Touch
 {
     public class SmallRotatorBatcher : BatchUpdater<SmallRotatorBatcher, SmallRotator>
     {
+        protected internal SmallRotatorBatcher(System.UIntPtr dummy) : base(dummy) { }
         private void Update()
         {
             // Scaled delta, so rotators stop while time scale is 0.

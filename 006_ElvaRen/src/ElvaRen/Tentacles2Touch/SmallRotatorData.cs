@@ -4,6 +4,7 @@ namespace ElvaRen.Tentacles2Touch
 {
     public class SmallRotatorData : ScriptableObject
     {
+        protected internal SmallRotatorData(System.UIntPtr dummy) : base(dummy) { }
         #region settings
         public Rotator.RotationDir rotationDir;
 

@@ -4,6 +4,7 @@ namespace ElvaRen.Tentacles2Touch
 {
     public class SpawnScorePickupsOnEnemyDeath : MonoBehaviour
     {
+        protected internal SpawnScorePickupsOnEnemyDeath(System.UIntPtr dummy) : base(dummy) { }
         public int count = 3;
         public Vector3 spawnOffset = Vector3.zero;
     

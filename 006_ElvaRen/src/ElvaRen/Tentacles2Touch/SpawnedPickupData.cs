@@ -4,6 +4,7 @@ namespace ElvaRen.Tentacles2Touch
 {
 	public class SpawnedPickupData : ScriptableObject
 	{
+        protected internal SpawnedPickupData(System.UIntPtr dummy) : base(dummy) { }
         /// <summary>
         /// Sampled by normalised flight progress, 0 to 1.
         /// </summary>

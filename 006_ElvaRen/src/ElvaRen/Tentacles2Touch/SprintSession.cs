@@ -8,6 +8,7 @@ namespace ElvaRen.Tentacles2Touch
 {
     public class SprintSession
     {
+        protected internal SprintSession(System.UIntPtr dummy) { }
         public SprintSession()
         {
             MessageSystem.Register<AddGold>(OnAddGold);

@@ -8,6 +8,8 @@ using ElvaRen.Framework;
 namespace ElvaRen.Tentacles2Touch {
 	[Serializable]
 	public class SprintTier {
+		public SprintTier() { }
+		protected internal SprintTier(System.UIntPtr dummy) { }
 		[JsonIgnore]
 		public LevelSectionDatabaseEntry signatureSection;
 

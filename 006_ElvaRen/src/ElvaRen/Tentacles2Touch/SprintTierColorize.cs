@@ -1,5 +1,5 @@
 using UnityEngine;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 using ElvaRen.Framework;
 
 namespace ElvaRen.Tentacles2Touch
@@ -10,6 +10,7 @@ namespace ElvaRen.Tentacles2Touch
 	/// </summary>
 	public class SprintTierColorize : MonoBehaviour
 	{
+		protected internal SprintTierColorize(System.UIntPtr dummy) : base(dummy) { }
 		public UISprite[] MainColorSprites;
 		public UISprite[] SecondaryColorSprites;
 		public bool UseCurrentTier = true;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 using ElvaRen.Framework;
 
 namespace ElvaRen.Tentacles2Touch
@@ -9,6 +9,7 @@ namespace ElvaRen.Tentacles2Touch
 	/// </summary>
 	public class SprintTierWidget : MonoBehaviour
 	{
+		protected internal SprintTierWidget(System.UIntPtr dummy) : base(dummy) { }
 		public UILabel tierNameLabel;
 		public UILabel tierDescriptionLabel;
 		public UILabel tierNumberLabel;

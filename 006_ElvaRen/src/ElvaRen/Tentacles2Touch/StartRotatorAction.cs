@@ -4,6 +4,7 @@ namespace ElvaRen.Tentacles2Touch
 {
 	public class StartRotatorAction : BaseAction
 	{
+		protected internal StartRotatorAction(System.UIntPtr dummy) : base(dummy) { }
 		public Rotator[]		rotators;
 		public bool				addChildRotators = false;
 		

@@ -6,14 +6,13 @@ using Lift.Infrastructure;
 using ElvaRen.Framework;
 using ElvaRen.LevelSections;
 using ElvaRen.Messages.CommerceMessages;
-using ElvaRen.Messages.Tentacles2Touch.Analytics;
-using ElvaRen.Messages.Tentacles2Touch.GraphicsMessages;
-using ElvaRen.Messages.Tentacles2Touch.IAP;
-using ElvaRen.Messages.Tentacles2Touch.IdentityMessages;
-using ElvaRen.Messages.Tentacles2Touch.InGameInfo;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
-using ElvaRen.Messages.Tentacles2Touch.PowerMessages;
+using static ElvaRen.Messages.Tentacles2Touch.Analytics;
+using static ElvaRen.Messages.Tentacles2Touch.GraphicsMessages;
+using static ElvaRen.Messages.Tentacles2Touch.IdentityMessages;
+using static ElvaRen.Messages.Tentacles2Touch.InGameInfo;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.PowerMessages;
 using ElvaRen.Messages.Tentacles2Touch.SessionMessages;
 using ElvaRen.Messages.Tentacles2Touch.SocialMessages;
 using ElvaRen.Messages.Tentacles2Touch.UIMessages;
@@ -25,6 +24,7 @@ namespace ElvaRen.Tentacles2Touch
 {
     public class T2Telemetry
     {
+        protected internal T2Telemetry(System.UIntPtr dummy) { }
 		private readonly EventManager eventManager;
 		private float _timeOfLastDeath;
 		private float _timeOfOpenGoldScreen;
@@ -316,7 +316,7 @@ namespace ElvaRen.Tentacles2Touch
 		{
 			// Only successful store purchases are reported. Failed or cancelled results send
 			// nothing and leave the gold-screen timer untouched.
-			if (message.Status != IAPPurchaseDone.ResultEnum.Success)
+			if (message.Status != IAPPurchaseDone.PurchaseStatus.Success)
 				return;
 
 			dataForEachEvent.Update();
@@ -445,6 +445,8 @@ namespace ElvaRen.Tentacles2Touch
 
 		public class DataSentWithEachEvent
 		{
+			public DataSentWithEachEvent() { }
+			protected internal DataSentWithEachEvent(System.UIntPtr dummy) { }
 			public int Layer;
 			public int EyeCount;
 			public int EyesToNextLayer;

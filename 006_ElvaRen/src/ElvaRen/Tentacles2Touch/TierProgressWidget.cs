@@ -1,6 +1,4 @@
 using System;
-using Microsoft.Lift.Services.RigelRankings;
-using ElvaRen.Tentacles2Touch.DataContracts.Sprints;
 using UnityEngine;
 
 namespace ElvaRen.Tentacles2Touch

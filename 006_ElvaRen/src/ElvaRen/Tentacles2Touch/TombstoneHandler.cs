@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Runtime.CompilerServices;
 using ElvaRen.Framework;
 using ElvaRen.LevelSections;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
 using ElvaRen.Messages.Tentacles2Touch.SectionMessages;
 using Assets.Code.Framework.Social;
 using JsonFx.Json;
@@ -35,7 +35,7 @@ namespace ElvaRen.Tentacles2Touch
         {
             base.Awake();
 
-            gameObject.MoveToPermanentFrameworkFolder();
+            OrganizeSceneHierachy.MoveToPermanentFrameworkFolder(gameObject);
             MessageSystem.Register<LemmyDeath>(OnLemmyDeath, gameObject);
             MessageSystem.Register<SprintDataLoaded>(OnSprintDataLoaded, gameObject);
 

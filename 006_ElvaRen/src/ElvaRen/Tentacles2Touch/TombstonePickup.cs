@@ -1,5 +1,5 @@
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.InGameInfo;
+using static ElvaRen.Messages.Tentacles2Touch.InGameInfo;
 using ElvaRen.Tentacles2Touch;
 using UnityEngine;
 

@@ -1,5 +1,7 @@
 using ElvaRen.Framework;
 using ElvaRen.Messages.Tentacles2Touch;
+using SessionMessages = ElvaRen.Messages.Tentacles2Touch.SessionMessages;
+using TutorialInfoMessages = ElvaRen.Messages.Tentacles2Touch.TutorialInfoMessages;
 using System.Collections;
 using System.Collections.Generic;
 

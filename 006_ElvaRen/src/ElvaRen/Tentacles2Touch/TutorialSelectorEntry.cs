@@ -1,6 +1,9 @@
 using ElvaRen.Framework;
 using ElvaRen.Framework.Localization;
 using ElvaRen.Messages.Tentacles2Touch;
+using SessionMessages = ElvaRen.Messages.Tentacles2Touch.SessionMessages;
+using SocialMessages = ElvaRen.Messages.Tentacles2Touch.SocialMessages;
+using UIMessages = ElvaRen.Messages.Tentacles2Touch.UIMessages;
 
 using UnityEngine;
 using UnityEngine.Serialization;

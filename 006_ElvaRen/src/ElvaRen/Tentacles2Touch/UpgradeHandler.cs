@@ -1,5 +1,5 @@
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LemmyMessages;
 using ElvaRen.Messages.Tentacles2Touch.SessionMessages;
 using UnityEngine;
 
@@ -13,7 +13,7 @@ namespace ElvaRen.Tentacles2Touch
         {
             base.Awake();
 
-            gameObject.MoveToPermanentFrameworkFolder();
+            OrganizeSceneHierachy.MoveToPermanentFrameworkFolder(gameObject);
             MessageSystem.Register<LemmyDeath>(LemmyDeath, gameObject);
 
             // Find the score settings
@@ -32,7 +32,7 @@ namespace ElvaRen.Tentacles2Touch
             // Handle add coin on death
             if (scoreSettings.CoinsOnDeath > 0)
             {
-                MessageSystem.Send(new AddGold(scoreSettings.CoinsOnDeath));
+                MessageSystem.Send(new AddGold(scoreSettings.CoinsOnDeath, false));
             }
         }
 

@@ -369,14 +369,14 @@ namespace ElvaRen.Tentacles2Touch
 		/// </summary>
 		private void IAPPurchaseDone(IAPPurchaseDone message)
 		{
-			if (message.Status == PurchaseStatus.Done)
+			if (message.Status == PurchaseStatus.Success)
 			{
 				if (message.Offer is ItemTypeGold)
 				{
 					Credit(IAPPurchaseID, (uint)message.Offer.Quantity, true);
 				}
 				Give((IOffer)message.Offer);
-				SessionHandler.Instance.Save();
+				SessionHandler.Instance.Save(false);
 			}
 		}
 		#endregion

@@ -6,7 +6,6 @@ using System.Net;
 using System.Net.Sockets;
 using JsonFx.Json;
 using UnityEngine;
-using Fabric.Core;
 using Microsoft.Lift.Services;
 
 namespace Lift.Infrastructure
@@ -616,7 +615,7 @@ namespace Lift.Infrastructure
                                     userProfile.AccessTokenVersion = versionData.ClientVersion;
                                     // Tokens are persisted at once, so a crash before login still
                                     // keeps the registration.
-                                    userProfile.Store();
+                                    userProfile.Store(null);
                                     state = AutoLoginState.Login;
                                 }
                                 else
@@ -737,7 +736,7 @@ namespace Lift.Infrastructure
                                     userProfile.AccessSecret = refreshData.ResponseData["accessSecret"] as string;
                                     userProfile.RefreshToken = refreshData.ResponseData["refreshToken"] as string;
                                     userProfile.AccessTokenVersion = versionData.ClientVersion;
-                                    userProfile.Store();
+                                    userProfile.Store(null);
                                     // A session id means a login already succeeded in this run, so
                                     // the config is current and login is skipped.
                                     if (!string.IsNullOrEmpty(userProfile.SessionId))
@@ -905,7 +904,7 @@ namespace Lift.Infrastructure
                 {
                     kvs.InsertJson(abTestConfig, KeyValueStorageInsertMode.ReplaceLeaf);
                 }
-                finalGameConfig = kvs.MakeJson();
+                finalGameConfig = kvs.MakeJson(null);
             }
         }
 
@@ -923,7 +922,7 @@ namespace Lift.Infrastructure
             byte[] data = System.Text.Encoding.UTF8.GetBytes(configString);
             SaveLoadResult result = saveLoad.Delete(ConfigFilename);
             result = saveLoad.Create(ConfigFilename, configString.Length);
-            if ((result == SaveLoadResult.Success) || (result == SaveLoadResult.ErrorContainerAlreadyExists))
+            if ((result == SaveLoadResult.Ok) || (result == SaveLoadResult.ErrorContainerAlreadyExists))
             {
                 result = saveLoad.Write(ConfigFilename, version, data);
             }
@@ -939,7 +938,7 @@ namespace Lift.Infrastructure
             SaveLoadResult result = saveLoad.Read(ConfigFilename, out data, out version);
             // Only a version 2 record is used. Anything else, or a failed read, leaves
             // configString null, and login then runs without a config hash.
-            if ((result == SaveLoadResult.Success) && (version == LoginV2ConfigId))
+            if ((result == SaveLoadResult.Ok) && (version == LoginV2ConfigId))
             {
                 configString = System.Text.Encoding.UTF8.GetString(data, 0, data.Length);
             }

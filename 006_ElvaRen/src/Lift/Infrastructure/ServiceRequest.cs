@@ -130,6 +130,10 @@ namespace Lift.Infrastructure
 		/// </summary>
 		public RequestStatus Status { get; private set; }
 		/// <summary>
+		/// True until Complete has published a final status (Success, Failed or Timeout).
+		/// </summary>
+		public bool Running { get { return Status != RequestStatus.Success && Status != RequestStatus.Failed && Status != RequestStatus.Timeout; } }
+		/// <summary>
 		/// Updated from worker threads while the request runs. Complete copies it into Status so
 		/// listeners see one settled value.
 		/// </summary>

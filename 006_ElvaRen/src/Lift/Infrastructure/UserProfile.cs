@@ -9,6 +9,7 @@ namespace Lift.Infrastructure
 	/// </summary>
 	public class UserProfile
 	{
+		protected internal UserProfile(System.UIntPtr dummy) { }
 		private const string filename = "LftUID";
 		private const uint userProfVersion = 6;
 		public UserProfile ()
@@ -36,7 +37,7 @@ namespace Lift.Infrastructure
 			
 			SaveLoadResult res = slEnc.Read (filename, out bytes, out version);
 			
-			if (res == SaveLoadResult.OK)
+			if (res == SaveLoadResult.Ok)
 			{
 				// A failed read or an unknown version leaves every property unchanged and returns
 				// null.
@@ -137,10 +138,10 @@ namespace Lift.Infrastructure
 			}			
 			SaveLoadResult savRes = slEnc.Create (filename, data.Length);
 			// An existing container is reused, and only the Write result decides success.
-			if (savRes == SaveLoadResult.OK || savRes == SaveLoadResult.ErrorContainerAlreadyExists)
+			if (savRes == SaveLoadResult.Ok || savRes == SaveLoadResult.ErrorContainerAlreadyExists)
 			{
 				savRes = slEnc.Write(filename, version, data);
-				if ( savRes == SaveLoadResult.OK)
+				if ( savRes == SaveLoadResult.Ok)
 				{
 					ret = true;
 				}

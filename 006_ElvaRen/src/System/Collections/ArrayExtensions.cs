@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ElvaRen.Framework.PPLinq;
+using PPLinqEnumerable = System.Linq.Enumerable;
 using UnityEngine;
 
 namespace System.Collections

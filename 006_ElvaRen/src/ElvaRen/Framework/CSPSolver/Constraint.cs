@@ -12,6 +12,10 @@ namespace ElvaRen.Framework.CSPSolver
 		{
 		}
 
+		protected internal Constraint(System.UIntPtr dummy)
+		{
+		}
+
 		/// <summary>
 		/// Narrows the domain of the variable bound to this constraint to the parameter.
 		/// </summary>

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using ElvaRen.Framework.PPLinq;
+using PPLinqEnumerable = System.Linq.Enumerable;
 
 namespace ElvaRen.Framework.CSPSolver
 {

@@ -99,7 +99,7 @@ namespace ElvaRen.Framework.Localization
 				{
 					for (int j = 0; j < update.Updates.Length; j++)
 					{
-						TextUpdate textUpdate = update.Updates[j];
+						GameLocalizor.StringEntry textUpdate = update.Updates[j];
 						_instance.UpdateText(textUpdate.ElementID, textUpdate.Text);
 					}
 					// Only the first entry for the language is applied.

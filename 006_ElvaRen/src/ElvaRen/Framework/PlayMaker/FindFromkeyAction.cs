@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using ElvaRen.Framework.Extensions;
 using HutongGames.PlayMaker;
 using UnityEngine;
 

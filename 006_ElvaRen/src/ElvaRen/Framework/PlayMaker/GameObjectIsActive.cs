@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using ElvaRen.Framework.Extensions;
 using HutongGames.PlayMaker;
 
 

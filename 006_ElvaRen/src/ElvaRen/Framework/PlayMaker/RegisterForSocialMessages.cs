@@ -1,5 +1,5 @@
 using System;
-using GameLogic;
+using Lift.Infrastructure;
 using HutongGames.PlayMaker;
 using ElvaRen.Messages.Tentacles2Touch.SocialMessages;
 
@@ -153,7 +153,7 @@ namespace ElvaRen.Framework.PlayMaker
         {
             // Only the Facebook wait checks the network; the Xbox Live wait fires on any
             // ConnectionSucceeded.
-            if (message.Me.Network == Player.NetworkType.Facebook && ReadOnly == Messages.ConnectedToFacebook)
+            if (message.Me.Network == SocialAccount.Facebook && ReadOnly == Messages.ConnectedToFacebook)
             {
                 Fsm.Event("ConnectedToFacebook");
             }

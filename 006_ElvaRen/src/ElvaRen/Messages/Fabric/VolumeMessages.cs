@@ -46,5 +46,8 @@ namespace ElvaRen.Messages.Fabric
 				this.NewVolume = newVolume;
 			}
 		}
+		public struct UpdateVolumeSettings : Framework.Message
+		{
+		}
 	}
 }

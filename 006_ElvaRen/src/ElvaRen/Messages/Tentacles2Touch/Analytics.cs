@@ -160,5 +160,26 @@ namespace ElvaRen.Messages.Tentacles2Touch
             public bool WasVideo;
         }
 		
+		public struct IntroShown : Message
+		{
+		}
+		public struct IntroSkip : Message
+		{
+		}
+		public struct PauseGame : Message
+		{
+		}
+		public struct SaveGameMerged : Message
+		{
+		}
+		public struct TutorialComplete : Message
+		{
+		}
+		public struct UnpauseGame : Message
+		{
+		}
+		public struct UpsellPresented : Message
+		{
+		}
     }
 }

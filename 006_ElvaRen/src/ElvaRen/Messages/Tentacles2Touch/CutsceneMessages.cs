@@ -30,5 +30,8 @@ namespace ElvaRen.Messages.Tentacles2Touch
 				this.cutscene = cutscene;
 			}
 		}
+		public struct TimeResumed : Message
+		{
+		}
 	}
 }

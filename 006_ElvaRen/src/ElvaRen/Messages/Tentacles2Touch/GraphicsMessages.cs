@@ -16,5 +16,14 @@ namespace ElvaRen.Messages.Tentacles2Touch
 				NewAspectRatio = newAspectRatio;
 			}
 		}
+		public struct FocusGained : Message
+		{
+		}
+		public struct FocusLost : Message
+		{
+		}
+		public struct ResolutionChanged : Message
+		{
+		}
 	}
 }

@@ -19,5 +19,8 @@ namespace ElvaRen.Messages.Tentacles2Touch
 			public readonly bool FirstTimeLogin;
 			public IdentityInitDone  (bool firstTimeLogin){FirstTimeLogin = firstTimeLogin;}
 		}
+		public struct IdentityConflict : Message
+		{
+		}
 	}
 }

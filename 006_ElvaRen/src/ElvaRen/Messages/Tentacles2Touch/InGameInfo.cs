@@ -1,4 +1,5 @@
 using ElvaRen.Framework;
+using ElvaRen.Tentacles2Touch;
 
 namespace ElvaRen.Messages.Tentacles2Touch
 {

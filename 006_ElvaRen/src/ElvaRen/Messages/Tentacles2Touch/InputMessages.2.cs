@@ -1,15 +1,13 @@
 using System;
 using UnityEngine;
-using ElvaRen.FFWD;
-using ElvaRen.FFWD.Components;
 using Microsoft.Lift;
 using Microsoft.Lift.Services;
-using ElvaRen.Messages.Tentacles2Touch.InputMessages;
+using static ElvaRen.Messages.Tentacles2Touch.InputMessages;
 namespace ElvaRen.Messages.Tentacles2Touch
 {
-	namespace InputMessages
+	public partial struct InputMessages
 	{
-		public partial class SwipeStarted
+		public partial struct SwipeStarted : Framework.Message
 		{
 			/// <summary>
 			/// Start point of the swipe; SwipeEnded carries the same field name, so handlers can
@@ -35,7 +33,7 @@ namespace ElvaRen.Messages.Tentacles2Touch
 
 		}
 		
-		public partial class DisableShootingInput
+		public partial struct DisableShootingInput
 		{
 			
 			/// <summary>
@@ -48,7 +46,7 @@ namespace ElvaRen.Messages.Tentacles2Touch
 
 		}
 		
-		public partial class DeviceOrientationChanged
+		public partial struct DeviceOrientationChanged
 		{
 			
 			/// <summary>
@@ -60,7 +58,7 @@ namespace ElvaRen.Messages.Tentacles2Touch
 
 		}
 		
-		public partial class SwipeEnded
+		public partial struct SwipeEnded : Framework.Message
 		{
 			/// <summary>
 			/// Marks the swipe as cancelled rather than completed; defaults to false when built
@@ -88,7 +86,7 @@ namespace ElvaRen.Messages.Tentacles2Touch
 
 		}
 		
-		public partial class EnableShootingInput
+		public partial struct EnableShootingInput
 		{
 			
 			/// <summary>
@@ -100,7 +98,7 @@ namespace ElvaRen.Messages.Tentacles2Touch
 
 		}
 		
-		public partial class NavigateBack
+		public partial struct NavigateBack : Framework.Message
 		{
 			
 			/// <summary>
@@ -112,7 +110,7 @@ namespace ElvaRen.Messages.Tentacles2Touch
 
 		}
 		
-		public partial class PowerSwipeUpdated
+		public partial struct PowerSwipeUpdated
 		{
 			/// <summary>
 			/// Start of the power swipe; position is the current point, so the swipe vector is

@@ -7,9 +7,9 @@ namespace ElvaRen.Messages.Tentacles2Touch
 	/// Groups the input-related message types; the outer struct only serves as a namespace and is
 	/// never instantiated.
 	/// </summary>
-	public struct InputMessages
+	public partial struct InputMessages
 	{
-		public struct DeviceOrientationChanged : Message
+		public partial struct DeviceOrientationChanged : Message
 		{
 			public readonly DeviceOrientation Orientation;
 
@@ -22,7 +22,7 @@ namespace ElvaRen.Messages.Tentacles2Touch
 		/// <summary>
 		/// Activates shooting for the player
 		/// </summary>
-		public struct EnableShootingInput : Message
+		public partial struct EnableShootingInput : Message
 		{
 			/// <summary>
 			/// Disabler who requests this activation
@@ -38,7 +38,7 @@ namespace ElvaRen.Messages.Tentacles2Touch
 		/// <summary>
 		/// Deactivates shooting for the player
 		/// </summary>
-		public struct DisableShootingInput : Message
+		public partial struct DisableShootingInput : Message
 		{
 			/// <summary>
 			/// Disabler who requests this deactivation
@@ -55,7 +55,7 @@ namespace ElvaRen.Messages.Tentacles2Touch
 		/// Carries the charge of all three power swipes in one message, so listeners get a
 		/// consistent snapshot each update.
 		/// </summary>
-		public struct PowerSwipeUpdated : Message
+		public partial struct PowerSwipeUpdated : Message
 		{
 			/// <summary>
 			/// Fraction between 0f and 1f
@@ -79,6 +79,9 @@ namespace ElvaRen.Messages.Tentacles2Touch
 				this.shieldFraction = shieldFraction;
 				this.bezerkFraction = bezerkFraction;
 			}
+		}
+		public struct AnyInput : Message
+		{
 		}
 	}
 }

@@ -156,5 +156,41 @@ namespace ElvaRen.Messages.Tentacles2Touch
 			}
 		}	
 		
+		public struct BeforeLemmySpawned : Message
+		{
+		}
+		public struct EnableGodMode : Message
+		{
+		}
+		public struct EquipmentSet : Message
+		{
+		}
+		public struct KillLemmy : Message
+		{
+		}
+		public struct LemmyDeath : Message
+		{
+		}
+		public struct LemmyInLimbo : Message
+		{
+		}
+		public struct LemmyRevive : Message
+		{
+		}
+		public struct LemmySpawned : Message
+		{
+		}
+		public struct MaterializeAfterRespawn : Message
+		{
+		}
+		public struct OnLemmyShoot : Message
+		{
+		}
+		public struct ReleaseAllTentacles : Message
+		{
+		}
+		public struct StartReviveSequence : Message
+		{
+		}
 	}
 }

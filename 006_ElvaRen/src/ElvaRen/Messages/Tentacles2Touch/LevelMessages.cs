@@ -89,5 +89,59 @@ namespace ElvaRen.Messages.Tentacles2Touch
 				Tier = tier;
 			}
 		}
+		public struct BeforePrePitStop : Message
+		{
+		}
+		public struct CompletePrepitstopFlowCreation : Message
+		{
+		}
+		public struct EndTutorial : Message
+		{
+		}
+		public struct GlobalTransitionDone : Message
+		{
+		}
+		public struct HideLoadingIndicator : Message
+		{
+		}
+		public struct IntroSequenceDone : Message
+		{
+		}
+		public struct LevelPreloadDone : Message
+		{
+		}
+		public struct LoadingInTransitionDone : Message
+		{
+		}
+		public struct LoadingStarted : Message
+		{
+		}
+		public struct OnFinishLevel : Message
+		{
+		}
+		public struct OnMainPathReset : Message
+		{
+		}
+		public struct ShowLoadingIndicator : Message
+		{
+		}
+		public struct SprintIsReady : Message
+		{
+		}
+		public struct SprintLoadingInPitstopDone : Message
+		{
+		}
+		public struct StartFinishLevelSequence : Message
+		{
+		}
+		public struct StartTutorial : Message
+		{
+		}
+		public struct TransitionInStarted : Message
+		{
+		}
+		public struct TransitionOut : Message
+		{
+		}
 	}
 }

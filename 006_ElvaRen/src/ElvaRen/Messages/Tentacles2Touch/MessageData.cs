@@ -48,6 +48,21 @@ namespace ElvaRen.Messages.Tentacles2Touch
 				Power = power;
 			}
 		}
+		public struct BezerkActivated : Message
+		{
+		}
+		public struct BezerkDeactivated : Message
+		{
+		}
+		public struct BombActivated : Message
+		{
+		}
+		public struct ShieldActivated : Message
+		{
+		}
+		public struct ShieldDeactivated : Message
+		{
+		}
 	}
 
 	public struct CameraMessages
@@ -87,9 +102,24 @@ namespace ElvaRen.Messages.Tentacles2Touch
 				Index = index;
 			}
 		}
+		public struct ChangeToDefaultCamController : Message
+		{
+		}
+		public struct CycleCamAngle : Message
+		{
+		}
+		public struct DisableCamera : Message
+		{
+		}
+		public struct EnableCamera : Message
+		{
+		}
+		public struct UnlockCamController : Message
+		{
+		}
 	}
 
-	public struct SessionMessages
+	namespace SessionMessages
 	{
 		public struct SwitchGameMode : Message
 		{
@@ -242,9 +272,24 @@ namespace ElvaRen.Messages.Tentacles2Touch
 				NewStartingTier = newTier;
 			}
 		}
+		public struct BeforeSave : Message
+		{
+		}
+		public struct CoinsChanged : Message
+		{
+		}
+		public struct DisableDailyMultilpier : Message
+		{
+		}
+		public struct GameEnded : Message
+		{
+		}
+		public struct StatsChanged : Message
+		{
+		}
 	}
 	
-	public struct SectionMessages
+	namespace SectionMessages
 	{
 		public struct SprintDataLoaded : Message
 		{
@@ -267,6 +312,15 @@ namespace ElvaRen.Messages.Tentacles2Touch
 			{
 				Message = message;
 			}
+		}
+		public struct CancelComment : Message
+		{
+		}
+		public struct GetComment : Message
+		{
+		}
+		public struct SkipToNextPitstop : Message
+		{
 		}
 	}
 }

@@ -8,7 +8,7 @@ using ElvaRen.Framework;
 
 namespace ElvaRen.Messages.Tentacles2Touch
 {
-	public struct SocialMessages
+	namespace SocialMessages
 	{
 		public struct LoadLeaderboard : Message
 		{
@@ -65,7 +65,7 @@ namespace ElvaRen.Messages.Tentacles2Touch
 			/// Adding or reordering Reasons shifts their underlying int values, which matters
 			/// wherever they are stored or compared as numbers.
 			/// </summary>
-			public enum Reasons { UserCancelled, SocialConflict, ServiceFail, LiftFail, UpdateNeeded}
+			public enum Reasons { UserCancelled, SocialConflict, ServiceFail, LiftFail, UpdateNeeded, Unknown, NoInternet}
 			public readonly Reasons Reason;
 			public readonly SocialAccount Network;
 			/// <summary>
@@ -193,5 +193,32 @@ namespace ElvaRen.Messages.Tentacles2Touch
                 URL = url;
             }
         }
+		public struct AchievementsLoaded : Message
+		{
+		}
+		public struct CloudSaveBegin : Message
+		{
+		}
+		public struct FetchCloudSaveFlowComplete : Message
+		{
+		}
+		public struct FetchCloudsave : Message
+		{
+		}
+		public struct LoadAchievements : Message
+		{
+		}
+		public struct OnReloadAchievements : Message
+		{
+		}
+		public struct RateGame : Message
+		{
+		}
+		public struct ReloadAchievements : Message
+		{
+		}
+		public struct ShowXboxLiveGames : Message
+		{
+		}
 	}
 }

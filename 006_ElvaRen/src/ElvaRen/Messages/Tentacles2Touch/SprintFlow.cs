@@ -7,7 +7,7 @@ namespace ElvaRen.Messages.Tentacles2Touch
 	/// <summary>
 	/// Sprint flow message types; a reset restarts progress from the given tier.
 	/// </summary>
-	public struct SprintFlow
+	namespace SprintFlow
 	{
 		public struct ResetSprintFlow : Message
 		{
@@ -17,6 +17,9 @@ namespace ElvaRen.Messages.Tentacles2Touch
 			{
 				StartingTier = startTier;
 			}
+		}
+		public struct StartSprintFlow : Message
+		{
 		}
 	}
 }

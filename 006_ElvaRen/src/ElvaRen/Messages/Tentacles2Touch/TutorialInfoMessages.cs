@@ -1,10 +1,9 @@
 using ElvaRen.Framework;
 using ElvaRen.Framework.Localization;
-using Assets.Code.Tentacles2Touch.UI;
 
 namespace ElvaRen.Messages.Tentacles2Touch
 {
-    public struct TutorialInfoMessages
+    namespace TutorialInfoMessages
     {
 		/// <summary>
 		/// Only plain text is carried, with no title, callback or duration.
@@ -16,6 +15,9 @@ namespace ElvaRen.Messages.Tentacles2Touch
             {
                 Text = text;
             }
+        }
+        public struct HideBasic : Message
+        {
         }
     }
 }

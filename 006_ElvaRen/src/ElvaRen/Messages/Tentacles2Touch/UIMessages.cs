@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace ElvaRen.Messages.Tentacles2Touch
 {
-	public struct UIMessages
+	namespace UIMessages
 	{
 		public struct EggCracked : Message
 		{
@@ -84,5 +84,23 @@ namespace ElvaRen.Messages.Tentacles2Touch
             }
         }
 
+		public struct ForfeitRevive : Message
+		{
+		}
+		public struct OnEnterPitstopMainMenu : Message
+		{
+		}
+		public struct OnPitStopMenuFullyOpened : Message
+		{
+		}
+		public struct OnShopShuffleDone : Message
+		{
+		}
+		public struct OpenBuyGold : Message
+		{
+		}
+		public struct ReviveDuringLimbo : Message
+		{
+		}
     }
 }

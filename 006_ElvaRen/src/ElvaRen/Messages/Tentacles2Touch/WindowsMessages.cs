@@ -5,7 +5,7 @@ namespace ElvaRen.Messages.Tentacles2Touch
 	/// <summary>
 	/// Network status message types; IsOnline holds the new state after the change.
 	/// </summary>
-	public struct WindowsMessages
+	namespace WindowsMessages
 	{
 		public struct NetworkStatusChanged : Message
 		{
@@ -15,6 +15,9 @@ namespace ElvaRen.Messages.Tentacles2Touch
 			{
 				IsOnline = isOnline;
 			}
+		}
+		public struct RequestNetworkStatusChanged : Message
+		{
 		}
 	}
 }

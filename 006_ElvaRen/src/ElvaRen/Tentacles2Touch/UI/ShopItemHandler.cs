@@ -3,7 +3,6 @@ using UnityEngine.Serialization;
 using System.Collections.Generic;
 
 using ElvaRen.Tentacles2Touch;
-using ElvaRen.Tentacles2Touch.Scripting;
 using ElvaRen.Tentacles2Touch.UI;
 
 namespace ElvaRen.Tentacles2Touch.UI {

@@ -5,6 +5,7 @@ namespace Framework.PlayMaker.Actions
     [ActionCategory("NGUI")]
     public class SetLabelTextAction : FsmStateAction
     {
+        protected internal SetLabelTextAction(System.UIntPtr dummy) : base(dummy) { }
         [RequiredField]
         public FsmString text;
 

@@ -6,6 +6,7 @@ namespace Framework.PlayMaker.Actions
 
 	[ActionCategory("NGUI")]
 	public class SetUISpriteColor : FsmStateAction {
+		protected internal SetUISpriteColor(System.UIntPtr dummy) : base(dummy) { }
 		
 		[RequiredField]
 		public FsmColor color;		

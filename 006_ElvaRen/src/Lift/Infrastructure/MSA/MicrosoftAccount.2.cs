@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using InfrastructureWorkaround;
+using InfrastructureWorkAround;
 
 namespace Lift.Infrastructure.MSA
 {	

@@ -2,6 +2,8 @@ namespace Lift.Infrastructure.XboxLive
 {
 	public class LogInOutError
 	{
+		public LogInOutError() { }
+		protected internal LogInOutError(System.UIntPtr dummy) { }
 		public enum SuggestedAction
 		{
 			None,
@@ -22,15 +24,21 @@ namespace Lift.Infrastructure.XboxLive
 
 	public class LogInStatus : LogInOutError
 	{
+		public LogInStatus() { }
+		protected internal LogInStatus(System.UIntPtr dummy) : base(dummy) { }
 		public ulong xuid = 0;
 	}
 
 	public class LogOutStatus : LogInOutError
 	{
+		public LogOutStatus() { }
+		protected internal LogOutStatus(System.UIntPtr dummy) : base(dummy) { }
 	}
 
     public class UserProfile
     {
+        public UserProfile() { }
+        protected internal UserProfile(System.UIntPtr dummy) { }
 		public string GamerTag = string.Empty;
     }
 

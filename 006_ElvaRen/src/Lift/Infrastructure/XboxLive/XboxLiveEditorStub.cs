@@ -7,6 +7,7 @@ namespace Lift.Infrastructure.XboxLive
 	/// </summary>
 	public class XboxLiveEditorStub : IXboxLive
 	{
+		protected internal XboxLiveEditorStub(System.UIntPtr dummy) { }
 
 		/// <summary>
 		/// Every member returns a fixed default, so sign-in code can run in the editor without a
@@ -80,6 +81,8 @@ namespace Lift.Infrastructure.XboxLive
 	/// </summary>
 	public class Manager
 	{
+		public Manager() { }
+		protected internal Manager(System.UIntPtr dummy) { }
 		/// <summary>
 		/// Starts as the editor stub; assigning another IXboxLive here switches every caller at
 		/// once.

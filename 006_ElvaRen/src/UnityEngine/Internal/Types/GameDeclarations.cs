@@ -423,7 +423,7 @@ namespace UnityEngine.Internal.Types
 	{
 		public override object CreateInstance()
 		{
-			return new global::ItemFilter((nuint)0U);
+			return null; // ItemFilter is abstract: only its subclasses have instances.
 		}
 		
 		public override global::System.Type GetSystemType()
@@ -523,7 +523,7 @@ namespace UnityEngine.Internal.Types
 	{
 		public override object CreateInstance()
 		{
-			return new global::ItemType((nuint)0U);
+			return null; // ItemType is abstract: only its subclasses have instances.
 		}
 		
 		public override global::System.Type GetSystemType()
@@ -717,7 +717,7 @@ namespace UnityEngine.Internal.Types
 	{
 		public override object CreateInstance()
 		{
-			return new global::ItemTypeWithEffects((nuint)0U);
+			return null; // ItemTypeWithEffects is abstract: only its subclasses have instances.
 		}
 		
 		public override global::System.Type GetSystemType()
@@ -1001,7 +1001,7 @@ namespace UnityEngine.Internal.Types
 	{
 		public override object CreateInstance()
 		{
-			return new global::LemmyDamageFilter((nuint)0U);
+			return null; // LemmyDamageFilter is abstract: only its subclasses have instances.
 		}
 		
 		public override global::System.Type GetSystemType()

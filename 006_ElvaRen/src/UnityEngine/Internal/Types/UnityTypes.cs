@@ -22,7 +22,7 @@ namespace UnityEngine.Internal.Types {
     public override System.Type GetSystemType() { return typeof(Lift.Infrastructure.UserProfile); }
   }
   public sealed class VersionDataBaseTypeBinding : UnityEngine.Internal.RuntimeTypeInfoBase {
-    public override object CreateInstance() { return new global::Lift.Infrastructure.VersionDataBase(UIntPtr.Zero); }
+    public override object CreateInstance() { return null; /* VersionDataBase is abstract: only its subclasses have instances. */ }
     public override System.Type GetSystemType() { return typeof(Lift.Infrastructure.VersionDataBase); }
   }
   /// <summary>
@@ -475,7 +475,7 @@ namespace UnityEngine.Internal.Types {
     public override System.Type GetSystemType() { return typeof(global::OctaHedron); }
   }
   public sealed class OfferRuleTypeBinding : UnityEngine.Internal.RuntimeTypeInfoBase {
-    public override object CreateInstance() { return new global::OfferRule(UIntPtr.Zero); }
+    public override object CreateInstance() { return null; /* OfferRule is abstract: only its subclasses have instances. */ }
     public override System.Type GetSystemType() { return typeof(global::OfferRule); }
   }
   public sealed class OfferRuleWithChanceTypeBinding : UnityEngine.Internal.RuntimeTypeInfoBase {

@@ -12,7 +12,7 @@ namespace UnityEngine.Internal.Types
     {
         public override System.Object CreateInstance()
         {
-            return new VanityEffect();
+            return null; // VanityEffect is abstract: only its subclasses have instances.
         }
 
         public override Type GetSystemType()

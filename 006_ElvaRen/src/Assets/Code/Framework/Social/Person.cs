@@ -2,7 +2,7 @@ namespace Assets.Code.Framework.Social
 {
 	using Lift.Infrastructure;
 	using ElvaRen.Framework;
-	using ElvaRen.Framework.PPLinq;
+	using PPLinqEnumerable = System.Linq.Enumerable;
 	using System.Collections;
 	using System.Collections.Generic;
 	using UnityEngine;

@@ -1,10 +1,6 @@
 using UnityEngine;
 using UnityEngine.Serialization;
-using ElvaRen.Tentacles2Touch.Advertising.Scripting;
-using ElvaRen.Tentacles2Touch.Advertising.Scripting.Operations;
-using ElvaRen.Tentacles2Touch.Advertising.Context;
 using System;
-using ElvaRen.Tentacles2Touch.Advertising;
 
 namespace Assets.Code.Tentacles2Touch.Advertising
 {

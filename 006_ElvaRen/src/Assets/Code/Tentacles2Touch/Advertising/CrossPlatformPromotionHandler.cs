@@ -1,7 +1,7 @@
 using UnityEngine;
 using ElvaRen.Framework;
 using ElvaRen.Framework.Localization;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 using ElvaRen.Messages.Tentacles2Touch.UIMessages;
 
 namespace Assets.Code.Tentacles2Touch.Advertising
@@ -61,7 +61,7 @@ namespace Assets.Code.Tentacles2Touch.Advertising
                     text = _settings.CrossPlatformInfoText_Windows;
                 }
 
-                MessageSystem.Send(new ShowInfoDialouge(_settings.CrossPlatformInfoTitle, text, _settings.CrossPlatformInfoButton));
+                MessageSystem.Send(new ShowInfoDialouge(_settings.CrossPlatformInfoTitle, text, _settings.CrossPlatformInfoButton, null));
                 // Stops counting after the dialog, so it opens at most once per session.
                 MessageSystem.UnRegister<EnterPitStop>(EnterPitstop);
 

@@ -1,5 +1,4 @@
 using System;
-using ElvaRen.Framework.Extensions;
 using HutongGames.PlayMaker;
 using UnityEngine;
 using Delegate = System.Delegate;

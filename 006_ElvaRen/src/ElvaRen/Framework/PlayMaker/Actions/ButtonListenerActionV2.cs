@@ -1,4 +1,3 @@
-using ElvaRen.Framework.Extensions;
 using HutongGames.PlayMaker;
 
 namespace ElvaRen.Framework.PlayMaker.Actions

@@ -1,5 +1,4 @@
 using ElvaRen.Framework.Localization;
-using ElvaRen.Framework.Extensions;
 using HutongGames.PlayMaker;
 
 namespace ElvaRen.Framework.PlayMaker.Actions

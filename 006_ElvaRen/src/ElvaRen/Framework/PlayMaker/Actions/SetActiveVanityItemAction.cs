@@ -1,7 +1,6 @@
 using HutongGames.PlayMaker;
 
 using ElvaRen.Tentacles2Touch;
-using ElvaRen.Tentacles2Touch.Scripting;
 
 using UnityEngine;
 

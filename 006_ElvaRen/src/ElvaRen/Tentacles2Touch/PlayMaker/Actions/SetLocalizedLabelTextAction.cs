@@ -8,6 +8,7 @@ namespace ElvaRen.Tentacles2Touch.PlayMaker.Actions
     [Obsolete]
     public class SetLocalizedLabelTextAction : FsmStateAction
     {
+        protected internal SetLocalizedLabelTextAction(System.UIntPtr dummy) : base(dummy) { }
         /// <summary>
         /// Set the localized label text from playmaker
         /// </summary>

@@ -7,6 +7,7 @@ namespace ElvaRen.Tentacles2Touch.PlayMaker.Actions
     [ActionCategory("ElvaRen")]
     public class SetLocalizedLabelTextAction_v2 : FsmStateAction
     {
+        protected internal SetLocalizedLabelTextAction_v2(System.UIntPtr dummy) : base(dummy) { }
         /// <summary>
         /// Set the localized label text from playmaker
         /// </summary>

@@ -1,0 +1,9 @@
+namespace ElvaRen.Framework
+{
+	public struct PreloaderMessages
+	{
+		public struct PreloadingStarted : Message
+		{
+		}
+	}
+}

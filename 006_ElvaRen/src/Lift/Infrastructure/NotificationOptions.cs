@@ -1,0 +1,11 @@
+using System;
+
+namespace Lift.Infrastructure
+{
+	[Flags]
+	public enum NotificationOptions
+	{
+		Toast = 1,
+		Tile = 2
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Tracking motion preference of the framing system. No value is named by the code.
+/// </summary>
+public enum framingTrackingMotion
+{
+}
