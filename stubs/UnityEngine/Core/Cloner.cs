@@ -121,7 +121,7 @@ namespace UnityEngine
         static void Activate(Transform copy, Transform source, Dictionary<object, object> map)
         {
             RestoreTree(copy, source);
-            copy.m_GameObject.SetActive(source.m_GameObject.m_ActiveSelf);
+            copy.m_GameObject.SetActive(source.m_GameObject.m_ActiveSelf || source.m_GameObject.m_IsAsset);
         }
 
         static void RestoreTree(Transform copy, Transform source)

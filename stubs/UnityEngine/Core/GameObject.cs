@@ -27,7 +27,11 @@ namespace UnityEngine
             foreach (Type type in components) AddComponent(type);
         }
 
-        internal GameObject(string name, bool active) : this(name) { m_ActiveSelf = active; }
+        /// <summary>A Resources placeholder (a prefab asset): inactive so that it never wakes itself, while its
+        /// clones wake as an instantiated prefab's do.</summary>
+        internal bool m_IsAsset;
+
+        internal GameObject(string name, bool active) : this(name) { m_ActiveSelf = active; m_IsAsset = true; }
 
         public Transform transform { get { return (Transform)m_Components[0]; } }
 

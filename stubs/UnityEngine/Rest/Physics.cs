@@ -55,7 +55,7 @@ namespace UnityEngine
 
         private static Vector3 Change(Vector3 force, ForceMode mode)
         {
-            return mode == ForceMode.Force || mode == ForceMode.Acceleration ? force * Time.fixedDeltaTime : force;
+            return mode == ForceMode.Force ? force * Time.fixedDeltaTime : force;
         }
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { if (!isKinematic) velocity += Change(force, mode); }
