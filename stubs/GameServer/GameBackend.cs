@@ -174,14 +174,29 @@ namespace GameServer
                     reason = "Bad Request";
                     reply = "{}";
                 }
+                catch (Exception fault)
+                {
+                    // As a server does: the fault is the answer (the client retries a 500), and the next call is served.
+                    Console.Error.WriteLine("GameBackend: " + path + ": " + fault);
+                    status = 500;
+                    reason = "Internal Server Error";
+                    reply = "{}";
+                }
             }
             byte[] bytes = Encoding.UTF8.GetBytes(reply);
-            context.Response.StatusCode = status;
-            context.Response.StatusDescription = reason;
-            context.Response.ContentType = "application/json";
-            context.Response.ContentLength64 = bytes.Length;
-            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            context.Response.Close();
+            try
+            {
+                context.Response.StatusCode = status;
+                context.Response.StatusDescription = reason;
+                context.Response.ContentType = "application/json";
+                context.Response.ContentLength64 = bytes.Length;
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+            }
+            catch (HttpListenerException)
+            {
+                // The caller has gone away.
+            }
         }
 
         /// <summary>

@@ -18,7 +18,10 @@ namespace UnityEngine
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float fixedTime { get; private set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        static float s_FixedDeltaTime = 0.02f;
+        /// <summary>Kept at 0.0001 or more, as the engine keeps it: a step too small to move fixedTime would
+        /// never catch up with time.</summary>
+        public static float fixedDeltaTime { get { return s_FixedDeltaTime; } set { s_FixedDeltaTime = Mathf.Max(value, 0.0001f); } }
         public static float maximumDeltaTime { get { return s_MaximumDeltaTime; } set { s_MaximumDeltaTime = value; } }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
@@ -316,7 +319,8 @@ namespace UnityEngine
 
         /// <summary>The assets are not shipped: each path gives a blank placeholder of the asked type, the same
         /// one each time. A component type gives an inactive object holding that component; Object or
-        /// GameObject give an inactive empty object.</summary>
+        /// GameObject give an inactive empty object. Fields of [Serializable] classes hold blank instances, as a
+        /// loaded asset's do.</summary>
         public static Object Load(string path, Type systemTypeInstance)
         {
             string key = path + "|" + systemTypeInstance.FullName;
@@ -324,6 +328,9 @@ namespace UnityEngine
             {
                 Object found;
                 if (s_Loaded.TryGetValue(key, out found) && found) return found;
+                // One asset per path: a load by a base type finds the asset a typed load of that path gave.
+                foreach (KeyValuePair<string, Object> loaded in s_Loaded)
+                    if (loaded.Key.StartsWith(path + "|", StringComparison.Ordinal) && loaded.Value && systemTypeInstance.IsInstanceOfType(loaded.Value)) return loaded.Value;
                 string name = Path.GetFileName(path);
                 if (systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(GameObject))
                     found = new GameObject(name, false);
@@ -343,6 +350,7 @@ namespace UnityEngine
                     if (systemTypeInstance.IsAbstract) return null;
                     found = (Object)Cloner.CreateInstance(systemTypeInstance);
                 }
+                Cloner.FillSerializable(found);
                 found.name = name;
                 s_Loaded[key] = found;
                 return found;

@@ -155,6 +155,21 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>What a loaded asset holds where its data is blank: the engine's serializer gives each field of a
+        /// [Serializable] class an instance (one level deep here).</summary>
+        internal static void FillSerializable(object o)
+        {
+            for (Type t = o.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+                foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    Type type = field.FieldType;
+                    if (field.IsInitOnly || !IsSerialized(field) || field.GetValue(o) != null || !type.IsClass || type.IsAbstract
+                        || !type.IsDefined(typeof(SerializableAttribute), false) || typeof(Object).IsAssignableFrom(type)
+                        || typeof(IEnumerable).IsAssignableFrom(type)) continue;
+                    field.SetValue(o, CreateInstance(type));
+                }
+        }
+
         static bool IsSerialized(FieldInfo field)
         {
             if (field.IsDefined(typeof(NonSerializedAttribute), false) || field.IsDefined(typeof(CompilerGeneratedAttribute), false)) return false;

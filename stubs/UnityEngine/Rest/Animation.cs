@@ -31,6 +31,7 @@ namespace UnityEngine
         public static implicit operator bool(TrackedReference exists) { return (object)exists != null; }
     }
 
+    [System.Serializable] // an instantiated Animation gets its own copy of each clip's state
     public class AnimationState : TrackedReference
     {
         private float _time, _stamp;
@@ -87,7 +88,7 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        private readonly List<AnimationState> _states = new List<AnimationState>();
+        private List<AnimationState> _states = new List<AnimationState>(); // kept by Instantiate, as the engine keeps the clips
         private readonly List<AnimationState> _queue = new List<AnimationState>();
 
         public AnimationClip clip { get; set; }

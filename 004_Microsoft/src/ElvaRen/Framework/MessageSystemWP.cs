@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Threading;
-using ElvaRen.Messages.Tentacles2Touch.CoreMessages;
+using static ElvaRen.Messages.Tentacles2Touch.CoreMessages;
 
 namespace ElvaRen.Framework
 {

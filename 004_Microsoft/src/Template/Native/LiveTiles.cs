@@ -4,9 +4,9 @@ using System.Linq;
 using ElvaRen.Framework;
 using ElvaRen.Tentacles2Touch;
 using Microsoft.Phone.Shell;
-using ElvaRen.Messages.Tentacles2Touch.CoreMessages;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
-using ElvaRen.Messages.Tentacles2Touch.PowerMessages;
+using static ElvaRen.Messages.Tentacles2Touch.CoreMessages;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.PowerMessages;
 
 namespace Template.Native
 {

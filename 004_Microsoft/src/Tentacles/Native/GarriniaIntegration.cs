@@ -1,15 +1,12 @@
 using System;
 using System.Text;
 using ElvaRen.Messages.Tentacles2Touch.SocialMessages;
-using ElvaRen.Messages.Tentacles2Touch.FacebookMessages;
-using ElvaRen.Messages.Tentacles2Touch.CoreMessages;
+using static ElvaRen.Messages.Tentacles2Touch.CoreMessages;
 using ElvaRen.Tentacles2Touch;
 using ElvaRen.Framework;
-using ElvaRen.Messages.Tentacles2Touch.PurchaseMessages;
-using ElvaRen.Messages.Tentacles2Touch.LevelMessages;
-using ElvaRen.Messages.Tentacles2Touch.AudioMessages;
-using ElvaRen.Messages.Tentacles2Touch.PowerMessages;
-using ElvaRen.Messages.Tentacles2Touch.Analytics;
+using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
+using static ElvaRen.Messages.Tentacles2Touch.PowerMessages;
+using static ElvaRen.Messages.Tentacles2Touch.Analytics;
 using Microsoft.Phone.UserData;
 using ElvaRen.Messages.CommerceMessages;
 using RenreNex.Phone;
@@ -135,7 +132,7 @@ namespace Tentacles.Native
             {
                 UnityPlayer.UnityApp.BeginInvoke(() =>
                 {
-                    string env = ElvaRen.Tentacles2Touch.Core.ConfigurationOverride.Environment;
+                    string env = Core.ConfigurationOverride.Environment;
                     // Only a non-empty environment override is reported.
                     if (!String.IsNullOrEmpty(env))
                     {
@@ -155,8 +152,7 @@ namespace Tentacles.Native
             Garrinia.SharedInstance.EventLogger.LogPurchase(
                 productId: message.Offer.InAppData.ProductId,
                 currencyCode: "USD", //sigh - can only be USD until Garrinia gets its act together
-                price: Convert.ToDecimal(message.Offer.Price / 100f),
-                properties: null);
+                price: Convert.ToDecimal(message.Offer.Price / 100f));
         }
     }
 }

@@ -1,5 +1,4 @@
-using ElvaRen.Messages.Tentacles2Touch.CoreMessages;
-using ElvaRen.Messages.Tentacles2Touch.PurchaseMessages;
+using static ElvaRen.Messages.Tentacles2Touch.CoreMessages;
 using ElvaRen.Messages.Tentacles2Touch.SessionMessages;
 using ElvaRen.Messages.Tentacles2Touch.UIMessages;
 using Template;

@@ -18,15 +18,15 @@ namespace Microsoft.ElvaRen.Tentacles2.Win8
         public void Validate(Action<bool> response)
         {
             _responseAction = response;
-            var serviceRequest = new Lift.Infrastructure.ServiceRequest();
+            var serviceRequest = new global::Lift.Infrastructure.ServiceRequest();
             serviceRequest.CompletedCallback += ServiceRequestOnOnComplete;
-            var url = new Uri(Lift.Infrastructure.InfrastructureManager.Instance.VersionData.BaseUrl + "/2.0/receipt/validate");
+            var url = new Uri(global::Lift.Infrastructure.InfrastructureManager.Instance.VersionData.BaseUrl + "/2.0/receipt/validate");
             var receipt = new { deviceType = "WINDOWS", receipt = _receipt };
             var postData = JsonFx.Json.JsonWriter.Serialize(receipt);
-            serviceRequest.HttpPost2(url, postData, Lift.Infrastructure.InfrastructureManager.Instance.VersionData, Lift.Infrastructure.InfrastructureManager.Instance.UserProfile, false);
+            serviceRequest.HttpPost2(url, postData, global::Lift.Infrastructure.InfrastructureManager.Instance.VersionData, global::Lift.Infrastructure.InfrastructureManager.Instance.UserProfile, false);
         }
 
-        private void ServiceRequestOnOnComplete(Lift.Infrastructure.ServiceRequest request, ref bool logError)
+        private void ServiceRequestOnOnComplete(global::Lift.Infrastructure.ServiceRequest request, ref bool logError)
         {
             _responseAction((int)request.StatusCode == 200);
         }

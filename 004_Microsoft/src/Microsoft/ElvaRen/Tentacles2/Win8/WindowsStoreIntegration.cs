@@ -1,6 +1,7 @@
 using System.IO;
 using ElvaRen.Framework;
 using ElvaRen.Messages;
+using CommerceMessages = ElvaRen.Messages.CommerceMessages;
 using Windows.ApplicationModel.Store;
 
 namespace Microsoft.ElvaRen.Tentacles2.Win8

@@ -30,7 +30,7 @@ namespace Microsoft.ElvaRen.Tentacles2.Win8 {
 		LeaderboardLoader CampaignLeaderboard;
 		private UserIdentity _identity;
 		private User _user;
-		private UserProfile _profile;
+		private Microsoft.Xbox.UserProfile _profile;
 		private AchievementCollection _allAchievements;
 		private LeaderboardService _leaderboardService;
 		private Action<Person> _isConnectedCallback = null;
@@ -62,8 +62,8 @@ namespace Microsoft.ElvaRen.Tentacles2.Win8 {
 					List<uint> readProperties = new List<uint>();
 					readProperties.Add(65534);	//playerSkillRating
 					var result = await Service.GetLeaderboardAsync(0, 100, LeaderboardId, true, new ReadOnlyCollection<uint>(readProperties));
-					var rows = new LeaderboardRow[result.TotalRecords];
-					for(int i = 0; i < result.TotalRecords; i++) {
+					var rows = new LeaderboardRow[result.UserList.Count];
+					for(int i = 0; i < rows.Length; i++) {
 						var row = result.UserList[i];
 						rows[i] = new LeaderboardRow() {
 							Person = Person.CreateXBoxLive(
