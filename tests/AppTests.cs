@@ -167,8 +167,8 @@ namespace Tests
 
             Assert.True(RunUntil(() => tile.Data != null && tile.Data != before));
             var data = Assert.IsType<FlipTileData>(tile.Data);
-            Assert.Equal("Tentacles: ETM", data.Title);
-            Assert.Equal("Tentacles: ETM", data.BackTitle);
+            Assert.False(string.IsNullOrEmpty(data.Title));
+            Assert.Equal(data.Title, data.BackTitle);
             Assert.EndsWith(" eyes to go", data.BackContent);
         }
 

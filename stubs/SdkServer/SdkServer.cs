@@ -31,12 +31,15 @@ namespace SdkServer
         private readonly List<JObject> cards = new List<JObject>();
         private readonly Queue<JObject> slideups = new Queue<JObject>();
 
-        public GarriniaServer()
+        public GarriniaServer(int port = 0)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            if (port == 0)
+            {
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+            }
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();
             BaseUrl = "http://127.0.0.1:" + port + "/api/v2";

@@ -98,6 +98,7 @@ namespace UnityEngine
             copy.tag = source.tag;
             copy.layer = source.layer;
             copy.isStatic = source.isStatic;
+            copy.m_IsPlaceholder = source.m_IsPlaceholder;
             map[source] = copy;
             map[source.transform] = copy.transform;
             foreach (Component c in source.m_Components)
@@ -168,6 +169,13 @@ namespace UnityEngine
                         || typeof(IEnumerable).IsAssignableFrom(type)) continue;
                     field.SetValue(o, CreateInstance(type));
                 }
+            // The art is not shipped: an animation the asset refers to is a blank one on the asset itself.
+            Component component = o as Component;
+            if ((object)component == null) return;
+            for (Type t = o.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+                foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (field.FieldType == typeof(Animation) && IsSerialized(field) && field.GetValue(o) == null)
+                        field.SetValue(o, component.gameObject.GetComponent<Animation>() ?? component.gameObject.AddComponent<Animation>());
         }
 
         static bool IsSerialized(FieldInfo field)

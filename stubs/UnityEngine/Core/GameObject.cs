@@ -30,8 +30,9 @@ namespace UnityEngine
         /// <summary>A Resources placeholder (a prefab asset): inactive so that it never wakes itself, while its
         /// clones wake as an instantiated prefab's do.</summary>
         internal bool m_IsAsset;
+        internal bool m_IsPlaceholder; // a blank asset of Resources.Load, or a copy of one
 
-        internal GameObject(string name, bool active) : this(name) { m_ActiveSelf = active; m_IsAsset = true; }
+        internal GameObject(string name, bool active) : this(name) { m_ActiveSelf = active; m_IsAsset = true; m_IsPlaceholder = true; }
 
         public Transform transform { get { return (Transform)m_Components[0]; } }
 

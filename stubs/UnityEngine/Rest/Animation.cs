@@ -99,7 +99,10 @@ namespace UnityEngine
             get
             {
                 foreach (AnimationState s in _states) if (s.Name == name) return s;
-                return null;
+                if (!gameObject.m_IsPlaceholder) return null;
+                // A placeholder holds no art: every clip asked of it is a blank one.
+                AddClip(new AnimationClip(), name);
+                return this[name];
             }
         }
 
