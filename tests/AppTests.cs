@@ -32,7 +32,7 @@ namespace Tests
     {
     }
 
-    /// <summary>The phone app's glue (part 004), as the start brings it up: J14-J18, J20, J21.</summary>
+    /// <summary>The phone app's glue (part 004), as the start brings it up: J14-J21.</summary>
     [Collection("App")]
     public class AppTests
     {
@@ -40,25 +40,7 @@ namespace Tests
         {
             // The SDK is made first, set to report to the SDK server replacement.
             Assert.NotNull(GarriniaTestServer.Sdk);
-            lock (PlayerLoop.Sync)
-            {
-                // As the game starts: its infrastructure, the tuning data its session reads where nothing set it yet
-                // (their assets are blank placeholders), then the session.
-                if (InfrastructureManager.Instance == null)
-                {
-                    var version = ConfigOverride.LoadTitleSpecificSettings().VersionData;
-                    version.UpdateClientVersion();
-                    InfrastructureManager.Create(version);
-                }
-                TweakableData data = TweakableData.Instance;
-                if (data.SprintTiers == null || data.SprintTiers.Length == 0)
-                    data.SprintTiers = new[] { new SprintTier { RequiredEyesToComplete = 50 } };
-                if (data.EndlessTier == null)
-                    data.EndlessTier = new SprintTier { RequiredEyesToComplete = -1 };
-                if (ItemLibrary.Instance.DefaultGear == null || ItemLibrary.Instance.DefaultGear.Length == 0)
-                    ItemLibrary.Instance.DefaultGear = Enumerable.Range(0, 4).Select(i => ScriptableObject.CreateInstance<ItemTypeGear>()).ToArray();
-                SessionHandler.Create();
-            }
+            Game.Boot();
             Dispatcher dispatcher = Deployment.Current.Dispatcher;
             PluginBootstrapper.Initialize(dispatcher);
             // The first frame registers the app's handlers on the game's bus.
@@ -207,6 +189,16 @@ namespace Tests
             Send(new ToastNotificationsEnabledChanged(false));
 
             Assert.True(RunUntil(() => !File.Exists(file)));
+        }
+
+        [Fact]
+        public void J19_RateOpensTheReviewPageAndAWebsiteItsAddress()
+        {
+            Send(new RateGame());
+            Assert.True(RunUntil(() => WindowsPhone.Screen.Last == "store opens this app's review page"));
+
+            Send(new OpenWebsite("http://127.0.0.1/news"));
+            Assert.True(RunUntil(() => WindowsPhone.Screen.Last == "web browser opens http://127.0.0.1/news"));
         }
 
         [Fact]

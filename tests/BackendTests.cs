@@ -8,7 +8,6 @@ using ElvaRen.Framework;
 using ElvaRen.LevelSections;
 using ElvaRen.Messages.Tentacles2Touch;
 using ElvaRen.Tentacles2Touch;
-using ElvaRen.Framework.Localization;
 using GameServer;
 using Lift.Infrastructure;
 using Microsoft.ElvaRen.Tentacles2.Win8;
@@ -20,7 +19,7 @@ namespace Tests
 {
     /// <summary>
     /// The game's backend client shares the game's singletons, its InfrastructureManager and login state with the other
-    /// game tests: so its tests run alone, after theirs have set up the game as they need it.
+    /// game tests: so its tests run alone, after theirs, on the booted game (Game.Boot).
     /// </summary>
     [CollectionDefinition("Backend", DisableParallelization = true)]
     public class BackendCollection
@@ -29,40 +28,20 @@ namespace Tests
 
     /// <summary>
     /// The game's backend client against the backend stand-in: J26 login, J45 telemetry, J16 receipts, J38 tombstones.
-    /// The game logs in once its session exists. The tests put back the backend address (the one the shipped settings
-    /// give, if the game had none yet) and the login status.
+    /// The tests put back the backend address and the login status.
     /// </summary>
     [Collection("Backend")]
     public class BackendTests : IDisposable
     {
-        private static readonly GameBackend server = new GameBackend();
+        private static readonly GameBackend server = Game.Server;
         private readonly VersionDataBase before;
         private readonly LoginStatus statusBefore = Login.Status;
 
         public BackendTests()
         {
-            before = InfrastructureManager.Instance?.VersionData ?? Version(null);
-            // As the game starts: the infrastructure first, then the tuning data the session reads (where nothing set
-            // it yet) and the session.
+            Game.Boot();
+            before = InfrastructureManager.Instance.VersionData;
             Version(server.BaseUrl);
-            lock (PlayerLoop.Sync)
-            {
-                TweakableData data = TweakableData.Instance;
-                if (data.SprintTiers == null || data.SprintTiers.Length == 0)
-                    data.SprintTiers = new[] { new SprintTier { RequiredEyesToComplete = 50 }, new SprintTier { RequiredEyesToComplete = -1 } };
-                if (data.EndlessTier == null) data.EndlessTier = new SprintTier { RequiredEyesToComplete = -1 };
-                ItemLibrary library = ItemLibrary.Instance;
-                if (library.DefaultGear == null || library.DefaultGear.Length == 0)
-                {
-                    library.DefaultGear = new ItemTypeGear[4];
-                    for (int i = 0; i < 4; i++)
-                    {
-                        library.DefaultGear[i] = ScriptableObject.CreateInstance<ItemTypeGear>();
-                        library.DefaultGear[i].name = "DefaultGear" + (VanityType)i;
-                    }
-                }
-                SessionHandler.Create();
-            }
         }
 
         public void Dispose()
@@ -71,13 +50,12 @@ namespace Tests
             Login.Status = statusBefore;
         }
 
-        /// <summary>The version data the shipped TitleSpecificSettings.xml gives, as Core reads it, pointed at baseUrl if given.</summary>
+        /// <summary>The version data the shipped TitleSpecificSettings.xml gives, as Core reads it, pointed at baseUrl.</summary>
         private static VersionDataBase Version(string baseUrl)
         {
             ConfigOverride settings = ConfigOverride.LoadTitleSpecificSettings();
             settings.VersionData.UpdateClientVersion();
-            if (baseUrl != null)
-                settings.VersionData.ChooseUrl(baseUrl);
+            settings.VersionData.ChooseUrl(baseUrl);
             lock (PlayerLoop.Sync)
                 InfrastructureManager.Create(settings.VersionData);
             InfrastructureManager.Instance.VersionData = settings.VersionData;
@@ -230,7 +208,6 @@ namespace Tests
             {
                 lock (PlayerLoop.Sync)
                 {
-                    if (TweakableData.Instance.GuestName == null) TweakableData.Instance.GuestName = LocalizedString.Empty;
                     // The marker prefab, its face on a renderer; the creature where it died; the level's camera.
                     marker.SetActive(false);
                     TombstonePickup pickup = marker.AddComponent<TombstonePickup>();

@@ -14,100 +14,10 @@ using Xunit;
 using T2Analytics = ElvaRen.Messages.Tentacles2Touch.Analytics;
 
 // 006's flows: J23 boot, J27 campaign and endless runs, J28 sprint building and section sequencing, J44 tutorial.
-// The engine, the bus and Core are static, so the game is booted once (Boot.Run) and every test runs after it.
+// The engine, the bus and Core are static: the game is booted once (Game.Boot) before these tests.
 [Collection("Engine")]
 public class FlowTests
 {
-    /// <summary>
-    /// The game's first scene: the Preloader (given its splash and renderers, blank, as Program does), with the
-    /// prefab and tuning data the boot reads where nothing gave it yet (the scenes and assets are not shipped): the
-    /// level database's level scene names, the transition's clips, a sprint tier, the multiplier tiers, the
-    /// localizations; and the game's backend (the stand-in). Runs frames until Core has sent CoreComponentsLoaded,
-    /// the Preloader has loaded the campaign level and the player's identity is loaded.
-    /// </summary>
-    static class Boot
-    {
-        public static readonly List<int> FirstQueueLeft = new List<int>();
-        public static readonly List<float> LoadedFraction = new List<float>();
-        public static int LoadedMessages;
-        public static Core.State StateWhenLoaded;
-        public static bool PreloaderGone;
-        public static string FirstLevel;
-
-        static bool ran;
-        static GameServer.GameBackend Server;
-
-        public static void Run()
-        {
-            if (ran) return;
-            ran = true;
-            LevelDatabase levels = Resources.Load<LevelDatabase>("Core/RSC_LevelDatabase");
-            levels.campaignAsset = new SceneAsset { SceneName = "Campaign" };
-            levels.endlessAsset = new SceneAsset { SceneName = "Endless" };
-            TransitionManagerGlobal transition = Resources.Load<TransitionManagerGlobal>("Core/RSC_TransitionManagerGlobal");
-            transition.animation = transition.gameObject.AddComponent<Animation>();
-            foreach (string clip in new[] { "in", "loop", "out" }) transition.animation.AddClip(new AnimationClip(), clip);
-            transition.startTransitionAnimationClip = "in";
-            transition.midTransitionLoopAnimationClip = "loop";
-            transition.endTransitionAnimationClip = "out";
-            if (TweakableData.Instance.SprintTiers == null || TweakableData.Instance.SprintTiers.Length == 0)
-                TweakableData.Instance.SprintTiers = new[] { new SprintTier { MinimumDurationBetweenPitstops = 40, PerDeathAddedDifficulty = 15 } };
-            if (TweakableData.Instance.MultiplierTiers == null) TweakableData.Instance.MultiplierTiers = new[] { 10f, 20f };
-            if (TweakableData.Instance.spawnReviveTokenStockpileModifier == null)
-                TweakableData.Instance.spawnReviveTokenStockpileModifier = new AnimationCurve(new Keyframe(0, 1), new Keyframe(5, 0));
-            // The localizations the player's language and its updates read (loaded when the syncers are done).
-            Resources.Load<GameLocalizor>("Localization/GameLocalizor - " + GameLocalizationSettings.Load().Languages[0]);
-            LocalizationUpdates updates = Resources.Load<LocalizationUpdates>("Localization/LocalizationUpdates");
-            if (updates.Updates == null) updates.Updates = new LanguageUpdate[0];
-            Server = new GameServer.GameBackend();
-            Action<CoreMessages.CoreComponentsLoaded> loaded = m => { LoadedMessages++; StateWhenLoaded = Core.GlobalState; };
-            MessageSystem.Register(loaded);
-            GameObject entry = new GameObject("Preloader");
-            entry.SetActive(false);
-            Preloader preloader = entry.AddComponent<Preloader>();
-            preloader.splashes = new[] { new SplashEntry { texture = new LocalizedTexture() } };
-            preloader.fadeToBlackRenderer = BlankRenderer("FadeToBlack", entry);
-            preloader.splashRenderer = BlankRenderer("Splash", entry);
-            entry.SetActive(true);
-            for (int frame = 0; frame < 600 && (LoadedMessages == 0 || preloader); frame++)
-            {
-                PlayerLoop.Step();
-                // Core has read the shipped TitleSpecificSettings.xml and not yet made its infrastructure: point the
-                // backend address it names at this run's backend stand-in.
-                if (Core.coreComponentsBeingCreated && !MonoSingleton<Core>.IsLoaded)
-                    Core.ConfigurationOverride.VersionData.ChooseUrl(Server.BaseUrl);
-                FirstQueueLeft.Add(Core.PreLevelLoadComponentsLeft);
-                LoadedFraction.Add(Core.GetComponentsLoadedFraction());
-            }
-            PreloaderGone = !preloader;
-            FirstLevel = Application.loadedLevelName;
-            // The startup flow logs in (the backend answers on its own thread) and loads the player's identity.
-            for (int i = 0; i < 1000 && !IdentityHandler.IsInitDone; i++)
-            {
-                PlayerLoop.Step();
-                System.Threading.Thread.Sleep(5);
-            }
-            // The loading flow now waits, with time stopped, for the level's first sprint and the player's tap:
-            // let time run for the other tests.
-            TimeUtils.FlushTimeStoppers();
-            // The item the egg placement of a sprint's sections weighs.
-            if (ItemLibrary.Instance.ReviveToken == null)
-            {
-                ItemLibrary.Instance.ReviveToken = ScriptableObject.CreateInstance<ItemTypeReviveToken>();
-                ItemLibrary.Instance.ReviveToken.name = "ReviveToken";
-            }
-        }
-
-        static Renderer BlankRenderer(string name, GameObject parent)
-        {
-            GameObject child = new GameObject(name);
-            child.transform.parent = parent.transform;
-            MeshRenderer renderer = child.AddComponent<MeshRenderer>();
-            renderer.sharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
-            return renderer;
-        }
-    }
-
     /// <summary>Sets a serialized field the way a scene or prefab gives it.</summary>
     static void SetField(object target, string field, object value)
     {
@@ -123,23 +33,22 @@ public class FlowTests
     [Fact]
     public void BootWorksCoresQueuesOneAComponentAFrameAndThenSendsCoreComponentsLoaded()
     {
-        Boot.Run();
 
-        Assert.Equal(1, Boot.LoadedMessages);
-        Assert.Equal(Core.State.StartupFlow, Boot.StateWhenLoaded);
+        Assert.Equal(1, Game.LoadedMessages);
+        Assert.Equal(Core.State.StartupFlow, Game.StateWhenLoaded);
         Assert.True(MonoSingleton<Core>.IsLoaded);
         Assert.True(Core.coreComponentsCreated);
         // The first queue shrinks by at most one a frame, down to empty.
-        int[] left = Boot.FirstQueueLeft.ToArray();
+        int[] left = Game.FirstQueueLeft.ToArray();
         Assert.True(left.Max() > 10);
         for (int i = Array.IndexOf(left, left.Max()) + 1; i < left.Length; i++) Assert.InRange(left[i - 1] - left[i], 0, 1);
         // The second queue (Lemmy, UI, audio, ...) is worked through only after the first one is empty.
-        int firstEmpty = Array.IndexOf(left, 0, Array.IndexOf(left, left.Max())), allDone = Boot.LoadedFraction.IndexOf(1f, firstEmpty);
-        Assert.True(Boot.LoadedFraction[firstEmpty] < 1f);
+        int firstEmpty = Array.IndexOf(left, 0, Array.IndexOf(left, left.Max())), allDone = Game.LoadedFraction.IndexOf(1f, firstEmpty);
+        Assert.True(Game.LoadedFraction[firstEmpty] < 1f);
         Assert.True(allDone > firstEmpty);
         // The startup flow: the Preloader loaded the campaign level and removed itself.
-        Assert.Equal("Campaign", Boot.FirstLevel);
-        Assert.True(Boot.PreloaderGone);
+        Assert.Equal("Campaign", Game.FirstLevel);
+        Assert.True(Game.PreloaderGone);
         Assert.True(IdentityHandler.IsInitDone);
     }
 
@@ -152,7 +61,6 @@ public class FlowTests
     [Fact]
     public void AnAsyncCoreComponentHoldsTheQueueUntilItCallsBackUnlessItAsksNotTo()
     {
-        Boot.Run();
         bool ready = false;
         CoreComponentLoader blocking = new CoreComponentLoader(done => LoadUntil(done, () => ready), "probe");
         CoreComponentLoader free = new CoreComponentLoader(done => LoadUntil(done, () => false), "free probe", false);
@@ -214,7 +122,6 @@ public class FlowTests
 
         public Level(Type flow)
         {
-            Boot.Run();
             wasInPitstop = SessionHandler.Instance.SaveGame.HasBeenInPitstop;
             SessionHandler.Instance.SaveGame.HasBeenInPitstop = true;
             LevelSectionDatabase sections = LevelSectionDatabase.Instance;
@@ -297,8 +204,6 @@ public class FlowTests
     [Fact]
     public void EndlessLevelRunsInEndlessModeAndNamesTheNextPitstopOnApproach()
     {
-        Boot.Run();
-        if (TweakableData.Instance.EndlessTier == null) TweakableData.Instance.EndlessTier = new SprintTier { RequiredEyesToComplete = -1 };
         var reached = new List<int>();
         Action<LevelMessages.ReachedPitstopNumber> onReached = m => reached.Add(m.Number);
         MessageSystem.Register(onReached);
@@ -388,7 +293,6 @@ public class FlowTests
     [Fact]
     public void SprintIsUniqueSectionsNotInTheLastSprintThatFillItsDurationAndNoBlacklistedJoin()
     {
-        Boot.Run();
         List<LevelSectionDatabaseEntry> library = Enumerable.Range(0, 12).Select(i => SectionEntry("s" + i, 10 + i)).ToList();
         // Nothing may follow the cliff: its end refuses what every other section starts with.
         library[5].data.endBlacklist.Add((ConnectionCategory)1);
@@ -416,7 +320,6 @@ public class FlowTests
     [Fact]
     public void SprintIsEmptyWhenNoSectionsFitItsDuration()
     {
-        Boot.Run();
         List<LevelSectionDatabaseEntry> library = Enumerable.Range(0, 5).Select(i => SectionEntry("long" + i, 100)).ToList();
 
         SprintData sprint = SprintRandomizer.CreateSprint(library, LastSprint(), 40, SectionEntry("PitstopA", 0), SectionEntry("PitstopB", 0), new System.Random(1));
@@ -449,7 +352,6 @@ public class FlowTests
     [Fact]
     public void SequencerLinesUpPitstopSprintSectionsAndEndPitstopEndToEndAndLaysANewMainPath()
     {
-        Boot.Run();
         GameObject level = null;
         if (UnityEngine.Object.FindObjectOfType<CameraPathHandler>() == null)
         {
@@ -489,7 +391,6 @@ public class FlowTests
     [Fact]
     public void SectionScriptShowsTheTutorialTipOnLevelPreloadDoneAndAnEmptyOneHidesIt()
     {
-        Boot.Run();
         // The HUD's tutorial label.
         GameObject hud = new GameObject("TutorialHUD");
         hud.SetActive(false);
@@ -530,7 +431,6 @@ public class FlowTests
     [Fact]
     public void TutorialStepGateReportsStepsOnlyBeforeTheFirstPitStop()
     {
-        Boot.Run();
         var steps = new List<string>();
         Action<T2Analytics.TutorialStepStart> started = m => steps.Add("start " + m.StepNumber + " " + m.StepName);
         MessageSystem.Register(started);

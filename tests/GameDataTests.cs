@@ -19,14 +19,11 @@ using EnemyDeath = ElvaRen.Messages.Tentacles2Touch.EnemyMessages.EnemyDeath;
 using PurchaseStatus = ElvaRen.Messages.CommerceMessages.IAPPurchaseDone.PurchaseStatus;
 
 // Part 006's data jobs: J25 the local save (encrypted file), J34 vault, buying, gear and vanity, J35 shop offers,
-// rewards, eggs and hammers, J37 challenges, J40 localization. The game's singletons are static and can't be
-// made twice, so the assets their prefabs would hold (default gear, challenge library, language tables) are put
-// on the engine's Resources placeholders once, before the game first creates them.
+// rewards, eggs and hammers, J37 challenges, J40 localization, on the booted game (Game.Boot gives the default
+// gear, the challenge library and the language tables).
 [Collection("Engine")]
 public class GameDataTests
 {
-    static bool s_Ready;
-
     static T Asset<T>(string name) where T : ScriptableObject
     {
         T asset = ScriptableObject.CreateInstance<T>();
@@ -41,64 +38,6 @@ public class GameDataTests
         item.OneTimeBuy = oneTimeBuy;
         typeof(ItemType).GetField("_category", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(item, category);
         return item;
-    }
-
-    // A challenge prefab: a component on an asset object (inactive, so it wakes only in its clones).
-    static T ChallengePrefab<T>(string id, int maxProgress, float difficulty) where T : BaseChallenge
-    {
-        T challenge = Resources.Load<GameObject>("Challenges/" + id).AddComponent<T>();
-        challenge.challengeID = id;
-        challenge.maxProgress = maxProgress;
-        challenge.difficultyIndex = difficulty;
-        return challenge;
-    }
-
-    static void Ready()
-    {
-        lock (PlayerLoop.Sync)
-        {
-            if (s_Ready) return;
-            // As Core starts the game: the infrastructure with the shipped settings' server, then the singletons.
-            InfrastructureManager.Create(ConfigOverride.LoadTitleSpecificSettings().VersionData);
-            ItemLibrary library = ItemLibrary.IsLoaded ? ItemLibrary.Instance : Resources.Load<ItemLibrary>("Core/RSC_ItemLibrary");
-            if (library.DefaultGear == null || library.DefaultGear.Length == 0)
-            {
-                library.DefaultGear = new ItemTypeGear[Enum.GetValues(typeof(VanityType)).Length];
-                for (int i = 0; i < library.DefaultGear.Length; i++)
-                    library.DefaultGear[i] = Item<ItemTypeGear>("Default" + (VanityType)i, 0, ItemCategory.Body);
-            }
-            if (library.ReviveToken == null) library.ReviveToken = Item<ItemTypeReviveToken>("ReviveToken", 0, ItemCategory.ReviveToken);
-            TweakableData tweakables = TweakableData.Instance;
-            if (tweakables.GuestName == null) tweakables.GuestName = LocalizedString.Empty;
-            if (tweakables.SprintTiers == null || tweakables.SprintTiers.Length == 0) tweakables.SprintTiers = new[] { new SprintTier() };
-
-            ChallengeHandler challenges = ChallengeHandler.IsLoaded ? ChallengeHandler.Instance : Resources.Load<ChallengeHandler>("Core/RSC_ChallengeHandler");
-            challenges.challengeLibrary = new List<BaseChallenge>
-            {
-                ChallengePrefab<ChallengeSingleRunKillEnemy>("KillTwo", 2, 0f),
-                ChallengePrefab<ChallengeSingleRunKillEnemy>("KillFive", 5, 1f),
-            };
-            challenges.ProceduralKillEnemyBlueprint = ChallengePrefab<ChallengeSingleRunKillEnemy>("ProceduralKillEnemy", 0, -1f);
-            challenges.ProceduralTakeDamageBlueprint = ChallengePrefab<ChallengeSingleRunTakeDamage>("ProceduralTakeDamage", 0, -1f);
-            challenges.ProceduralReachMultiplierBluePrint = ChallengePrefab<ChallengeReachMultiplier>("ProceduralReachMultiplier", 0, -1f);
-
-            GameLocalizationSettings settings = Resources.Load<GameLocalizationSettings>("Localization/LocalizationSettings");
-            settings.Languages = new[] { "enUS", "svSE" };
-            settings.LanguageMap = new[]
-            {
-                new LanguageMapping { deviceLanguage = "en-US", gameLanguage = "enUS" },
-                new LanguageMapping { deviceLanguage = "sv-SE", gameLanguage = "svSE" },
-            };
-            Resources.Load<GameLocalizor>("Localization/GameLocalizor - enUS").UpdateText(101, "Play");
-            Resources.Load<GameLocalizor>("Localization/GameLocalizor - svSE").UpdateText(101, "Spela");
-            Localizor.PreferredLanguage = "en-US";
-
-            // A new player: no local save from an earlier run.
-            if (!SessionHandler.IsLoaded) new SaveLoadEncrypted(false).Delete("SaveGame");
-            IdentityHandler.Create();
-            SessionHandler.Create();
-            s_Ready = true;
-        }
     }
 
     static SaveGame Save { get { return SessionHandler.Instance.SaveGame; } }
@@ -127,7 +66,6 @@ public class GameDataTests
     [Fact]
     public void SavedGameIsWrittenEncryptedAndLoadsBack()
     {
-        Ready();
         Save.Highscore = 4321;
         Save.completedChallenges.Add("Saved");
         Vault.Credit("SaveTest", 77);
@@ -148,7 +86,6 @@ public class GameDataTests
     [Fact]
     public void TamperedOrForeignArchiveIsReportedCorrupt()
     {
-        Ready();
         SaveLoadEncrypted store = new SaveLoadEncrypted(false);
         store.Delete("TamperTest");
         byte[] data = System.Text.Encoding.UTF8.GetBytes("{\"coins\":100,\"items\":[\"Egg1\",\"Hammer1\"]}");
@@ -180,7 +117,6 @@ public class GameDataTests
     [Fact]
     public void CorruptLocalSaveLoadsAsANewGame()
     {
-        Ready();
         Save.Highscore = 99;
         SessionHandler.Instance.Save(true);
         string file = ContainerFile("SaveGame");
@@ -203,7 +139,6 @@ public class GameDataTests
     [Fact]
     public void NewPlayerWearsDefaultGearAndBoughtGearIsKeptInTheSave()
     {
-        Ready();
         foreach (VanityType slot in Enum.GetValues(typeof(VanityType)))
             Assert.Equal(ItemLibrary.Instance.GetDefaultItem(slot).Key, Save.activeVanityItems[slot]);
         Vault.Reset();
@@ -226,7 +161,6 @@ public class GameDataTests
     [Fact]
     public void BuyingFollowsTheVaultsCoinRules()
     {
-        Ready();
         Vault.Reset();
         Vault.Credit("Free", 30);
         Vault.Credit("Paid", 100, true);
@@ -254,7 +188,6 @@ public class GameDataTests
     [Fact]
     public void OfflineTransactionsReplayFromTheSaveText()
     {
-        Ready();
         Vault.Reset();
         Vault.Credit("Run", 50);
         Vault.Give("Egg1", 2);
@@ -274,7 +207,6 @@ public class GameDataTests
     [Fact]
     public void RealMoneyPurchaseNeedsAnXboxAccountAndGivesNothing()
     {
-        Ready();
         ItemTypeGold gold = Item<ItemTypeGold>("GoldPack", 0, ItemCategory.Gold);
         gold.InAppData = new ProductData { ProductId = "GoldPack", FormattedPrice = "$0.99" };
         List<IAPPurchaseDone> results = Record<IAPPurchaseDone>();
@@ -293,7 +225,6 @@ public class GameDataTests
     [Fact]
     public void AwardedEggAndHammerCrackIntoTheEggsReward()
     {
-        Ready();
         Vault.Reset();
         CoinReward coins = Asset<CoinReward>("Coins250");
         coins.coins = 250;
@@ -325,7 +256,6 @@ public class GameDataTests
     [Fact]
     public void DiscountOfferSellsACheaperCopyOfAnAllowedItem()
     {
-        Ready();
         ItemTypeEgg egg = Item<ItemTypeEgg>("RedEgg", 100, ItemCategory.Egg);
         ItemTypeEgg freeEgg = Item<ItemTypeEgg>("FreeEgg", 0, ItemCategory.Egg);
         ItemTypeGear gear = Item<ItemTypeGear>("Scarf", 100, ItemCategory.Body);
@@ -369,7 +299,6 @@ public class GameDataTests
     [Fact]
     public void EasiestChallengeStartsAndCompletesAtItsTarget()
     {
-        Ready();
         ClearChallenges();
         BaseChallenge challenge = StartNextChallenge();
         Assert.Equal("KillTwo", challenge.challengeID);
@@ -390,7 +319,6 @@ public class GameDataTests
     [Fact]
     public void SavedChallengeProgressResumesAndCompletedOnesDoNotRestart()
     {
-        Ready();
         ClearChallenges();
         StartNextChallenge();
         Save.activeChallenge = new ActiveChallengeData { challengeID = "KillFive", progress = 4 };
@@ -409,7 +337,6 @@ public class GameDataTests
     [Fact]
     public void ProceduralChallengesFollowWhenTheLibraryIsDone()
     {
-        Ready();
         ClearChallenges();
         Save.completedChallenges.AddRange(new[] { "KillTwo", "KillFive" });
         Save.ProceduralKillWithoutDamageChallengeCount = Save.ProceduralTakeDamageChallengeCount = Save.ProceduralGainMultiplierChallengeCount = 0;
@@ -431,7 +358,6 @@ public class GameDataTests
     [Fact]
     public void LocalizedLabelShowsTheTextOfTheLoadedLanguage()
     {
-        Ready();
         UILocalizedLabel label = new GameObject("label").AddComponent<UILocalizedLabel>();
         label.ElementID = 101;
         Assert.Equal("Play", label.text);
@@ -449,7 +375,6 @@ public class GameDataTests
     [Fact]
     public void MissingKeysAndUnknownLanguagesFallBack()
     {
-        Ready();
         Assert.Equal("!!!Key Not Found (999!!!", new LocalizedString { ElementID = 999 }.Text);
         Assert.Equal("!!!No Key!!!", new LocalizedString().Text);
         Assert.Equal(string.Empty, LocalizedString.Empty.Text);
@@ -461,7 +386,6 @@ public class GameDataTests
     [Fact]
     public void SyncedCorrectionsReplaceTheLoadedLanguagesText()
     {
-        Ready();
         LocalizationUpdates updates = Resources.Load<LocalizationUpdates>("Localization/LocalizationUpdates");
         updates.Updates = new[]
         {

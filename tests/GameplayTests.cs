@@ -12,29 +12,6 @@ using Xunit;
 [Collection("Engine")]
 public class GameplayTests
 {
-    // The tuning data the game reads from Gameplay/RSC_TweakableData, where nothing set it yet.
-    static void EnsureGameData()
-    {
-        TweakableData data = TweakableData.Instance;
-        if (data.SprintTiers == null || data.SprintTiers.Length == 0)
-            data.SprintTiers = new[] { new SprintTier { RequiredEyesToComplete = 50 }, new SprintTier { RequiredEyesToComplete = -1 } };
-        if (data.EndlessTier == null) data.EndlessTier = new SprintTier { RequiredEyesToComplete = -1 };
-        ItemLibrary library = ItemLibrary.Instance;
-        if (library.DefaultGear == null || library.DefaultGear.Length == 0)
-        {
-            library.DefaultGear = new ItemTypeGear[4];
-            for (int i = 0; i < 4; i++)
-            {
-                library.DefaultGear[i] = ScriptableObject.CreateInstance<ItemTypeGear>();
-                library.DefaultGear[i].name = "DefaultGear" + (VanityType)i;
-            }
-        }
-        Core.Create();
-        TimeUtils.Create();
-        SessionHandler.Create();
-        if (PoolManager.generalPool == null) new GameObject("PoolManager").AddComponent<SpawnPool>();
-    }
-
     static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)
@@ -82,9 +59,16 @@ public class GameplayTests
         return health;
     }
 
-    // Lemmy and what it made: the tips, claw and tentacles in its graphics folder and the claw's rig.
+    // Lemmy and what it made: the tips, claw and tentacles in its graphics folder and the claw's rig; and the
+    // camera path made for it (a level's singleton).
     static void DestroyLemmy(LemmyHealthLogic health)
     {
+        CameraPathHandler paths = UnityEngine.Object.FindObjectOfType<CameraPathHandler>();
+        if (paths && paths.name == "GameplayCameraPath")
+        {
+            UnityEngine.Object.DestroyImmediate(paths.MainPath.gameObject);
+            UnityEngine.Object.DestroyImmediate(paths.gameObject);
+        }
         UnityEngine.Object.DestroyImmediate(health.gameObject);
         UnityEngine.Object.DestroyImmediate(OrganizeSceneHierachy.FindOrCreateOrganizationGO("++LemmyGFX", true).gameObject);
         foreach (ClawRig rig in UnityEngine.Object.FindObjectsOfType<ClawRig>())
@@ -205,7 +189,7 @@ public class GameplayTests
             MessageSystem.Send(new LevelMessages.StartPitStopApproach(null));
             Hit(health.gameObject, 5);
             Assert.Equal(1f, health.Health);
-            MessageSystem.Send(new LevelMessages.ExitPitStop(null));
+            MessageSystem.Send(new LevelMessages.ExitPitStop(Game.StartPitStop));
             Hit(health.gameObject, 0.5f);
             Assert.Equal(0.5f, health.Health);
         }
@@ -235,8 +219,6 @@ public class GameplayTests
 
     static ScoreMultiplierHandler CreateMultiplier()
     {
-        EnsureGameData();
-        TweakableData.Instance.MultiplierTiers = new float[] { 10, 20 };
         ScoreMultiplierHandler.Create();
         ScoreMultiplierHandler handler = Serialized(ScoreMultiplierHandler.Instance);
         MessageSystem.Send(new ElvaRen.Messages.Tentacles2Touch.SprintFlow.ResetSprintFlow(TweakableData.Instance.SprintTiers[0]));
@@ -290,7 +272,6 @@ public class GameplayTests
     [Fact]
     public void HighscoreIsOnlyReplacedByAHigherScore()
     {
-        EnsureGameData();
         SessionHandler session = SessionHandler.Instance;
         SprintTier first = TweakableData.Instance.SprintTiers[0];
         int best = session.SaveGame.Highscore + 5;
@@ -309,7 +290,6 @@ public class GameplayTests
     [Fact]
     public void ReachingTheTiersEyesBeforeAPitStopMovesToTheNextTier()
     {
-        EnsureGameData();
         SessionHandler session = SessionHandler.Instance;
         session.SaveGame.ActiveTier = 0;
         session.ResetRun(TweakableData.Instance.SprintTiers[0], 49);
@@ -450,11 +430,6 @@ public class GameplayTests
 
     static string ShieldAmmo()
     {
-        if (ItemLibrary.Instance.shieldResource == null)
-        {
-            ItemLibrary.Instance.shieldResource = ScriptableObject.CreateInstance<ItemTypePowerResource>();
-            ItemLibrary.Instance.shieldResource.name = "ShieldAmmo";
-        }
         string key = ItemLibrary.Instance.shieldResource.Key;
         if (IdentityHandler.Vault.Count(key) > 0) IdentityHandler.Vault.ConsumeIfAvailable(key, IdentityHandler.Vault.Count(key));
         return key;
@@ -549,7 +524,6 @@ public class GameplayTests
     [Fact]
     public void ATemporaryItemsEffectsReplaceThePreviousOnesAndResetRestoresTheInitialSettings()
     {
-        EnsureGameData();
         PowerShieldSettings shield = ItemEffectManager.Instance.GetSettings<PowerShieldSettings>();
         float initialHits = shield.hits;
         ItemEffectManager.Instance.ActivateTemporaryItem(ShieldItem(2, 0));
@@ -624,7 +598,7 @@ public class GameplayTests
         }
     }
 
-    // The level's camera path (two nodes 100 apart) and its handler, built once.
+    // The level's camera path (two nodes 100 apart) and its handler.
     static void EnsureCameraPath()
     {
         if (CameraPathHandler.IsLoaded) return;
@@ -635,7 +609,7 @@ public class GameplayTests
         first.nextNode = last;
         last.previousNode = first;
         path.Initialize(first);
-        GameObject go = new GameObject("CameraPathHandler");
+        GameObject go = new GameObject("GameplayCameraPath");
         go.SetActive(false);
         Set(go.AddComponent<CameraPathHandler>(), "defaultPath", path);
         go.SetActive(true);
@@ -644,7 +618,6 @@ public class GameplayTests
     // Lemmy with its tentacle logic, claw and powers, as the "Lemmy" scene holds it, wearing a tentacle.
     static LemmyTentacleLogic CreateLemmyWithTentacles(out LemmyHealthLogic health)
     {
-        EnsureGameData();
         EnsureMainCamera();
         EnsureTentacleAssets();
         EnsureCameraPath();

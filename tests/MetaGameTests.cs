@@ -24,22 +24,9 @@ public class MetaGameTests
 {
     // ---- what the boot and the game's assets give before these parts run ----
 
-    /// <summary>Core (which starts the infrastructure) and the session, with the asset data they read: the
-    /// tiers, one default gear per vanity slot.</summary>
+    /// <summary>The session of the booted game (Game.Boot).</summary>
     static SessionHandler Session()
     {
-        if (TweakableData.Instance.SprintTiers == null || TweakableData.Instance.SprintTiers.Length == 0)
-            TweakableData.Instance.SprintTiers = new[] { new SprintTier { RequiredEyesToComplete = 50 }, new SprintTier { RequiredEyesToComplete = -1 } };
-        if (ItemLibrary.Instance.DefaultGear == null || ItemLibrary.Instance.DefaultGear.Length == 0)
-        {
-            ItemLibrary.Instance.DefaultGear = new ItemTypeGear[Enum.GetValues(typeof(VanityType)).Length];
-            for (int i = 0; i < ItemLibrary.Instance.DefaultGear.Length; i++)
-            {
-                ItemLibrary.Instance.DefaultGear[i] = ScriptableObject.CreateInstance<ItemTypeGear>();
-                ItemLibrary.Instance.DefaultGear[i].name = "DefaultGear" + (VanityType)i;
-            }
-        }
-        if (!MonoSingleton<Core>.IsLoaded) MonoSingleton<Core>.Create();
         return MonoSingleton<SessionHandler>.Instance;
     }
 
@@ -255,7 +242,7 @@ public class MetaGameTests
                 PlayerLoop.RunFrames(1);
                 MessageSystem.Send(new PowerMessages.PowerUnlocked());
                 save.BezerkUnlocked = true;
-                MessageSystem.Send(new ExitPitStop(null));
+                MessageSystem.Send(new ExitPitStop(Game.StartPitStop));
                 save.BombsUnlocked = powers[0]; save.ShieldUnlocked = powers[1]; save.BezerkUnlocked = powers[2];
                 break;
         }
@@ -423,7 +410,7 @@ public class MetaGameTests
         PlayerLoop.RunFrames(2);
         bool silentBeforeFirstPitStop = heard.Events.Count == 0;
 
-        MessageSystem.Send(new ExitPitStop(null));
+        MessageSystem.Send(new ExitPitStop(Game.StartPitStop));
         Wait(1f);
         bool silentDuringDelay = heard.Events.Count == 0;
         Wait(1.25f);
@@ -462,7 +449,7 @@ public class MetaGameTests
         for (int exit = 1; exit <= 6; exit++)
         {
             int before = ads.Count;
-            MessageSystem.Send(new ExitPitStop(null));
+            MessageSystem.Send(new ExitPitStop(Game.StartPitStop));
             if (ads.Count > before) askedAt.Add(exit);
             if (exit == 4) MessageSystem.Send(new AdShown(0, 0, false));
         }

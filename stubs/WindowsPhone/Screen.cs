@@ -10,8 +10,12 @@ namespace WindowsPhone
 {
     internal static class Screen
     {
+        /// <summary>What was shown last.</summary>
+        internal static string Last { get; private set; }
+
         internal static void Show(string what)
         {
+            Last = what;
             Console.WriteLine("[phone] " + what);
         }
     }

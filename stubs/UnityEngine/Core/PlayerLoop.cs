@@ -265,7 +265,7 @@ namespace UnityEngine
         {
             if (s_PendingLevel == null) return;
             foreach (GameObject go in s_GameObjects.ToArray())
-                if (!go.m_Destroyed && (object)go.transform.m_Parent == null && !go.m_DontDestroyOnLoad) DestroyNow(go);
+                if (!go.m_Destroyed && (object)go.transform.m_Parent == null && !go.m_DontDestroyOnLoad && !go.m_IsAsset) DestroyNow(go); // assets stay
             Application.SetLoadedLevel(s_PendingLevel, s_PendingLevelIndex);
             s_PendingLevel = null;
             Time.LevelLoaded();

@@ -473,10 +473,10 @@ namespace Lift.Infrastructure
 			// above.
 			CompilerIssues.AddHeader(Request, "Authorization", Signature.ToSignatureHeader(userSecret));
 			Request.ContentType = "application/json";
+			// Set before the send starts, so it can't overwrite the end status a fast answer's callbacks set.
+			InternalStatus = RequestStatus.InProgress;
 			// The body is written in RequestCallback2 once the request stream is available.
 			Request.BeginGetRequestStream( RequestCallback2, this );
-
-			InternalStatus = RequestStatus.InProgress;
 		}
 
 		/// <summary>
