@@ -181,8 +181,9 @@ namespace Tests
             {
                 DateTime due = DateTime.FromBinary(reader.ReadInt64());
                 Assert.InRange(due - DateTime.Now, TimeSpan.FromDays(TweakableData.Instance.DaysBeforeToastMessage) - TimeSpan.FromMinutes(1), TimeSpan.FromDays(TweakableData.Instance.DaysBeforeToastMessage));
-                Assert.Equal(GlobalLocalizationsManager.Instance.Info.ComeBackToastTitle.Text, reader.ReadString());
-                Assert.Equal(GlobalLocalizationsManager.Instance.Info.ComeBackToastText.Text, reader.ReadString());
+                // The shipped words (the localizations manager's keys, the English table's texts).
+                Assert.Equal("The deep is calling", reader.ReadString());
+                Assert.Equal("Come back for another run.", reader.ReadString());
             }
 
             save.ToastNotificationsEnabled = false;

@@ -129,23 +129,23 @@ namespace Tests
         }
 
         [Fact]
-        public void J45_TelemetryEventsReachTheBackendInBatches()
+        public void J45_AGameMessageBecomesItsTelemetryEventInTheNextBatch()
         {
+            // The login starts the session's telemetry (T2Telemetry), which turns game messages into events.
             LogIn();
-            EventManager events = InfrastructureManager.Instance.EventManager;
             lock (PlayerLoop.Sync)
             {
-                // What was batched before goes out first.
+                MessageSystem.Send(new ElvaRen.Messages.CommerceMessages.FreeGoldAdded("Backend_Gift", 7));
+                // The batch goes out when flushed.
                 new ServiceRequest().Flush();
-                events.Event(Lift.Infrastructure.EventType.CheckPoint, "Backend_First", "Step", "1");
-                events.Event(Lift.Infrastructure.EventType.CheckPoint | Lift.Infrastructure.EventType.Important, "Backend_Second", "Step", "2");
             }
 
-            JArray batch = WaitFor(() => server.TelemetryBatches.FirstOrDefault(b => b.Any(e => (string)e["EventType"] == "Backend_Second")));
+            JArray batch = WaitFor(() => server.TelemetryBatches.FirstOrDefault(b => b.Any(e => (string)e["Reason"] == "Backend_Gift")));
             Assert.NotNull(batch);
-            Assert.Equal(new[] { "Backend_First", "Backend_Second" }, batch.Select(e => (string)e["EventType"]));
-            Assert.Equal("1", (string)batch[0]["Step"]);
-            Assert.Equal(InfrastructureManager.Instance.UserProfile.SessionId, (string)batch[0]["SessionID"]);
+            JToken gift = batch.First(e => (string)e["Reason"] == "Backend_Gift");
+            Assert.Equal("Gold_Receive", (string)gift["EventType"]);
+            Assert.Equal("7", (string)gift["Amount"]);
+            Assert.Equal(InfrastructureManager.Instance.UserProfile.SessionId, (string)gift["SessionID"]);
         }
 
         /// <summary>The app's receipt check (a class internal to the app), as its store integration runs it after a purchase.</summary>

@@ -226,6 +226,8 @@ public class GameDataTests
     public void AwardedEggAndHammerCrackIntoTheEggsReward()
     {
         Vault.Reset();
+        // The pit stop's egg-and-hammer tip reads the library's items, which hold none of the test's own.
+        Save.FirstEggHammerMatchShown = true;
         CoinReward coins = Asset<CoinReward>("Coins250");
         coins.coins = 250;
         SingleRewardGiver giver = Asset<SingleRewardGiver>("EggGiver");

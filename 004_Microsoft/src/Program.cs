@@ -9,6 +9,7 @@ using ElvaRen.Framework.Localization;
 using ElvaRen.Messages.Tentacles2Touch;
 using Microsoft.ElvaRen.Tentacles2.Win8;
 using Microsoft.Phone.Controls;
+using RenreNex.Phone;
 using UnityEngine;
 
 namespace Tentacles
@@ -16,8 +17,10 @@ namespace Tentacles
     /// <summary>
     /// The start, doing what the phone app's page did (the page is missing): it makes the phone's UI dispatcher and
     /// root frame, starts the engine's player with the first scene's entry object (the game's Preloader, its art
-    /// blank placeholders), hands the dispatcher to PluginBootstrapper, then runs frames and the dispatcher's queue
-    /// until the game quits or the number of frames given on the command line has run (no number: until it quits).
+    /// blank placeholders), then runs frames and the dispatcher's queue until the game quits or the number of frames
+    /// given on the command line has run (no number: until it quits). After the first frame (the page's engine-loaded
+    /// callback) it hands the dispatcher to PluginBootstrapper; at the stop it closes the SDK's session, as the app's
+    /// suspend handler would.
     /// </summary>
     public static class Program
     {
@@ -40,10 +43,6 @@ namespace Tentacles
 
             StartPreloader();
             MessageSystem.Register<CoreMessages.CoreComponentsLoaded>(m => UnityEngine.Debug.Log("Start: CoreComponentsLoaded sent"));
-            PluginBootstrapper.Initialize(dispatcher);
-            UnityEngine.Debug.Log("Start: PluginBootstrapper initialized: Xbox Live " + Up(PluginBootstrapper.XboxLive)
-                + ", store " + Up(PluginBootstrapper.WindowsStore) + ", social services and live tile up, ads "
-                + Up(PluginBootstrapper.AdIntegration) + ", SDK hooks " + Up(PluginBootstrapper.GarriniaIntegration));
 
             var clock = Stopwatch.StartNew();
             int frame = 0;
@@ -53,6 +52,14 @@ namespace Tentacles
                 dispatcher.RunPending();
                 frame++;
                 LogBoot(frame);
+                // The page's engine-loaded callback: the first scene has woken and run its first frame.
+                if (frame == 1)
+                {
+                    PluginBootstrapper.Initialize(dispatcher);
+                    UnityEngine.Debug.Log("Start: PluginBootstrapper initialized: Xbox Live " + Up(PluginBootstrapper.XboxLive)
+                        + ", store " + Up(PluginBootstrapper.WindowsStore) + ", social services and live tile up, ads "
+                        + Up(PluginBootstrapper.AdIntegration) + ", SDK hooks " + Up(PluginBootstrapper.GarriniaIntegration));
+                }
                 // Frames run at the engine's frame rate, so the app's timers and network calls keep pace.
                 int ahead = (int)(frame * PlayerLoop.DefaultDeltaTime * 1000 - clock.ElapsedMilliseconds);
                 if (ahead > 0)
@@ -61,6 +68,9 @@ namespace Tentacles
             UnityEngine.Debug.Log("Start: stopped after " + frame + " frames (" + (PlayerLoop.QuitRequested ? "the game quit" : "frame count reached") + ")");
             if (!Core.coreComponentsCreated)
                 UnityEngine.Debug.Log("Start: the boot stopped before CoreComponentsLoaded, at: " + bootState + "; the first exception logged after that line says why");
+            // The app's suspend handler: the SDK's session is closed, and its pause timer ends it 5 s later.
+            Garrinia.SharedInstance.CloseSession();
+            Thread.Sleep(5500);
             // The phone ends the app's process, and with it the game's own threads (its request thread never ends).
             Environment.Exit(0);
             return 0;
@@ -94,7 +104,7 @@ namespace Tentacles
             var entry = new GameObject("Preloader");
             entry.SetActive(false);
             var preloader = entry.AddComponent<Preloader>();
-            preloader.splashes = new[] { new SplashEntry { texture = new LocalizedTexture() } };
+            preloader.splashes = new[] { new SplashEntry { texture = new LocalizedTexture { ElementID = "Splash" } } };
             preloader.fadeToBlackRenderer = BlankRenderer("FadeToBlack", entry);
             preloader.splashRenderer = BlankRenderer("Splash", entry);
             entry.SetActive(true);

@@ -3,6 +3,7 @@
 // it receives.
 using System;
 using System.Threading;
+using Newtonsoft.Json.Linq;
 
 namespace Servers
 {
@@ -19,12 +20,24 @@ namespace Servers
                 {
                     var received = sdk.Received;
                     for (; sdkSeen < received.Count; sdkSeen++)
-                        Console.WriteLine("SDK server: POST " + received[sdkSeen].Endpoint);
+                        Console.WriteLine("SDK server: POST " + received[sdkSeen].Endpoint + Sessions(received[sdkSeen].Body));
                     var calls = backend.Calls;
                     for (; backendSeen < calls.Count; backendSeen++)
                         Console.WriteLine("game backend: " + calls[backendSeen]);
                 }
             }
+        }
+
+        /// <summary>The sessions a payload carries: each one's id, its events, and whether it is still open or has ended.</summary>
+        private static string Sessions(JObject payload)
+        {
+            string line = "";
+            foreach (JToken session in payload.SelectToken("extras.sessions") as JArray ?? new JArray())
+            {
+                bool ended = session["end_time"] != null && (double)session["end_time"] != 0;
+                line += ", session " + session["guid"] + " (" + (session["events"] as JArray ?? new JArray()).Count + " event(s), " + (ended ? "closed" : "open") + ")";
+            }
+            return line;
         }
     }
 }

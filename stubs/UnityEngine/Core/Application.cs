@@ -1,9 +1,10 @@
 // Stand-in for the Unity 4 engine: Time, Debug (to the console), Application (no scenes are written, so loading
-// a level loads nothing), PlayerPrefs (kept in a file) and Resources (a blank placeholder of the asked type).
+// a level loads nothing), PlayerPrefs (kept in a file) and Resources (the shipped data of an asset, or a blank placeholder).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
+using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
@@ -317,10 +318,11 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
-        /// <summary>The assets are not shipped: each path gives a blank placeholder of the asked type, the same
-        /// one each time. A component type gives an inactive object holding that component; Object or
-        /// GameObject give an inactive empty object. Fields of [Serializable] classes hold blank instances, as a
-        /// loaded asset's do.</summary>
+        /// <summary>Each path gives one asset of the asked type, the same one each time. A component type gives an
+        /// inactive object holding that component; Object or GameObject give an inactive empty object. Fields of
+        /// [Serializable] classes hold blank instances, as a loaded asset's do. Where the game ships a data file
+        /// for the path (AssetData), it fills the asset's fields and may name its class; else the asset is a
+        /// blank placeholder. A scriptable object wakes once its data is in.</summary>
         public static Object Load(string path, Type systemTypeInstance)
         {
             string key = path + "|" + systemTypeInstance.FullName;
@@ -332,6 +334,8 @@ namespace UnityEngine
                 foreach (KeyValuePair<string, Object> loaded in s_Loaded)
                     if (loaded.Key.StartsWith(path + "|", StringComparison.Ordinal) && loaded.Value && systemTypeInstance.IsInstanceOfType(loaded.Value)) return loaded.Value;
                 string name = Path.GetFileName(path);
+                JObject data = AssetData.Read(path);
+                systemTypeInstance = AssetData.ClassOf(data, systemTypeInstance);
                 if (systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(GameObject))
                     found = new GameObject(name, false);
                 else if (typeof(Component).IsAssignableFrom(systemTypeInstance))
@@ -343,7 +347,7 @@ namespace UnityEngine
                 else if (typeof(ScriptableObject).IsAssignableFrom(systemTypeInstance))
                 {
                     if (systemTypeInstance.IsAbstract) return null;
-                    found = ScriptableObject.CreateInstance(systemTypeInstance);
+                    found = (Object)Cloner.CreateInstance(systemTypeInstance);
                 }
                 else
                 {
@@ -353,6 +357,10 @@ namespace UnityEngine
                 Cloner.FillSerializable(found);
                 found.name = name;
                 s_Loaded[key] = found;
+                if (data != null)
+                    AssetData.Fill(found, data);
+                if (found is ScriptableObject)
+                    PlayerLoop.ScriptableObjectCreated((ScriptableObject)found);
                 return found;
             }
         }

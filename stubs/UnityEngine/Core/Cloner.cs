@@ -178,7 +178,7 @@ namespace UnityEngine
                         field.SetValue(o, component.gameObject.GetComponent<Animation>() ?? component.gameObject.AddComponent<Animation>());
         }
 
-        static bool IsSerialized(FieldInfo field)
+        internal static bool IsSerialized(FieldInfo field)
         {
             if (field.IsDefined(typeof(NonSerializedAttribute), false) || field.IsDefined(typeof(CompilerGeneratedAttribute), false)) return false;
             return field.IsPublic || field.IsDefined(typeof(SerializeField), false);

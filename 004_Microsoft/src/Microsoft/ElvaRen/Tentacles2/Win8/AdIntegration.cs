@@ -1,3 +1,4 @@
+// Stands in for the phone app's ad service integration (an ad service is not rebuilt): it answers each ShowAd, unshown.
 using ElvaRen.Framework;
 using ElvaRen.Messages.Tentacles2Touch;
 
