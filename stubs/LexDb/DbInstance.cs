@@ -10,16 +10,8 @@ namespace Lex.Db
 {
     public class DbInstance : IDisposable
     {
-        /// <summary>The app's local folder, under which each database folder is made: where the phone stand-in keeps
-        /// the app's storage ($PHONE_APP_DATA, else ./appdata).</summary>
-        public static string RootFolder
-        {
-            get
-            {
-                string path = Environment.GetEnvironmentVariable("PHONE_APP_DATA");
-                return string.IsNullOrEmpty(path) ? Path.Combine(Directory.GetCurrentDirectory(), "appdata") : path;
-            }
-        }
+        /// <summary>The app's local folder (the phone stand-in's), under which each database folder is made.</summary>
+        public static string RootFolder { get { return Windows.Storage.ApplicationData.Current.LocalFolder.Path; } }
 
         private readonly string folder;
         private readonly Dictionary<Type, object> maps = new Dictionary<Type, object>();

@@ -124,7 +124,6 @@ namespace UnityEngine
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
         static readonly List<LogCallback> s_LogCallbacks = new List<LogCallback>();
-        static string s_PersistentDataPath;
         static readonly List<AsyncOperation> s_LevelOperations = new List<AsyncOperation>();
 
         public static RuntimePlatform platform { get { return RuntimePlatform.WP8Player; } }
@@ -140,21 +139,8 @@ namespace UnityEngine
         public static int levelCount { get { return 1; } }
         public static ThreadPriority backgroundLoadingPriority { get; set; }
 
-        /// <summary>On the phone, the app's local folder: the same folder the phone stand-in uses
-        /// ($PHONE_APP_DATA, else ./appdata).</summary>
-        public static string persistentDataPath
-        {
-            get
-            {
-                if (s_PersistentDataPath == null)
-                {
-                    string path = Environment.GetEnvironmentVariable("PHONE_APP_DATA");
-                    if (string.IsNullOrEmpty(path)) path = Path.Combine(Directory.GetCurrentDirectory(), "appdata");
-                    s_PersistentDataPath = Directory.CreateDirectory(path).FullName;
-                }
-                return s_PersistentDataPath;
-            }
-        }
+        /// <summary>On the phone, the app's local folder (the phone stand-in's).</summary>
+        public static string persistentDataPath { get { return Windows.Storage.ApplicationData.Current.LocalFolder.Path; } }
 
         public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }
 
