@@ -141,7 +141,8 @@ namespace SdkServer
             context.Response.Close();
         }
 
-        private static bool Ended(JToken session)
+        /// <summary>Whether the session a payload carries has ended (it has an end time).</summary>
+        public static bool Ended(JToken session)
         {
             return session["end_time"] != null && (double)session["end_time"] != 0;
         }

@@ -34,8 +34,8 @@ namespace Servers
             string line = "";
             foreach (JToken session in payload.SelectToken("extras.sessions") as JArray ?? new JArray())
             {
-                bool ended = session["end_time"] != null && (double)session["end_time"] != 0;
-                line += ", session " + session["guid"] + " (" + (session["events"] as JArray ?? new JArray()).Count + " event(s), " + (ended ? "closed" : "open") + ")";
+                line += ", session " + session["guid"] + " (" + (session["events"] as JArray ?? new JArray()).Count + " event(s), "
+                    + (SdkServer.GarriniaServer.Ended(session) ? "closed" : "open") + ")";
             }
             return line;
         }
