@@ -39,9 +39,8 @@ namespace UnityEngine
 
         internal static void Fill(object asset, JObject data)
         {
-            JObject fields = (JObject)data.DeepClone();
-            fields.Remove("class");
-            using (JsonReader reader = fields.CreateReader())
+            data.Remove("class");
+            using (JsonReader reader = data.CreateReader())
                 Serializer.Populate(reader, asset);
         }
 
