@@ -229,6 +229,33 @@ public class FlowTests
         Assert.Equal(new[] { sprintNumber + 1 }, reached);
     }
 
+    [Fact]
+    public void SwitchingFromTheCampaignToEndlessLoadsTheEndlessLevelInEndlessMode()
+    {
+        GameMode mode;
+        bool flowGone;
+        int activeTier = SessionHandler.Instance.SaveGame.ActiveTier;
+        string endless = MonoRSCSingleton<LevelDatabase, LevelDatabase.Creator>.Instance.endlessAsset.SceneName;
+        using (new Level(typeof(CampaignFlow)))
+        {
+            CampaignFlow flow = UnityEngine.Object.FindObjectOfType<CampaignFlow>();
+            if (!Lemmy.Instance.rigidbody) Lemmy.Instance.gameObject.AddComponent<Rigidbody>(); // as Lemmy's scene has it
+            // The scene load takes the laid camera paths (the gameplay folder) with the level; the engine stand-in
+            // unloads in creation order, so they go first here, while their level's path handler lives.
+            UnityEngine.Object.DestroyImmediate(GameObject.Find("++GameplayCore"));
+            MessageSystem.Send(new ElvaRen.Messages.Tentacles2Touch.SessionMessages.SwitchGameMode(GameMode.EndlessRunner));
+            mode = SessionHandler.Instance.GameMode;
+            for (int i = 0; i < 100 && (Application.loadedLevelName != endless || SceneLoadingHandler.Instance.IsLoadingLevel); i++) PlayerLoop.Step();
+            flowGone = !flow;
+        }
+        SessionHandler.Instance.GameMode = GameMode.Campaign;
+        SessionHandler.Instance.SaveGame.ActiveTier = activeTier;
+
+        Assert.Equal(GameMode.EndlessRunner, mode);
+        Assert.Equal(endless, Application.loadedLevelName);
+        Assert.True(flowGone);
+    }
+
     // ---- J28 the CSP solver ----
 
     static Solver IntSolver(int[] values, int variables, params Constraint[] constraints)

@@ -409,6 +409,7 @@ public class SessionHandler : MonoSingleton<SessionHandler>
 	
 	private void OnSwitchGameMode(SwitchGameMode message)
 	{
+		GameMode = message.GameMode;
 		Core.RestartLevel(message.GameMode == GameMode.EndlessRunner ? TweakableData.Instance.EndlessTier : SprintTier.HighestTierReached);
 	}
 	#endregion
