@@ -144,9 +144,11 @@ public class FlowTests
             level.SetActive(false);
             level.AddComponent<LevelHandler>();
             SetField(level.AddComponent<CameraPathHandler>(), "defaultPath", MainPath(level));
-            level.AddComponent(flow);
             level.SetActive(true);
             objects.Add(level);
+            GameObject flowObject = new GameObject(flow.Name); // as the level's scene holds it: a flow destroys its own object on a mode switch
+            flowObject.AddComponent(flow);
+            objects.Add(flowObject);
 
             PlayerLoop.RunFrames(6); // LevelHandler sends LevelPreloadDone on its fourth frame
             AskedForPitstops = LevelSectionsLoader.Instance.isLoading;
@@ -161,6 +163,7 @@ public class FlowTests
         {
             MessageSystem.UnRegister(begun);
             MessageSystem.UnRegister(ready);
+            UnityEngine.Object.DestroyImmediate(GameObject.Find("++GameplayCore")); // the laid paths go first, as the scene load takes them
             foreach (GameObject go in objects) if (go) UnityEngine.Object.DestroyImmediate(go);
             SessionHandler.Instance.SaveGame.HasBeenInPitstop = wasInPitstop;
             TimeUtils.FlushTimeStoppers(); // as above: the run waited for a tap
@@ -240,20 +243,23 @@ public class FlowTests
         {
             CampaignFlow flow = UnityEngine.Object.FindObjectOfType<CampaignFlow>();
             if (!Lemmy.Instance.rigidbody) Lemmy.Instance.gameObject.AddComponent<Rigidbody>(); // as Lemmy's scene has it
-            // The scene load takes the laid camera paths (the gameplay folder) with the level; the engine stand-in
-            // unloads in creation order, so they go first here, while their level's path handler lives.
-            UnityEngine.Object.DestroyImmediate(GameObject.Find("++GameplayCore"));
             MessageSystem.Send(new ElvaRen.Messages.Tentacles2Touch.SessionMessages.SwitchGameMode(GameMode.EndlessRunner));
             mode = SessionHandler.Instance.GameMode;
             for (int i = 0; i < 100 && (Application.loadedLevelName != endless || SceneLoadingHandler.Instance.IsLoadingLevel); i++) PlayerLoop.Step();
             flowGone = !flow;
         }
+        int saves = 0;
+        Action<ElvaRen.Messages.Tentacles2Touch.SessionMessages.BeforeSave> saved = m => saves++;
+        MessageSystem.Register(saved);
+        MessageSystem.Send(new ElvaRen.Messages.Tentacles2Touch.SessionMessages.BeforeSave());
+        MessageSystem.UnRegister(saved);
         SessionHandler.Instance.GameMode = GameMode.Campaign;
         SessionHandler.Instance.SaveGame.ActiveTier = activeTier;
 
         Assert.Equal(GameMode.EndlessRunner, mode);
         Assert.Equal(endless, Application.loadedLevelName);
         Assert.True(flowGone);
+        Assert.Equal(1, saves); // the bus still delivers after the load
     }
 
     // ---- J28 the CSP solver ----

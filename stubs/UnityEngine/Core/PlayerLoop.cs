@@ -260,11 +260,13 @@ namespace UnityEngine
 
         internal static bool LevelPending { get { return s_PendingLevel != null; } }
 
-        /// <summary>Scenes are not written: loading one destroys what is not kept and loads nothing.</summary>
+        /// <summary>Scenes are not written: loading one destroys what is not kept, newest first, and loads nothing.</summary>
         static void RunLevelLoad()
         {
             if (s_PendingLevel == null) return;
-            foreach (GameObject go in s_GameObjects.ToArray())
+            GameObject[] roots = s_GameObjects.ToArray();
+            Array.Reverse(roots);
+            foreach (GameObject go in roots)
                 if (!go.m_Destroyed && (object)go.transform.m_Parent == null && !go.m_DontDestroyOnLoad && !go.m_IsAsset) DestroyNow(go); // assets stay
             Application.SetLoadedLevel(s_PendingLevel, s_PendingLevelIndex);
             s_PendingLevel = null;
