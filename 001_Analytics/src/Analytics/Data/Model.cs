@@ -524,10 +524,10 @@ namespace Analytics.Data
             unchecked
             {
                 var hashCode = (Identity != null ? Identity.GetHashCode() : 0);
-                // The hash combines the identity with the JObject base hash. The unchecked block
+                // The hash combines the identity with the deep JSON content hash. The unchecked block
                 // lets the multiply and add wrap on overflow instead of throwing. A null identity
                 // contributes 0.
-                return hashCode + 17 * base.GetHashCode();
+                return hashCode + 17 * JToken.EqualityComparer.GetHashCode(this);
             }
         }
 
