@@ -83,6 +83,20 @@ namespace Tests
             Assert.Equal(3, (int)increment.Data["value"]);
         }
 
+        // Attributes set while anonymous, moved onto a user who already holds one of them, leave one record per key,
+        // so the user's next attributes can still be built.
+        [Fact]
+        public void AnonymousAttributesMovedOntoAUserKeepOneRecordPerKey()
+        {
+            UserId player = UserId.CreateIdentified("player-" + Guid.NewGuid().ToString("N"));
+            userStorage.SaveEvent(new Classification { Category = player.Id, Code = "coins", Summary = "1" });
+            userStorage.SaveEvent(new Classification { Category = UserId.CreateAnonymous().Id, Code = "coins", Summary = "2" });
+
+            userStorage.DiscardSession(player);
+
+            Assert.Equal(2, (int)userStorage.BuildEvent(player)["coins"]);
+        }
+
         [Fact]
         public async Task J5_FlushPostsQueuedEventsAndAttributes()
         {

@@ -40,10 +40,9 @@ namespace Analytics.Data
         {
             lock (syncRoot)
             {
-                // Deletes only when exactly one record matches; with zero or several matches
-                // nothing is removed.
+                // Deletes every record that matches; with zero matches nothing is removed.
                 List<Classification> matches = database.Table<Classification>().IndexQuery<string, string>("UserProperty").Key(record.Category, record.Code).ToList();
-                if (matches.Count == 1)
+                if (matches.Count > 0)
                     database.Table<Classification>().Delete(matches);
             }
         }
@@ -90,7 +89,7 @@ namespace Analytics.Data
                     // remaining.
                     DeleteEvent(item);
                     item.Category = user.Id;
-                    database.Table<Classification>().Save(item);
+                    SaveEvent(item);
                 }
             }
         }
