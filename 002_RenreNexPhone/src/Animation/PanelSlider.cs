@@ -163,6 +163,7 @@ namespace RenreNex.Phone.Animation
             // Prepare storyboard animation
             Storyboard.SetTarget(timeline, this._popup);
             // Only one timeline runs at a time; it replaces the one from the last slide.
+            this._storyBoard.Stop();
             this._storyBoard.Children.Clear();
             this._storyBoard.Children.Add(timeline);
             // Holds the end value until Stop is called in CompleteShow.
