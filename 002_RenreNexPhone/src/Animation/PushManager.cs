@@ -43,10 +43,10 @@ namespace RenreNex.Phone.Animation
         {
             get
             {
-                bool value;
+                bool? value;
                 if (IsolatedStorageSettings.ApplicationSettings.TryGetValue(ToastEnabledSettingsKey, out value))
                 {
-                    return value;
+                    return value ?? false;
                 }
 
                 return false;
@@ -220,8 +220,12 @@ namespace RenreNex.Phone.Animation
         {
             if (_httpNotificationChannel != null)
             {
-                // Handlers are added on each call, so every call that finds the same channel
-                // object subscribes again.
+                // Handlers are removed before being added, so a call that finds the same channel
+                // object does not subscribe twice.
+                _httpNotificationChannel.ChannelUriUpdated -= HttpNotificationChannel_ChannelUriUpdated;
+                _httpNotificationChannel.ErrorOccurred -= HttpNotificationChannel_ErrorOccurred;
+                _httpNotificationChannel.HttpNotificationReceived -= HandleRawPushReceived;
+                _httpNotificationChannel.ShellToastNotificationReceived -= HandleShellToastNotificationReceived;
                 _httpNotificationChannel.ChannelUriUpdated += HttpNotificationChannel_ChannelUriUpdated;
                 _httpNotificationChannel.ErrorOccurred += HttpNotificationChannel_ErrorOccurred;
                 _httpNotificationChannel.HttpNotificationReceived += HandleRawPushReceived;
