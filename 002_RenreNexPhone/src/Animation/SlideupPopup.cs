@@ -120,9 +120,10 @@ namespace RenreNex.Phone.Animation
 						{
 							popup.VerticalOffset = PhoneShell.RootFrame.ActualHeight - content.ActualHeight;
 						}
-						// This non-animated bottom path never calls StartDismissTimer, unlike the
-						// top path.
+						// Like the top path, this non-animated bottom path starts the dismiss
+						// timer.
 						phase = SlidePhase.Opened;
+						StartDismissTimer();
 						if (this.Opened != null)
 						{
 							this.Opened(this, new global::System.EventArgs());
@@ -363,6 +364,10 @@ namespace RenreNex.Phone.Animation
 			{
 				StartDismissTimer();
 				phase = SlidePhase.Opened;
+				if (this.Opened != null)
+				{
+					this.Opened(this, new global::System.EventArgs());
+				}
 			}
 			else
 			{
