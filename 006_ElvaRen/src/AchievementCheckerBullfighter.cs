@@ -10,10 +10,9 @@ public class AchievementCheckerBullfighter : AchievementChecker
 	private bool HasUsedPower;
 
 	/// <summary>
-	/// The handlers are registered only if OnStart is called, since Unity calls Start rather than
-	/// OnStart.
+	/// Registers the power message handlers when Unity calls Start.
 	/// </summary>
-	private void OnStart()
+	private void Start()
 	{
 		MessageSystem.Register<BombActivated>(BombActivated, this);
 		MessageSystem.Register<ShieldActivated>(ShieldActivated, this);
