@@ -421,6 +421,42 @@ public class FlowTests
 
     // ---- J44 tutorial ----
 
+    // The intro cutscene freezes the game while it plays; the campaign destroys it when it ends, before time resumes
+    // (a positive offset), and time still resumes.
+    [Fact]
+    public void IntroCutsceneDestroyedWhenItEndsStillResumesTime()
+    {
+        GameObject go = new GameObject("IntroCutscene");
+        go.SetActive(false);
+        AnimatedCutsceneController cutscene = go.AddComponent<AnimatedCutsceneController>();
+        cutscene.cameras = new CutsceneCamera[0];
+        cutscene.bakedCameras = new CutsceneCamera[0];
+        cutscene.animations = new CutsceneAnimation[0];
+        cutscene.Subtitles = new CutsceneSubtitle[0];
+        cutscene.SubtitlesLable = go.AddComponent<UILabel>();
+        GameObject skip = new GameObject("SkipButton");
+        skip.transform.parent = go.transform;
+        cutscene.SkipButton = skip.AddComponent<AnimatedPanel>();
+        cutscene.SkipButton.OnClosingAudioEvent = new FabricAudioEventTrigger(); // as the scene gives them
+        cutscene.SkipButton.OnClosedAudioEvent = new FabricAudioEventTrigger();
+        cutscene.activeCameraCurve = new AnimationCurve();
+        cutscene.removePauseTimeOffset = 0.5f;
+        int resumed = 0;
+        Action<CutsceneMessages.Ended> ended = m => { go.SetActive(false); UnityEngine.Object.Destroy(go); };
+        Action<CutsceneMessages.TimeResumed> onResumed = m => resumed++;
+        MessageSystem.Register(ended);
+        MessageSystem.Register(onResumed);
+
+        cutscene.PlayCutscene();
+        PlayerLoop.RunFrames(3);
+        MessageSystem.UnRegister(ended);
+        MessageSystem.UnRegister(onResumed);
+
+        Assert.False(go);
+        Assert.Equal(1, resumed);
+        Assert.NotEqual(0f, Time.timeScale);
+    }
+
     [Fact]
     public void SectionScriptShowsTheTutorialTipOnLevelPreloadDoneAndAnEmptyOneHidesIt()
     {

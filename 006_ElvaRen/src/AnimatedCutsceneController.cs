@@ -21,6 +21,7 @@ public class AnimatedCutsceneController : MonoBehaviour
     public CutsceneAnimation[] animations;
 
     private bool isPlaying;
+    private bool waitingForResume;
     public float animationPlayTime;
     public float totalDuration; // in seconds
 
@@ -59,40 +60,56 @@ public class AnimatedCutsceneController : MonoBehaviour
 
     void UpdateCutscene()
     {
-        if (!isPlaying)
+        if (!isPlaying && !waitingForResume)
             return;
 
         // Ending and resuming time are separate steps: the cutscene ends at totalDuration, but
-        // gameplay resumes only once the clock passes totalDuration plus removePauseTimeOffset.
-        if (animationPlayTime >= totalDuration)
+        // gameplay resumes only once the clock reaches totalDuration plus removePauseTimeOffset.
+        if (isPlaying && animationPlayTime >= totalDuration)
         {
             MessageSystem.Send(new CutsceneMessages.Ended(this));
             isPlaying = false;
+            waitingForResume = !removedStopTimeMod;
             for (int i = 0; i < animations.Length; i++)
             {
                 animations[i].Reset();
             }
         }
 
-        if (!removedStopTimeMod && animationPlayTime > totalDuration + removePauseTimeOffset)
+        if (!removedStopTimeMod && animationPlayTime >= totalDuration + removePauseTimeOffset)
         {
             MessageSystem.Send(new CutsceneMessages.TimeResumed());
             TimeUtils.RemoveTimeScaleMod("CutscenePlaying");
             MessageSystem.UnRegister<AnyInput>(OnAnyInput);
             SkipButton.Close();
             removedStopTimeMod = true;
+            waitingForResume = false;
         }
 
-        // Once ended, the clock stops advancing, so resuming time relies on removePauseTimeOffset
-        // being negative, or on SkipToEnd having already moved the clock past the threshold.
-        if (!isPlaying)
+        // Once ended, the clock keeps advancing only until time has resumed.
+        if (!isPlaying && !waitingForResume)
             return;
 
         // Uses a delta that ignores the time scale, because PlayCutscene sets the game time scale
         // to zero.
         animationPlayTime += TimeUtils.deltaTimeIgnoreTimescalePauseOnTimeStop;
 
-        SetAnimationTime(animationPlayTime);
+        if (isPlaying)
+            SetAnimationTime(animationPlayTime);
+    }
+
+    void OnDestroy()
+    {
+        // Destroyed on Ended before time has resumed (CampaignFlow does so): resume now, or the
+        // zero time scale stays.
+        if (waitingForResume)
+        {
+            waitingForResume = false;
+            removedStopTimeMod = true;
+            MessageSystem.Send(new CutsceneMessages.TimeResumed());
+            TimeUtils.RemoveTimeScaleMod("CutscenePlaying");
+            MessageSystem.UnRegister<AnyInput>(OnAnyInput);
+        }
     }
 
     CutsceneAnimation GetCurrentAnimation()
@@ -114,7 +131,7 @@ public class AnimatedCutsceneController : MonoBehaviour
     public void SkipToEnd()
     {
 
-        // Jumping past the resume threshold lets the next Update release the time scale mod and
+        // Jumping to the resume threshold lets the next Update release the time scale mod and
         // close the button.
         if (animationPlayTime < totalDuration + removePauseTimeOffset)
         {
@@ -212,6 +229,7 @@ public class AnimatedCutsceneController : MonoBehaviour
     public void Reset()
     {
         removedStopTimeMod = false;
+        waitingForResume = false;
         animationPlayTime = 0f;
         isPlaying = false;
         SetAnimationTime(0f);
@@ -225,6 +243,7 @@ public class AnimatedCutsceneController : MonoBehaviour
         UpdateTotalDuration();
 
         removedStopTimeMod = false;
+        waitingForResume = false;
 
         animationPlayTime = 0f;
         isPlaying = true;
