@@ -137,8 +137,7 @@ namespace Assets.Code.Framework.Social
 
 		private IEnumerator LoadFBTexture(System.Action<Texture> callback, Texture defaultTexture)
 		{
-			// With no image URL the callback is never invoked, which leaves guests waiting forever
-			// once their texture is null.
+			// With no image URL the callback receives the default texture.
 			if (!string.IsNullOrEmpty(this.ImageUrl))
 			{
 				var www = new WWW(this.ImageUrl);
@@ -150,6 +149,10 @@ namespace Assets.Code.Framework.Social
 				this._setToDefault = !string.IsNullOrEmpty(www.error) || newTexture == null;
 				this._imageTexture = this._setToDefault ? defaultTexture : newTexture;
 				callback(this._imageTexture);
+			}
+			else
+			{
+				callback(defaultTexture);
 			}
 		}
 
