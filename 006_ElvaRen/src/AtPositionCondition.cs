@@ -10,8 +10,8 @@ public class AtPositionCondition : BaseCondition
 	protected override void UpdateCondition (float deltaTime)
 	{
 		// Compares squared lengths to skip a square root; the 0.5 default means within 0.5 units.
-		// Local position is always used here.
-		if ((trackedObject.localPosition - targetPosition).sqrMagnitude < (errorMargin*errorMargin))
+		// Local or world position is used according to useLocalPosition.
+		if (((useLocalPosition ? trackedObject.localPosition : trackedObject.position) - targetPosition).sqrMagnitude < (errorMargin*errorMargin))
 		{
 			SetConditionStatus(true);
 		}
