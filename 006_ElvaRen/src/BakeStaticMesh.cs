@@ -54,6 +54,10 @@ public class BakeStaticMesh : MonoBehaviour, UnityEngine.IUnitySerializable
             return;
         }
 
+        // Already baked: a second bake before Revert would break the index pairing.
+        if (_bakedObjects.Count > 0)
+            return;
+
         var skinnedMeshRenderers = MeshUtilities.GetChildSkinnedMeshRenderers(transform);
         // Sources are recorded only on the first Lock. Later calls reuse the list, and the loop
         // below indexes it by the position of each new copy, so count and order must still match.
