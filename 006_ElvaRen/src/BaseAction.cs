@@ -133,6 +133,7 @@ public class BaseAction : BatchedBehavior<BaseActionBatcher, BaseAction> {
             // Activate returns early while activated.
             if (reactivationTime > 0 && timeSinceLastActivation > reactivationTime) {
                 isActivated = false;
+                activatedActions.Remove(this);
                 Activate();
             }
         }
