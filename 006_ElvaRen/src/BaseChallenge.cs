@@ -61,8 +61,8 @@ public abstract class BaseChallenge : MonoBehaviour, IUnitySerializable
 	{
 		get
 		{
-			// This is true whenever hideChallengeProgress is set, even when maxProgress is 0.
-			return hideChallengeProgress || maxProgress != 0;
+			// This is false whenever hideChallengeProgress is set, and also when maxProgress is 0.
+			return !hideChallengeProgress && maxProgress != 0;
 		}
 	}
 
