@@ -92,7 +92,7 @@ public class BridgeShowAndHide : BaseAction {
 
 	protected override void DoOnReset()
 	{
-		base.DoOnActivate();
+		base.DoOnReset();
 		Init();
 	}
 	
@@ -109,9 +109,9 @@ public class BridgeShowAndHide : BaseAction {
 			// at 60 fps, each frame adds about 0.0083, so about 120 frames to finish.
 			lerpTime += Time.deltaTime / positionChangeTime;
 			lerpTime = Mathf.Clamp(lerpTime,0,1);
-			// Moves from startPos toward startPos - offset by the curve value; a curve that ends
+			// Moves from startPos toward goalPos by the curve value; a curve that ends
 			// at 1 lands on the placed position when showing.
-			Vector3 currPos = startPos - relativeHiddenPositionXYZ * positionCurve.Evaluate(lerpTime);
+			Vector3 currPos = startPos + (goalPos - startPos) * positionCurve.Evaluate(lerpTime);
 			transform.localPosition = currPos;
 		}
 		
