@@ -30,7 +30,7 @@ public class CameraNode : CurveNode, IPreBuildOptimizable
         if (localDistance < 0)
         {
             if (!isFirst)
-                return previousCameraNode.FramingSizeFromLocalPathPosition(previousNode.distanceToNext - localDistance);
+                return previousCameraNode.FramingSizeFromLocalPathPosition(previousNode.distanceToNext + localDistance);
 
             else
                 return FramingSizeFromLocalPathPosition(0);
@@ -67,7 +67,7 @@ public class CameraNode : CurveNode, IPreBuildOptimizable
         if (localDistance < 0)
         {
             if (!isFirst)
-                return previousCameraNode.FollowDistanceFromLocalPathPosition(previousNode.distanceToNext - localDistance);
+                return previousCameraNode.FollowDistanceFromLocalPathPosition(previousNode.distanceToNext + localDistance);
 
             else
                 return FollowDistanceFromLocalPathPosition(0);
