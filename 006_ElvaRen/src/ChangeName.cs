@@ -17,7 +17,7 @@ public class ChangeName : MonoBehaviour
 	{
 		nameLabel = GetComponentInChildren<UILabel>();
 		// The label is looked up before registering, so the handler always finds it assigned.
-		MessageSystem.Register<ConnectionSucceeded>(ConnectionSuccessful, null);
+		MessageSystem.Register<ConnectionSucceeded>(ConnectionSuccessful, this);
 	}
 	
 	private void ConnectionSuccessful(ConnectionSucceeded signal)

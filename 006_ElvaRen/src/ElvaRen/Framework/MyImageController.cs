@@ -47,7 +47,7 @@ public class MyImageController : MonoBehaviour
 			uiTexture = GetComponent<UITexture>();
 		}
 		// Registered in Start, not OnEnable, so it happens once per component lifetime.
-		MessageSystem.Register<ConnectionSucceeded>(OnConnect, null);
+		MessageSystem.Register<ConnectionSucceeded>(OnConnect, this);
 	}
 
 	private void OnEnable()
