@@ -34,8 +34,8 @@ public class CombineChildren : MonoBehaviour, UnityEngine.IUnitySerializable
 
     void Start()
     { 
-        // true includes inactive children, but Combine still skips disabled renderers.
-        MeshFilter[] filters = GetComponentsInChildren<MeshFilter>(true);
+        // false excludes inactive children, and Combine also skips disabled renderers.
+        MeshFilter[] filters = GetComponentsInChildren<MeshFilter>(false);
         Combine(filters, transform, generateTriangleStrips, ignoreMaterials);
     }
 
