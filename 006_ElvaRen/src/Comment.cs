@@ -96,10 +96,12 @@ public class Comment : IUnitySerializable
 		
 		// Stored relative to the current section's transform, so the position stays meaningful
 		// when sections move.
-		PositionVector = ElvaRen.LevelSections.LevelSection.CurrentSection.transform.InverseTransformPoint(Lemmy.Instance.transform.position);
+		if (ElvaRen.LevelSections.LevelSection.CurrentSection != null)
+			PositionVector = ElvaRen.LevelSections.LevelSection.CurrentSection.transform.InverseTransformPoint(Lemmy.Instance.transform.position);
 		
 		// The current sprint, stored as text.
-		CustomData = ElvaRen.Tentacles2Touch.GameFlow.currentSprint.ToString();
+		if (ElvaRen.Tentacles2Touch.GameFlow.currentSprint != null)
+			CustomData = ElvaRen.Tentacles2Touch.GameFlow.currentSprint.ToString();
 	}
 
     /// <summary>
