@@ -32,6 +32,8 @@ public class ComponentDisabler : MonoBehaviour, IUnitySerializable
 		
 		for(int i = 0; i < renderers.Length; i++)
 		{
+			if(!renderers[i].enabled)
+				continue;
 			renderers[i].enabled = false;
 			disabledRenderes.Add(renderers[i]);
 		}
@@ -39,7 +41,7 @@ public class ComponentDisabler : MonoBehaviour, IUnitySerializable
 		for(int i = 0; i < monoBehaviours.Length; i++)
 		{
 			// Skipping itself keeps this component enabled so it can still re-enable the rest.
-			if(monoBehaviours[i] != this)
+			if(monoBehaviours[i] != this && monoBehaviours[i].enabled)
 			{
 				monoBehaviours[i].enabled = false;
 				disabledMonoBehaviours.Add(monoBehaviours[i]);
@@ -48,6 +50,8 @@ public class ComponentDisabler : MonoBehaviour, IUnitySerializable
 		
 		for(int i = 0; i < animations.Length; i++)
 		{
+			if(!animations[i].enabled)
+				continue;
 			animations[i].enabled = false;
 			disabledAnimations.Add(animations[i]);
 		}
