@@ -137,8 +137,8 @@ public class CurveMover : BatchedBehavior<CurveMoverBatcher, CurveMover>
 			float newPosition = traverser.pathPosition + deltaTime*speed;
 			
 			if( loop ) {
-				// The C# remainder keeps the dividend's sign.
-				newPosition = newPosition % traverser.pathLength;
+				// A negative position wraps around to the path end.
+				newPosition = MathUtils.PositiveModulo(newPosition, traverser.pathLength);
 			}
 			else {
 				newPosition = Mathf.Clamp(newPosition, 0, traverser.pathLength);
