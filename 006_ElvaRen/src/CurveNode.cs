@@ -422,7 +422,7 @@ public class CurveNode : MonoBehaviour {
 
         if (localDistance < 0 && !isFirst)
         {
-            return previousNode.WorldRotationFromLocalPathPosition(previousNode.distanceToNext - localDistance);
+            return previousNode.WorldRotationFromLocalPathPosition(previousNode.distanceToNext + localDistance);
         }
 
         if (localDistance > distanceToNext && !isLast)
@@ -463,7 +463,7 @@ public class CurveNode : MonoBehaviour {
             float lerp = localDistance / distanceToNext;
             up = Vector3.Lerp(transform.up, nextNode.transform.up, lerp);
             fSum = Mathf.Lerp(forwardRotation, nextNode.forwardRotation, lerp);
-            up = Quaternion.AngleAxis(fSum, Vector3.forward) * up;
+            up = Quaternion.AngleAxis(fSum, forward) * up;
         }
         return Quaternion.LookRotation(forward, up);
     }
@@ -485,7 +485,7 @@ public class CurveNode : MonoBehaviour {
         {
             if (!isFirst)
             {
-                return previousNode.XYScaleFromLocalPathPosition(previousNode.distanceToNext - localDistance);
+                return previousNode.XYScaleFromLocalPathPosition(previousNode.distanceToNext + localDistance);
             }
 
             Vector3 exactS = transform.localScale;
@@ -533,7 +533,7 @@ public class CurveNode : MonoBehaviour {
 			}
 			
 			// Ask the node before with how much distance is left
-			return previousNode.WorldPositionFromLocalPathPosition(previousNode.distanceToNext - localDistance);
+			return previousNode.WorldPositionFromLocalPathPosition(previousNode.distanceToNext + localDistance);
 		} 
 		else if (localDistance > distanceToNext) 
         {
@@ -572,7 +572,7 @@ public class CurveNode : MonoBehaviour {
         {
             if (!isFirst)
             {
-                return previousNode.PathDirectionFromLocalPathPosition(previousNode.distanceToNext - localDistance);
+                return previousNode.PathDirectionFromLocalPathPosition(previousNode.distanceToNext + localDistance);
             }
             // Past either end of the chain, the direction at the end of the segment is used.
             return PathDirectionFromLocalPathPosition(0);
