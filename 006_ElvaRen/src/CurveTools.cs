@@ -22,10 +22,10 @@ public class CurveTools
 	/// </summary>
 	public static float NextMinAngle(CurveNodePathTraverser pathTraverser, float fromPosition, float maxDistance, float minAngle, float stride)
 	{
-		float minAngleRad = 0.017453292f * minAngle / Mathf.PI;
+		float minAngleRad = Mathf.Cos(0.017453292f * minAngle);
 
 		Vector3 lastPath0 = pathTraverser.path.PositionOnPath(      fromPosition);
-		for (float i = fromPosition+stride; i < maxDistance; i += stride)
+		for (float i = fromPosition+stride; i < fromPosition + maxDistance; i += stride)
 		{
 			Vector3 path0 = pathTraverser.path.PositionOnPath(i);
 			Vector3 path1 = pathTraverser.path.PositionOnPath(i+stride);
