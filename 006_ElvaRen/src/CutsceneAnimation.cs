@@ -41,9 +41,9 @@ public class CutsceneAnimation {
             clipStartAudioEvent.PostEvent();
         }
 
-        // The end threshold is compared against the clip-relative time without subtracting
-        // startOffset.
-        if (lastSetTime < animation.Duration && time >= animation.Duration)
+        // The end threshold is the clip duration shifted by startOffset, in this clip's window
+        // time.
+        if (lastSetTime < startOffset + animation.Duration && time >= startOffset + animation.Duration)
         {   
             clipEndAudioEvent.PostEvent();
         }
