@@ -1,10 +1,12 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class DamageArea:LemmyDamager {
 
     public float damageInterval;
     public bool damageOnEnter = true;
     float timeInAreaSinceDamage = 0f;
+    Dictionary<Collider, float> timersByCollider = new Dictionary<Collider, float>();
 
     /// <summary>
     /// Share of the interval already spent inside the area, used as a 0-to-1 timer.
@@ -33,7 +35,9 @@ public class DamageArea:LemmyDamager {
     /// Ticks run whether or not damageOnEnter is set.
     /// </summary>
     protected virtual void OnTriggerStay(Collider collider) {
-        timeInAreaSinceDamage = timeInAreaSinceDamage + Time.deltaTime;
+        float stored;
+        timersByCollider.TryGetValue(collider, out stored);
+        timeInAreaSinceDamage = stored + Time.deltaTime;
         if (timeInAreaSinceDamage > damageInterval) {
             // Subtracting keeps the overshoot, so ticks stay on schedule: interval 0.5 and timer
             // 0.52 leave 0.02.
@@ -41,5 +45,11 @@ public class DamageArea:LemmyDamager {
             DamageData data = new DamageData(gameObject, (collider.transform.position - transform.position).normalized, transform.TransformDirection(extraPushLocal), ignoreNormalPush);
             Damage(collider.gameObject, data);
         }
+        timersByCollider[collider] = timeInAreaSinceDamage;
+    }
+
+    protected virtual void OnTriggerExit(Collider collider) {
+        timersByCollider.Remove(collider);
+        if (timersByCollider.Count == 0) timeInAreaSinceDamage = 0f;
     }
 }
