@@ -177,6 +177,10 @@ public class DataSyncer : ScriptableObject, IUnitySerializable {
                         _lookup.Add(key, i);
                     }
                 }
+                for (int i = 0; i < Data.Count; i++)
+                {
+                    _lookup[Data[i].Key] = i;
+                }
             }
             return _lookup;
         }
@@ -249,7 +253,12 @@ public class DataSyncer : ScriptableObject, IUnitySerializable {
 							}
 							else if (item is Dictionary<string, object>)
 							{
-								TransferValues(field.GetValue(destination), item);
+								object nested = field.GetValue(destination);
+								TransferValues(nested, item);
+								if (field.FieldType.IsValueType)
+								{
+									field.SetValue(destination, nested);
+								}
 							}
 							else if (item is IList)
 							{
@@ -280,7 +289,12 @@ public class DataSyncer : ScriptableObject, IUnitySerializable {
 								}
 								else if (item is Dictionary<string, object>)
 								{
-									TransferValues(prop.GetValue(destination, null), item);
+									object nested = prop.GetValue(destination, null);
+									TransferValues(nested, item);
+									if (prop.PropertyType.IsValueType)
+									{
+										prop.SetValue(destination, nested, null);
+									}
 								}
 								else if (item is IList)
 								{
@@ -326,7 +340,11 @@ public class DataSyncer : ScriptableObject, IUnitySerializable {
             
             if ( vc is Dictionary<string, object>)
             {
-                TransferValues(destinationCollection[i], valueCollection[i]);
+                TransferValues(dc, vc);
+                if (dc != null && dc.GetType().IsValueType)
+                {
+                    destinationCollection[i] = dc;
+                }
             }
             else if (vc is IList)
             {
