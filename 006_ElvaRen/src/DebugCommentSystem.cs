@@ -91,6 +91,7 @@ public class DebugCommentSystem : MonoSingleton<DebugCommentSystem>
 	{
 		TimeUtils.AddStopTime("Commenting");
 		isWritingComment = true;
+		_textfield = textfield;
 	
 		// In the editor no GetComment message is sent, so play stays paused until EndComment or a
 		// CancelComment message arrives.
