@@ -58,6 +58,22 @@ public class DebugDisplay : MonoBehaviour
 		whiteTexture.SetPixel(0, 0, Color.white);
 	}
 
+	void Update()
+	{
+		for (int i = messageTimes.Count - 1; i >= 0; i--)
+		{
+			messageTimes[i] -= Time.unscaledDeltaTime;
+			if (messageTimes[i] <= 0f)
+			{
+				string expired = messages[i];
+				messageTimes.RemoveAt(i);
+				messages.RemoveAt(i);
+				if (!messages.Contains(expired))
+					RemoveText(expired);
+			}
+		}
+	}
+
 	public static void AddToIncrementalValue(string key, float addedValue)
 	{
 		Create();
