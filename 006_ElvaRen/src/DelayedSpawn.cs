@@ -17,8 +17,9 @@ public class DelayedSpawn : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         spawnTimer = spawnTimer + Time.deltaTime;
-        // Only OnSpawned resets the timer.
+        // The timer restarts after each spawn and in OnSpawned.
         if (spawnTimer >= spawnDelay) {
+            spawnTimer = 0f;
             PoolManager.generalPool.Spawn(objectToSpawn, transform.position, transform.rotation);
             if (despawnWhenDone) {
                 PoolManager.generalPool.Despawn(transform);
