@@ -81,6 +81,8 @@ namespace ElvaRen.Framework.CSPSolver
 			// The search starts at variables[0], so at least one variable must be added first;
 			// indexing an empty list throws.
 			var stack = new Stack<Variable> ();
+			try
+			{
 
 			// Start from the first variable and start iterating and backtracking:
 
@@ -139,6 +141,14 @@ namespace ElvaRen.Framework.CSPSolver
 					stack.Pop ().RemoveEnumerator();
 				}
 			}
+			}
+			finally
+			{
+				// Clears enumerators and disallows of every variable, including one narrowed for a
+				// partial solution, when the enumeration stops early.
+				foreach (var v in variables)
+					v.RemoveEnumerator();
+			}
 		}
 
 		//Return first solution
@@ -147,8 +157,8 @@ namespace ElvaRen.Framework.CSPSolver
 		/// </summary>
 		public Solution FirstSolution()
 		{
-			// Returns null when there is no solution. The search stops after the first yield, so
-			// the variables still hold the enumerators and disallows left by that point.
+			// Returns null when there is no solution. The search stops after the first yield, and
+			// the enumerators and disallows left by that point are cleared on disposal.
 			return Solutions().FirstOrDefault();
 		}
 
