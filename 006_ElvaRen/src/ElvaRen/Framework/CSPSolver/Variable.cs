@@ -116,7 +116,7 @@ namespace ElvaRen.Framework.CSPSolver
 		/// </summary>
 		public void DissallowAllButPreset() 
 		{
-			_disallowedValues.SetAll(true);
+			_disallowedValues.SetAll(this._presetValue > -1);
 			if (this._presetValue > -1)
 				_disallowedValues.Set(_presetValue, false);
 		} 
@@ -172,8 +172,8 @@ namespace ElvaRen.Framework.CSPSolver
 		/// </summary>
 		public void RemoveEnumerator ()
 		{
-			// Clearing the disallows here removes a preset restriction too.
-			ResetDisallow ();
+			// Clearing the disallows here keeps a preset restriction in place.
+			DissallowAllButPreset ();
 			CurrentEnumerator = null;
 		}
 
