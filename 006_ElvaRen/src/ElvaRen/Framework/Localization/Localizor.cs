@@ -68,7 +68,7 @@ namespace ElvaRen.Framework.Localization
 
 		private static void LanguageUpdatesLoaded(SyncAllDone obj)
 		{
-			LoadUpdates(GetLanguageFromDevice());
+			LoadUpdates(_loadedLanguage);
 		}
 
 		private static LanguageID GetLanguageFromDevice()
