@@ -64,6 +64,24 @@ public class MessageBusTests
         Assert.Equal(new[] { "parent" }, log);
     }
 
+    // A handler that throws leaves the bus delivering: the next message still reaches its handler at once.
+    [Fact]
+    public void AHandlerThatThrowsDoesNotStopTheBus()
+    {
+        System.Action<LevelMessages.ReachedPitstopNumber> throwing = m => throw new System.InvalidOperationException("handler");
+        MessageSystem.Register(throwing);
+        Assert.Throws<System.InvalidOperationException>(() => MessageSystem.Send(new LevelMessages.ReachedPitstopNumber(1)));
+        MessageSystem.UnRegister(throwing);
+        var received = new List<int>();
+        System.Action<LevelMessages.ReachedPitstopNumber> handler = m => received.Add(m.Number);
+        MessageSystem.Register(handler);
+
+        MessageSystem.Send(new LevelMessages.ReachedPitstopNumber(2));
+        MessageSystem.UnRegister(handler);
+
+        Assert.Equal(new[] { 2 }, received);
+    }
+
     [Fact]
     public void HandlerOfUnregisteredOrDestroyedOwnerIsNotCalled()
     {

@@ -112,7 +112,7 @@ namespace ElvaRen.Framework
 
                 // The rest of the queue is drained before this entry's callback runs, including
                 // anything queued by the handlers above. Callbacks therefore fire in reverse queue
-                // order.
+                // order. Anything queued by the callbacks is drained by the caller's loop.
                 if (queue.Count > 0)
                     SendQueue2();
 
@@ -353,13 +353,18 @@ namespace ElvaRen.Framework
             if (!sendGuard)
             {
                 sendGuard = true;
+                try
+                {
+                    typedSender.Call(message);
 
-                typedSender.Call(message);
+                    if (callBack != null) callBack();
 
-                if (callBack != null) callBack();
-
-                SendQueued();
-                sendGuard = false;
+                    SendQueued();
+                }
+                finally
+                {
+                    sendGuard = false;
+                }
             }
             else if (Sender<T>.SenderType == SenderType.Simple)
                 queuPool.Enqueue((IMessageSender)typedSender, callBack);
@@ -380,11 +385,17 @@ namespace ElvaRen.Framework
             if (!sendQueued)
             {
                 sendQueued = true;
-                if (queuPool.HasQueue())
+                try
                 {
-                    queuPool.SendQueue2();
+                    while (queuPool.HasQueue())
+                    {
+                        queuPool.SendQueue2();
+                    }
                 }
-                sendQueued = false;
+                finally
+                {
+                    sendQueued = false;
+                }
             }
         }
 
@@ -406,15 +417,20 @@ namespace ElvaRen.Framework
             if (!sendGuard)
             {
                 sendGuard = true;
+                try
+                {
+                    int entityID;
+                    if (entityMap.TryGetValue(id, out entityID))
+                        typedSender.Call(entityID, message);
 
-                int entityID;
-                if (entityMap.TryGetValue(id, out entityID))
-                    typedSender.Call(entityID, message);
+                    if (callBack != null) callBack();
 
-                if (callBack != null) callBack();
-
-                SendQueued();
-                sendGuard = false;
+                    SendQueued();
+                }
+                finally
+                {
+                    sendGuard = false;
+                }
             }
             else if (senderType == SenderType.Simple)
                 queuPool.Enqueue((IMessageSender)typedSender, entityMap[id], callBack);
@@ -497,14 +513,13 @@ namespace ElvaRen.Framework
         }
 
         /// <summary>
-        /// Dictionary.Add throws ArgumentException if any object in the hierarchy is already
-        /// mapped. A hierarchy can therefore be registered only once until it is unregistered.
+        /// Objects in the hierarchy that are already mapped are mapped again to signalEntityID.
         /// Children attached later are not mapped.
         /// </summary>
         private static void RegisterEntityChildren(Transform parent, int signalEntityID)
         {
             // Add link for ourselves pointing to ourselves
-            entityMap.Add(parent.gameObject.GetInstanceID(),signalEntityID);
+            entityMap[parent.gameObject.GetInstanceID()] = signalEntityID;
 
             // Recursivly add link for any children of sorts.
             int childCount = parent.childCount;
