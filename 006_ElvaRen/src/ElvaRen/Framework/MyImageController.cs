@@ -52,6 +52,10 @@ public class MyImageController : MonoBehaviour
 
 	private void OnEnable()
 	{
+		if (uiTexture == null)
+		{
+			uiTexture = GetComponent<UITexture>();
+		}
 		// With a specific account, only that network's picture is shown.
 		if (_useSpecificSocialAccount)
 		{
