@@ -12,14 +12,19 @@ namespace ElvaRen.Framework.PlayMaker.Actions
         public FsmGameObject Button;
         public FsmGameObject TargetFsm;
         public FsmBool IsGlobal;
+        // The listener this action added; entering the state again reuses it.
+        NGUIPlayMakerListener listener;
 
         public override void OnEnter()
         {
             if (Button.Value != null)
             {
-                // Each entry adds another listener component, so entering this state again stacks
-                // listeners on the same button.
-                NGUIPlayMakerListener listener = Button.Value.gameObject.AddComponent<NGUIPlayMakerListener>();
+                // The listener this action added before is reused, so entering this state again
+                // does not stack listeners on the same button.
+                if (listener == null || listener.gameObject != Button.Value.gameObject)
+                {
+                    listener = Button.Value.gameObject.AddComponent<NGUIPlayMakerListener>();
+                }
                 if (TargetFsm.Value != null)
                 {
                     listener.targetFSM = TargetFsm.Value.GetComponent<PlayMakerFSM>();
