@@ -69,6 +69,15 @@ namespace ElvaRen.Framework
 			pools.Add(_key, this);
 			PrefabTransform = _prefabToPool.transform;
 		}
+
+		void OnDestroy()
+		{
+			StaticPooler registered;
+			if (_key != null && pools.TryGetValue(_key, out registered) && registered == this)
+			{
+				pools.Remove(_key);
+			}
+		}
 		/// <summary>
 		/// used to retrieve an item from the pool, this is the desired method to use. 
 		/// All other methods are used to provide custom logic.
