@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace ElvaRen.LevelSections
@@ -22,14 +23,20 @@ namespace ElvaRen.LevelSections
 			get
 			{
 				// Empty text maps to DateTime.MinValue. Otherwise the text is parsed with the
-				// current culture, as written by the setter.
+				// current culture, as written by the setter, then with the invariant culture;
+				// unreadable text maps to DateTime.MinValue.
 				if (string.IsNullOrEmpty(_dateSigned))
 				{
 					return DateTime.MinValue;
 				}
 				else
 				{
-					return DateTime.Parse(_dateSigned);
+					DateTime parsed;
+					if (DateTime.TryParse(_dateSigned, out parsed) || DateTime.TryParse(_dateSigned, CultureInfo.InvariantCulture, DateTimeStyles.None, out parsed))
+					{
+						return parsed;
+					}
+					return DateTime.MinValue;
 				}
 			}
 			set
