@@ -125,12 +125,15 @@ namespace ElvaRen.LevelSections
         {
             get
             {
-                // The text is written and read with the current culture's DateTime format, so a
-                // value saved under another culture may fail to parse.
+                // The text is written with the current culture's DateTime format and read with it,
+                // then with the invariant culture; unreadable text maps to DateTime.MinValue.
                 if (string.IsNullOrEmpty(_lastTimeSaved))
                     return DateTime.MinValue;
 
-                return DateTime.Parse(_lastTimeSaved);
+                DateTime parsed;
+                if (DateTime.TryParse(_lastTimeSaved, out parsed) || DateTime.TryParse(_lastTimeSaved, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out parsed))
+                    return parsed;
+                return DateTime.MinValue;
             }
             set
             {

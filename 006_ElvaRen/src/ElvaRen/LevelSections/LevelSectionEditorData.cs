@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace ElvaRen.LevelSections
@@ -36,9 +37,14 @@ namespace ElvaRen.LevelSections
 				}
 				else
 				{
-					// This parses with the current culture, matching the setter. Text written
-					// under another culture's format may be misread or throw FormatException.
-					return DateTime.Parse(_lastTimeSaved);
+					// This parses with the current culture, matching the setter, then with the
+					// invariant culture; unreadable text maps to DateTime.MinValue.
+					DateTime parsed;
+					if (DateTime.TryParse(_lastTimeSaved, out parsed) || DateTime.TryParse(_lastTimeSaved, CultureInfo.InvariantCulture, DateTimeStyles.None, out parsed))
+					{
+						return parsed;
+					}
+					return DateTime.MinValue;
 				}
 			}
 			set
