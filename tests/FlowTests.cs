@@ -360,6 +360,27 @@ public class FlowTests
         Assert.Empty(sprint.entries);
     }
 
+    // Unloading sections that include one the level's scene came with destroys only the loaded ones, and then says
+    // it is done.
+    [Fact]
+    public void UnloadingSectionsKeepsTheLevelsOwnAndThenSaysItIsDone()
+    {
+        LevelSection own = SceneSection("OwnSection", 0, 10);
+        LevelSectionsLoader.Instance.LoadSectionIntoScene("LoadedSection", null);
+        LevelSection loaded = SceneSection("LoadedSection", 0, 10);
+        PlayerLoop.Step();
+        int done = 0;
+
+        LevelSectionsLoader.Instance.UnloadCollectionOfSections(new List<string> { "OwnSection", "LoadedSection" }, () => done++);
+        PlayerLoop.RunFrames(2);
+        bool ownKept = own, loadedGone = !loaded;
+        if (own) UnityEngine.Object.DestroyImmediate(own.gameObject);
+
+        Assert.Equal(1, done);
+        Assert.True(ownKept);
+        Assert.True(loadedGone);
+    }
+
     static CameraNode Node(GameObject section, string name, Vector3 position)
     {
         GameObject go = new GameObject(name);

@@ -73,8 +73,8 @@ namespace ElvaRen.LevelSections {
 				sectionLoadedCallbacks[sectionID].Add(callback);
 			}else{
 				sectionLoadedCallbacks.Add(sectionID,new List<SectionLoadedCallback>() { callback });
+				Application.LoadLevelAdditiveAsync(sectionID);
 			}
-			Application.LoadLevelAdditiveAsync(sectionID);
 		}
 		
 		public void LoadSectionIntoScene(LevelSectionDatabaseEntry section, SectionLoadedCallback callback) {
@@ -94,8 +94,8 @@ namespace ElvaRen.LevelSections {
 				sectionLoadedCallbacks[sectionID].Add(callback);
 			}else{
 				sectionLoadedCallbacks.Add(sectionID,new List<SectionLoadedCallback>() { callback });
+				Application.LoadLevelAdditive(sectionID);
 			}
-			Application.LoadLevelAdditive(sectionID);
 		}
 		
 		public void LoadCollectionOfSectionsIntoSceneAsync(List<LevelSectionDatabaseEntry> sections,CollectionOfSectionsLoader.SectionsLoadedCallback callback) {
@@ -152,6 +152,9 @@ namespace ElvaRen.LevelSections {
 		/// equals the ID the collection was requested with.
 		/// </summary>
 		void SectionInCollectionLoaded(LevelSection section) {
+			if(!sectionsLoadedCallbacks.ContainsKey(section.name)) {
+				return;
+			}
 			sectionsLoadedCallbacks[section.name].SectionLoaded(section);
 			sectionsLoadedCallbacks.Remove(section.name);
 		}
@@ -163,21 +166,27 @@ namespace ElvaRen.LevelSections {
 				}
 				return;
 			}
-			CollectionOfSectionsDestroyer destroyer = new CollectionOfSectionsDestroyer(sectionsIDs,callback);
+			List<string> idsToDestroy = new List<string>();
+			for(int i = 0;i < sectionsIDs.Count; i++) {
+				if(!originalSectionsInScene.Contains(sectionsIDs[i]) && sectionsInScene.ContainsKey(sectionsIDs[i]) && !idsToDestroy.Contains(sectionsIDs[i])) {
+					idsToDestroy.Add(sectionsIDs[i]);
+				}
+			}
+			CollectionOfSectionsDestroyer destroyer = new CollectionOfSectionsDestroyer(idsToDestroy,callback);
 			
 			int countOfLoadsTriggered = 0;
 			for(int i = 0;i < sectionsIDs.Count; i++) {
-				if(originalSectionsInScene.Contains(sectionsIDs[i])) {
+				if(!idsToDestroy.Contains(sectionsIDs[i])) {
 					continue;
 				}
 				if(!sectionsDestroyedCallbacks.ContainsKey(sectionsIDs[i])) {
 					sectionsDestroyedCallbacks.Add(sectionsIDs[i],destroyer);
 				}
 			}
-			// Original sections are skipped, so if every requested ID is original nothing gets
-			// destroyed and the callback has to be fired here instead.
+			// Original sections and sections not in the scene are skipped, so if every requested
+			// ID is one of these nothing gets destroyed and the callback has to be fired here instead.
 			for(int i = 0;i < sectionsIDs.Count; i++) {
-				if(originalSectionsInScene.Contains(sectionsIDs[i])) {
+				if(!idsToDestroy.Contains(sectionsIDs[i])) {
 					continue;
 				}else{
 					countOfLoadsTriggered++;
