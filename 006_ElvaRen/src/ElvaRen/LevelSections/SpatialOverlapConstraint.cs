@@ -92,6 +92,13 @@ namespace ElvaRen.LevelSections
 						}
 					}
 					
+					//Check if the candidate itself interferes with the end pitstop
+					if(endPitstop.CheckSpatialOverlap(newSectionHeader, matrix * newSectionHeader.data.EndNodeTransformMatrix, matrix) != -1)
+					{
+						overlapsDetectedWithEndPitstop++;
+						variable.Disallow(allowed);
+					}
+					
 				}
 			}
 			return true;
