@@ -68,7 +68,7 @@ namespace ElvaRen.Tentacles2Touch
       appId = this._settings.ApplicationIdWP;
       adUnitArray = this._settings.AdUnitsWP;
       string name = CultureInfo.CurrentUICulture.Name;
-      string lang = "fr-FR";
+      string lang = name;
       string lang1 = lang;
       // The first unit in array order that matches the language, or has the wildcard "*", wins.
       // Put specific languages before "*".
