@@ -149,6 +149,7 @@ public class LevelHandler : MonoBehaviour
 
         public void Update()
         {
+            if (Lemmy.Instance == null) return;
             PositionOnMainPath lemmyPositionOnMainPath = Lemmy.Instance.positionOnMainPath;
 
             float pathIntervalMin = lemmyPositionOnMainPath.pathPosition + _activeObjectPathIntervalMin;

@@ -9,6 +9,8 @@ namespace ElvaRen.Tentacles2Touch
 	/// </summary>
 	public class BaseBulletBatcher : BatchUpdater<BaseBulletBatcher, BaseBullet>, UnityEngine.IUnitySerializable
 	{
+		private UnityEngine.Vector3 lastLemmyPosition;
+
 		public BaseBulletBatcher()
 		{
 		}
@@ -20,7 +22,12 @@ namespace ElvaRen.Tentacles2Touch
 			
 			// The player position is read once per frame. It is passed by ref, so every bullet
 			// sees the same value without reading the transform itself.
-			lemmyPosition = Lemmy.Instance.transform.position;
+			Lemmy lemmy = Lemmy.Instance;
+			if (lemmy != null)
+			{
+				lastLemmyPosition = lemmy.transform.position;
+			}
+			lemmyPosition = lastLemmyPosition;
 			
 			// i and count are inherited fields. The loop runs to the count taken from batched
 			// before it starts.
