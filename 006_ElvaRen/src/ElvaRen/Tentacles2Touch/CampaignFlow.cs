@@ -139,6 +139,8 @@ namespace ElvaRen.Tentacles2Touch
 			MessageSystem.UnRegister<ResetSprintFlow>(OnRestartSprintFlow);
 			MessageSystem.UnRegister<StartSprintFlow>(OnStartSprintFlow);
 			MessageSystem.UnRegister<SwitchGameMode>(this.OnSwitchGameMode);
+			MessageSystem.UnRegister<CloudLoadDone>(OnCloudSaveLoadDone);
+			MessageSystem.UnRegister<BeforeSave>(this.OnBeforeSave);
 			MessageSystem.UnRegister<SkipToNextPitstop>(this.MoveLemmyToCurrentPitstopStartNode);
 		}
 
