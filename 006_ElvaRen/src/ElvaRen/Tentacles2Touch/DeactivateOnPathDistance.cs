@@ -106,7 +106,7 @@ namespace ElvaRen.Tentacles2Touch
         {
             // Destroying is checked first, so an object behind the window with this flag set is
             // removed instead of disabled.
-            if (pathPosition + activeIntervalMin < pathIntervalMin
+            if (pathPosition + activeIntervalMax < pathIntervalMin
                 && destroyWhenBehindLemmy)
             {
                 Destroy(gameObject);
