@@ -289,7 +289,10 @@ namespace ElvaRen.Tentacles2Touch
 				CreateFirstActualSprint();
 			}
 
-			MessageSystem.Send(new BeginRun(SprintTier.CurrentTier.TierNumber));
+			if (SprintTier.CurrentTier != null)
+			{
+				MessageSystem.Send(new BeginRun(SprintTier.CurrentTier.TierNumber));
+			}
 		}
 
 		private void OnExitPitStop(ExitPitStop message) {

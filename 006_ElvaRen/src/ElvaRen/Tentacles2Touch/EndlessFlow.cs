@@ -129,8 +129,7 @@ namespace ElvaRen.Tentacles2Touch
 			// load savegame values
 			SessionHandler.GameSession.LoadSavegame(SessionHandler.Instance.SaveGame);
 			var tier = SprintTier.CurrentTier;
-			// With no current tier the run is not reset; StartTheRun still reads
-			// CurrentTier.TierNumber.
+			// With no current tier the run is not reset.
 			if (tier != null)
 			{
 				SessionHandler.Instance.ResetRun(tier, 0);
@@ -210,7 +209,10 @@ namespace ElvaRen.Tentacles2Touch
 			hasBeenInFirstPitstop = false;
 			this.CreateFirstActualSprint();
 
-			MessageSystem.Send(new Messages.Tentacles2Touch.Analytics.BeginRun(SprintTier.CurrentTier.TierNumber));
+			if (SprintTier.CurrentTier != null)
+			{
+				MessageSystem.Send(new Messages.Tentacles2Touch.Analytics.BeginRun(SprintTier.CurrentTier.TierNumber));
+			}
 		}
 
 		private void OnExitPitStop(LevelMessages.ExitPitStop message)
