@@ -27,6 +27,10 @@ namespace ElvaRen.Tentacles2Touch
 		
 		private void OnNewTier(NewTierReached message)
 		{
+			if(!UseCurrentTier)
+			{
+				return;
+			}
 			UpdateWidget(message.Tier);
 		}
 		
