@@ -31,7 +31,7 @@ namespace ElvaRen.Tentacles2Touch
 		/// <summary>
 		/// The initial height for the background to be resized.
 		/// </summary>
-		private float initialGridSize;
+		private float initialGridSize = 50f;
 		
 		/// <summary>
 		/// The list of cloned entries current in use.
