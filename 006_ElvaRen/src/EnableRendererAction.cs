@@ -37,11 +37,11 @@ public class EnableRendererAction : BaseAction, IUnitySerializable
 	}
 	
 	/// <summary>
-	/// This calls base.DoOnActivate rather than base.DoOnReset.
+	/// This calls base.DoOnReset before showing the renderers again.
 	/// </summary>
 	protected override void DoOnReset()
 	{
-		base.DoOnActivate();
+		base.DoOnReset();
 		
 		for (int i = 0; i < renderers.Count; i++)
 		{
