@@ -161,7 +161,7 @@ public class EnterPitstopSpecialMessageRules : ScriptableObject
         if (CheckForIntroductionToShopSelection()) return true;
         if (CheckForFirstExtraHeart(itemSelector)) return true;
         if (CheckForHealUpTip()) return true;
-        if (CheckForFirstExtraHeart(itemSelector)) return true;
+        if (CheckForReviveTokenIntroduction()) return true;
         if (CheckForShieldAmmoNeededTip()) return true;
         if (CheckForBombAmmoNeededTip()) return true;
         if (CheckForBezerkAmmoNeededTip()) return true;
