@@ -36,7 +36,7 @@ public class FSMMecanim : FSMMonoBehaviour {
 			animator = GetComponentInChildren<Animator>();
 		}
 		// check avatar
-		if(!animator.avatar.isValid) {
+		if(animator == null || animator.avatar == null || !animator.avatar.isValid) {
 			Debug.LogError("Avatar is Invalid: " + gameObject.name);
 		}
 	}
