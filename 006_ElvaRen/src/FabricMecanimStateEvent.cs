@@ -139,7 +139,7 @@ public class FabricMecanimStateEvent : BatchedBehavior<FabricMecanimStateEventBa
 			{
 				// ENTER is posted here only when no transition is running. Otherwise it was
 				// already posted when this state was the next state.
-				if(nextInfo.length == 0f && item.triggerOn == FabricAnimationEventStateEntry.EventAction.ENTER)
+				if(nextInfo.length == 0f && (oldNextInfo.length == 0f || oldNextInfo.nameHash != curInfo.nameHash) && item.triggerOn == FabricAnimationEventStateEntry.EventAction.ENTER)
 					PlayIfInInterval(item, curInfo, realTimeSinceStartup);
 				
 				item = item.NextEntry;
@@ -216,7 +216,7 @@ public class FabricMecanimStateEvent : BatchedBehavior<FabricMecanimStateEventBa
 			float normalizedTime = stateInfo.normalizedTime % 1f;
 			
 			// A drop in time means the state looped, so the window restarts from 0.
-			if(item.LastTime >= normalizedTime)
+			if(item.LastTime > normalizedTime)
 				item.LastTime = 0f;	// set LastTime to Zero, letting go on looping animation states...
 			
 			// Fires when eventTime lies between the previous and current sample. For example, last
