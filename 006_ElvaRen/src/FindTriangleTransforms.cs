@@ -72,6 +72,7 @@ public class FindTriangleTransforms : MonoBehaviour
 		Mesh mesh;
 
 		Vector3[] verts = new Vector3[3];
+		float[] uvSums = new float[3];
 		for(int j = 0; j < _list.Count; j++)
 		{
 			// Only the first three vertices and uvs are read, so each mesh needs at least three of
@@ -82,13 +83,19 @@ public class FindTriangleTransforms : MonoBehaviour
 			verts[0] = _list[j].transform.localToWorldMatrix.MultiplyPoint3x4(mesh.vertices[0]); 
 			verts[1] = _list[j].transform.localToWorldMatrix.MultiplyPoint3x4(mesh.vertices[1]); 
 			verts[2] = _list[j].transform.localToWorldMatrix.MultiplyPoint3x4(mesh.vertices[2]); 
+			Vector2[] uvs = mesh.uv;
+			for(int s = 0; s < 3; s++)
+				uvSums[s] = uvs[s].x + uvs[s].y;
 
 			//This is to find the right angle vertex
-			for(int u = 0; u < 2; u++) // we need to check if [0]->[1] or [1]->[2]
+			for(int u = 1; u >= 0; u--) // we need to check if [1]->[2] or [0]->[1]
 			{
 				//actually, the right angle should be the one furthest from the origin
-				if(mesh.uv[u].x + mesh.uv[u].y < mesh.uv[u+1].x + mesh.uv[u+1].y)
+				if(uvSums[u] < uvSums[u+1])
 				{
+					float tmpSum = uvSums[u];
+					uvSums[u] = uvSums[u+1];
+					uvSums[u+1] = tmpSum;
 					verts[u]+= verts[u+1];
 					verts[u+1]= verts[u] - verts[u+1]; //now, verts[u+1] = original verts[u]
 					verts[u]-= verts[u+1]; //now, verts[u] = original verts[u+1], and verts[u+1] = original verts[u]
