@@ -84,6 +84,8 @@ public class FlyBurst : BasicEnemyBehaviour
         this.slowDownMovement = true;
         // The bob is centred on wherever the enemy was when idle began.
         this.basePosition = this.thisTransform.position;
+        // Starts the sweep halfway through, where the lerp lands on basePosition itself.
+        this.lastIdleTargetPositionTime = Time.time - 0.5f;
     }
 
     private void IdleLateUpdate(float deltaTime)
