@@ -24,7 +24,7 @@ public class FramingSystem
 	{
 		// A forward parallel to world up gives a zero right vector.
 		Vector3 right	=	Vector3.Cross( forward, Vector3.up );
-		Vector3 up		=	Vector3.Cross( forward, right );
+		Vector3 up		=	Vector3.Cross( right, forward );
 
 		SetFramingFromRotation(ref outTransform_t, camera, objectList, forward, up, right);
 	}
