@@ -46,7 +46,10 @@ public struct TouchWrapper:ITouchWrapper{
 			if(touchExpired)
 				return lastPosition;
 			
-			lastPosition=touch.position;
+			Touch current=touch;
+			if(touchExpired)
+				return lastPosition;
+			lastPosition=current.position;
 			return lastPosition;
 		}
 	}
@@ -55,7 +58,10 @@ public struct TouchWrapper:ITouchWrapper{
 			// A lost finger reads as Ended even if Unity never reported that phase.
 			if(touchExpired)
 				return TouchPhase.Ended;
-			return touch.phase;
+			TouchPhase current=touch.phase;
+			if(touchExpired)
+				return TouchPhase.Ended;
+			return current;
 		}
 	}
 	
