@@ -222,7 +222,7 @@ public class IdentityHandler : MonoSingleton<IdentityHandler>
     {
         if (person == null) return false;
         // A person on an unconnected network is compared against the guest.
-        return GetSocialId(person.Network).Equals(person);
+        return object.Equals(GetSocialId(person.Network), person);
     }
 
     private void OnInitialLogin(LoginStatus status, string gameConfig)
@@ -378,8 +378,6 @@ public class IdentityHandler : MonoSingleton<IdentityHandler>
             MessageSystem.Send(new ConnectionFailed(ConnectionFailed.Reasons.UserCancelled, message.Me.Network));
             MessageSystem.Send(new LogOff(message.Me.Network));
         }
-        
-        _isLoggingIn = false;
     }
 
 	private void ResetSocialLogin(SocialAccount network)
