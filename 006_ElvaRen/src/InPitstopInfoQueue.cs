@@ -58,6 +58,7 @@ public class InPitstopInfoQueue : MonoBehaviour
 		_enterShopQueue.Clear();
 		if ( _currentMessagePanel != null )
 		{
+			_currentMessagePanel.CloseEndEvent -= OnCloseMessageEnd;
 			_currentMessagePanel.Close();
 		}
 		_currentMessagePanel = null;
