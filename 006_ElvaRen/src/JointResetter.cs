@@ -75,7 +75,7 @@ public class JointResetter : MonoBehaviour
             if (!rb.isKinematic)
             {
                 rb.velocity = Vector3.zero;
-                rb.rotation = Quaternion.identity;
+                rb.rotation = rb.transform.rotation;
                 rb.angularVelocity = Vector3.zero;
                 rb.isKinematic = true;
             }
@@ -164,7 +164,7 @@ public class JointResetter : MonoBehaviour
             // Clearing isKinematic is what lets the physics engine pick up the new transform pose.
             RigidBody.isKinematic = false;
             RigidBody.velocity = Vector3.zero;
-            RigidBody.rotation = Quaternion.identity;
+            RigidBody.rotation = RigidBody.transform.rotation;
             RigidBody.angularVelocity = Vector3.zero;
         }
     }
