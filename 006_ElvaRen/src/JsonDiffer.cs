@@ -74,14 +74,14 @@ public class JsonDiffer
                             Object baseValue = baseArray.GetValue(i);
                             if ((currentValue is Dictionary<string, object>) && (baseValue is Dictionary<string, object>))
                             {
-                                Dictionary<String, Object> resultDict = Diff(currentValue as Dictionary<String, Object>, (baseValue as Dictionary<String, Object>));
+                                Dictionary<String, Object> resultDict = Diff(baseValue as Dictionary<String, Object>, (currentValue as Dictionary<String, Object>));
                                 if (resultDict.Count > 0)
                                 {
                                     changed = true;
                                     break;
                                 }
                             }
-                            else if (!(currentArray.GetValue(i).Equals(baseArray.GetValue(i))))
+                            else if (!Object.Equals(currentValue, baseValue))
                             {
                                 changed = true;
                                 break;
