@@ -329,7 +329,7 @@ public class LemmyPowerBomb : FSMMonoBehaviour, ILemmyPower
 		}
 		// Entries whose target has become null since the scan are dropped from the end. The count
 		// is checked again afterwards because this can empty the list.
-		while (ListExtensions.Last<BombTarget>(this.affectedTargets).Target == null)
+		while (this.affectedTargets.Count > 0 && ListExtensions.Last<BombTarget>(this.affectedTargets).Target == null)
 		{
 			ListExtensions.RemoveLast<BombTarget>(this.affectedTargets);
 		}
@@ -369,6 +369,7 @@ public class LemmyPowerBomb : FSMMonoBehaviour, ILemmyPower
 		// so kills from explosions that finish during the 0.1 s roundoff are still counted.
 		ElvaRen.Framework.MessageSystem.UnRegister(new System.Action<ElvaRen.Messages.Tentacles2Touch.EnemyMessages.EnemyDeath>(this.OnEnemyDeath));
 		this.affectedTargets.Clear();
+		this.IsActive = false;
 		MainCamera.Instance.ShakeCamera();
 		// Reports the number of enemy deaths whose reason was powerBomb that were counted since
 		// activation.
@@ -388,6 +389,7 @@ public class LemmyPowerBomb : FSMMonoBehaviour, ILemmyPower
 		// The setter also raises onPowerCooldown.
 		this.InCooldown = true;
 		this._deathCount = 0;
+		this.IsActive = true;
 		ElvaRen.Framework.MessageSystem.Register(new System.Action<ElvaRen.Messages.Tentacles2Touch.EnemyMessages.EnemyDeath>(this.OnEnemyDeath), this);
 		this.ChangeState(this.setTimescaleWait);
 		this.onActivateAudioEvent.PostEvent();
