@@ -497,7 +497,7 @@ public class LemmyTouchInput : MonoBehaviour
 		}
 
 		// The linecast stops 5 units short so it does not hit the target surface itself.
-		distanceToTarget = Mathf.Min(TweakableData.Instance.ledgeClimbHelpDistance_RaycastBased, direction.magnitude - 5f); 
+		distanceToTarget = Mathf.Max(0f, Mathf.Min(TweakableData.Instance.ledgeClimbHelpDistance_RaycastBased, direction.magnitude - 5f)); 
 
 		RaycastHit meh;
 		if (Physics.Linecast(Lemmy.Instance.transform.position, Lemmy.Instance.transform.position + direction.normalized * distanceToTarget, out meh, 1 << 0 | 1 << 8))
