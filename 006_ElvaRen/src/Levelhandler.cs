@@ -69,7 +69,8 @@ public class LevelHandler : MonoBehaviour
     }
     void OnDestroy()
     {
-        _instance = null;
+        if (_instance == this)
+            _instance = null;
     }
 
 

@@ -66,12 +66,12 @@ namespace Lift
         /// </summary>
         public virtual void OnDisable()
         { 
-            _Instance = null;
+            if (_Instance == this) _Instance = null;
         }
 
         public virtual void OnDestroy()
         { 
-            _Instance = null;
+            if (_Instance == this) _Instance = null;
         }
 
         public virtual void OnSingletonCreate()
