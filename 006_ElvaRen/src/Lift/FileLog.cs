@@ -40,7 +40,15 @@ namespace Lift
             // marker from being written twice.
             if (_logFile != null)
             {
-                Close();
+                // The underlying stream may already have been finalized, so writing the end
+                // marker can fail here; nothing may escape a finalizer.
+                try
+                {
+                    Close();
+                }
+                catch (Exception)
+                {
+                }
             }
         }
 
