@@ -295,10 +295,10 @@ namespace Lift
 		    Bounds result = new Bounds();
 		    foreach(Renderer rend in go.GetComponentsInChildren<Renderer>())
 		    {
-		        if(includeParticles)
+		        if(!includeParticles)
 		        {
 		            var isAssignableFrom = true;
-                    // When includeParticles is true, any renderer whose type passes this check is
+                    // When includeParticles is false, any renderer whose type passes this check is
                     // left out of the combined bounds.
                     isAssignableFrom = rend.GetType().IsAssignableFrom(typeof(ParticleSystemRenderer));
                     if (isAssignableFrom) continue;
