@@ -123,6 +123,7 @@ namespace Lift.Infrastructure
                         if (coroutine.WaitForCoroutine.Finished)
                         {
                             coroutine.WaitForCoroutine = null;
+                            coroutine.Type = CoroutineType.Default;
                             UpdateCoroutine(coroutine, timeStamp);
                         }
                         break;
