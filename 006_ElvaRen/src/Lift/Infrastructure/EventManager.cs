@@ -63,12 +63,13 @@ namespace Lift.Infrastructure
 		#region IDisposable
 
 		/// <summary>
-		/// The unsubscribe lives here rather than in Dispose; it relies on AppEvents and ErrHandler
-		/// still being set, and Dispose nulls both.
+		/// The unsubscribe lives here rather than in Dispose; it is skipped when AppEvents is not
+		/// set, as after Dispose, which nulls both AppEvents and ErrHandler.
 		/// </summary>
 		~EventManager()
 		{
-			AppEvents.InGameErrorHandler -= ErrHandler;
+			if (AppEvents != null)
+				AppEvents.InGameErrorHandler -= ErrHandler;
 		}
 		#endregion
 
@@ -271,7 +272,8 @@ namespace Lift.Infrastructure
 		/// <param name="payloadObject">Payload derived from the given object</param>
 		public void EndEvent(EventType type, string ev, object payloadObject)
 		{
-			EndEventInternal(type, ev, PayloadFromObject(payloadObject), true);
+			List<EventPair> list = payloadObject as List<EventPair>;
+			EndEventInternal(type, ev, list ?? PayloadFromObject(payloadObject), true);
 		}
 
 		/// <summary>
