@@ -90,9 +90,8 @@ namespace Lift.Infrastructure
 								}
 
 								callbackData.Success = true;
-								// A successful load is reported with ErrorCode Unknown, so callers
-								// test Success rather than ErrorCode.
-								callbackData.ErrorCode = ErrorCode.Unknown;
+								// A successful load is reported with ErrorCode NoError.
+								callbackData.ErrorCode = ErrorCode.NoError;
                             }
 							catch (Exception ex)
 							{
@@ -123,9 +122,8 @@ namespace Lift.Infrastructure
 			var callbackData = new SaveResponseData();
 			UserProfile user = InfrastructureManager.Instance.UserProfile;
 			var client = new ServiceRequest();
-			// The save data is inserted as a JSON string without escaping, so quotes or
-			// backslashes inside it alter the request.
-			var payload = string.Format("{{\"slotkey\":\"{0}\",\"payload\":\"{1}\",\"version\":\"{2}\"}}", slotKey, data, versionId);
+			// The save data is escaped before being inserted as a JSON string.
+			var payload = string.Format("{{\"slotkey\":\"{0}\",\"payload\":\"{1}\",\"version\":\"{2}\"}}", slotKey, Login.JsonEscape(data), versionId);
 			var url = vd.BaseUrl + "/2.0/gamestate/store";
 			client.HttpPost2(new Uri(url), payload, vd, user);
 			while (true)

@@ -21,7 +21,7 @@ namespace Lift.Infrastructure
         public static string[] UserTags;
         public static int MaxRetries = 5;
 
-        private static string JsonEscape(object value)
+        internal static string JsonEscape(object value)
         {
             string text = value == null ? string.Empty : value.ToString();
             StringBuilder sb = new StringBuilder(text.Length);
