@@ -160,7 +160,7 @@ namespace Lift.Infrastructure
 
                         StringBuilder subargs = new StringBuilder();
                         subargs.Append("{");
-                        subargs.AppendFormat("\u00A0\"{0}\":\u00A0\"{1}\"\u00A0", "socialId", JsonEscape(info.id));
+                        subargs.AppendFormat("  \"{0}\": \"{1}\" ", "socialId", JsonEscape(info.id));
                         subargs.AppendFormat(", \"{0}\": \"{1}\" ", "email", JsonEscape(info.email));
                         subargs.AppendFormat(", \"{0}\": \"{1}\" ", "stsToken", JsonEscape(instance.AccessToken));
                         subargs.Append("}");
@@ -810,8 +810,9 @@ namespace Lift.Infrastructure
                                 callback(LoginStatus.LoginSuccess, null);
                             }
                             Status = LoginStatus.LoginSuccess;
+                            yield break;
                         }
-                        yield break;
+                        break;
 
                     case AutoLoginState.Error:
                         SocialLogin.EndLogin(false);
