@@ -91,6 +91,8 @@ namespace Lift.Infrastructure
 		private StringBuilder RequestData = new StringBuilder();
 
 		private byte[] Buffer = new byte[BufferSize];
+		private Decoder ResponseDecoder = Encoding.UTF8.GetDecoder();
+		private char[] CharBuffer = new char[Encoding.UTF8.GetMaxCharCount(BufferSize)];
 		private HttpWebResponse Response;
 		/// <summary>
 		/// Set when the server answered with an error status. Its body is still read, so
@@ -536,6 +538,7 @@ namespace Lift.Infrastructure
 		{
 			ServiceRequest sr = asyncResult.AsyncState as ServiceRequest;
             sr.ExceptionResponse = null;
+            sr.ResponseDecoder.Reset();
 			try
 			{
 				HttpWebRequest request = sr.Request;
@@ -614,16 +617,19 @@ namespace Lift.Infrastructure
 				Stream stream = req.ResponseStream;
 				int numBytes = stream.EndRead( asyncResult );
 
-				// Each chunk is decoded on its own and appended, and the next read reuses the same
-				// Buffer.
+				// Each chunk is decoded through a decoder that keeps partial characters between
+				// reads, and the next read reuses the same Buffer.
 				if ( numBytes > 0 )
 				{
-					req.RequestData.Append( Encoding.UTF8.GetString( req.Buffer, 0, numBytes ) );
+					int numChars = req.ResponseDecoder.GetChars( req.Buffer, 0, numBytes, req.CharBuffer, 0, false );
+					req.RequestData.Append( req.CharBuffer, 0, numChars );
 					stream.BeginRead( req.Buffer, 0, BufferSize, ReadCallback, req );
 				}
 				else
 				{
 					stream.Close();
+					int tailChars = req.ResponseDecoder.GetChars( req.Buffer, 0, 0, req.CharBuffer, 0, true );
+					req.RequestData.Append( req.CharBuffer, 0, tailChars );
                     
 					// Response is set only for a success reply. Otherwise the body came from
 					// ExceptionResponse and the request is Failed with the server's status.
