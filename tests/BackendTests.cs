@@ -148,6 +148,20 @@ namespace Tests
             Assert.Equal(InfrastructureManager.Instance.UserProfile.SessionId, (string)gift["SessionID"]);
         }
 
+        // A telemetry batch takes a payload only while the batch stays within its size, except that an empty batch
+        // takes any payload, so none is dropped.
+        [Fact]
+        public void J45_ABatchStaysWithinItsSizeAndAnEmptyOneTakesAnyPayload()
+        {
+            ServiceRequestBatch batch = new ServiceRequestBatch(new Uri("http://127.0.0.1/telemetry"), null, null, 20, TimeSpan.FromSeconds(10), null);
+            ServiceRequestBatch fresh = new ServiceRequestBatch(new Uri("http://127.0.0.1/telemetry"), null, null, 20, TimeSpan.FromSeconds(10), null);
+
+            Assert.True(batch.AddPayload("0123456789"));
+            Assert.False(batch.AddPayload("0123456789"));
+            Assert.True(fresh.AddPayload(new string('x', 30)));
+            Assert.Equal("0123456789", batch.Payload);
+        }
+
         /// <summary>The app's receipt check (a class internal to the app), as its store integration runs it after a purchase.</summary>
         private static bool Validate(string receipt)
         {

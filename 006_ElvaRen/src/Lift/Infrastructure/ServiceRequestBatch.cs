@@ -43,11 +43,12 @@ namespace Lift.Infrastructure
 
 		public Boolean AddPayload( String payload )
 		{
-			// Only the size already held is checked, not the incoming payload. Example: with
-			// MaxSize 100, a payload is accepted while Payload.Length is at most 95, so one
-			// accepted payload of any size can take it past 100.
-			Int32 newSize = Payload.Length + PayloadOverhead;
-			if ( newSize > MaxSize )
+			// The size already held and the incoming payload are checked together. Example: with
+			// MaxSize 100 and Payload.Length 50, a payload is accepted while its length is at
+			// most 45, so the batch stays within 100. An empty batch takes any payload, so one
+			// larger than MaxSize goes alone.
+			Int32 newSize = Payload.Length + payload.Length + PayloadOverhead;
+			if ( newSize > MaxSize && Payload.Length > 0 )
 			{
                 // return the current batch
 				return false;
