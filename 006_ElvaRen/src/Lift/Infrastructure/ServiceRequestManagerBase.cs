@@ -61,7 +61,10 @@ namespace Lift.Infrastructure
 			request.Complete(ref logError);
 			// Removed by reference, not by index, because AddFront may have put requests ahead of
 			// this one while it was in flight.
-			Requests.Remove(request);
+			lock(Requests)
+			{
+				Requests.Remove(request);
+			}
 		}
 
         public bool QueueEmpty()
@@ -166,6 +169,7 @@ namespace Lift.Infrastructure
         public ServiceRequestManager() : base()
         {
             ServiceThread = new System.Threading.Thread(Process);
+            ServiceThread.IsBackground = true;
             ServiceThread.Start();
         }
 
