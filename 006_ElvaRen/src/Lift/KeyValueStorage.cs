@@ -293,7 +293,7 @@ namespace Lift
 			if (configDictionary == null)
 			{
 				configDictionary = LoadJsonDictionary(json);
-				success = (configDictionary != null);
+				ConfigLoaded = success = (configDictionary != null);
 			}
 			else
 			{
