@@ -23,6 +23,7 @@ namespace Lift
 			{
 				PersistentDataPath = Application.persistentDataPath;
 			}
+			this.Archive = new SaveLoadEncryptedArchive( saltKeyWithDeviceId );
         }
 
         private SaveLoadEncryptedArchive Archive = new SaveLoadEncryptedArchive( false );
