@@ -79,7 +79,7 @@ namespace Lift {
 			}
 			if (Items.Remove(key)) {
 				// LruList is kept in step with Items, so every key in one is in the other.
-				LruList.RemoveFirst((i) => i == key);
+				LruList.RemoveFirst((i) => i.Equals(key));
 				return true;
 			}
 			return false;
@@ -108,7 +108,7 @@ namespace Lift {
 			}
 			// Index 0 of LruList is the least recently used key; moving the key to the end marks
 			// it as most recent.
-			if (LruList.RemoveFirst((i) => i == key)) {
+			if (LruList.RemoveFirst((i) => i.Equals(key))) {
 				LruList.Add(key);
 				return true;
 			}
