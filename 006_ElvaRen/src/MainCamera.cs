@@ -279,7 +279,7 @@ public class MainCamera : MonoBehaviour, IUnitySerializable
         for (int i = camControllers.Count - 1; i >= 0; i--)
         {
             camControllers[i].UpdateTime(deltaTime);
-            if (!camControllers[i].controller)
+            if (!camControllers[i].controller || (camControllers[i].duration != -1 && camControllers[i].time >= camControllers[i].duration))
             {
                 RemoveCamControllerHolder(camControllers[i]);
             }
@@ -386,13 +386,16 @@ public class MainCamera : MonoBehaviour, IUnitySerializable
             upward += (setting.rotation * Vector3.up) * weight;
         }
 
-        // With total weight 0 the sums stay zero, and LookRotation is then called with a zero
-        // forward vector.
+        // With total weight 0 there is nothing to blend, so the previous pose is kept.
         if (totalWeight > 0)
         {
             pos /= totalWeight;
             forward /= totalWeight;
             upward /= totalWeight;
+        }
+        else
+        {
+            return currentSettings;
         }
 
         setting.position = pos;
