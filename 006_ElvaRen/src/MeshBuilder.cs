@@ -417,10 +417,11 @@ public partial class MeshBuilder
                     newMesh.triangles.Add(indices[id]);
                 }
 
-                // The check runs after the triangle is added, and the loop breaks before i += 3,
-                // so the next mesh begins at this same triangle again; it ends up in both meshes.
+                // The check runs after the triangle is added, so i is advanced before breaking and
+                // the next mesh begins at the following triangle.
                 if (newMesh.vertices.Count > maxVerts - 3)
                 {
+                    i += 3;
                     break; //no more room
                 }
 
@@ -431,8 +432,9 @@ public partial class MeshBuilder
                     int j = Mathf.RoundToInt(Mathf.Sign(newMesh.vertices[newMesh.triangles[idx + 0]].position.z + newMesh.vertices[newMesh.triangles[idx + 1]].position.z + newMesh.vertices[newMesh.triangles[idx + 2]].position.z));
                     if (oldZ != 0 && j != oldZ) //z changed
                     {
-                        // Breaking here also skips i += 3, so the triangle whose sign changed is
-                        // repeated at the start of the next mesh.
+                        // The triangle whose sign changed is taken back out, and breaking skips
+                        // i += 3, so it starts the next mesh instead.
+                        newMesh.triangles.RemoveRange(idx, 3);
                         break;
                     }
                     oldZ = j;
