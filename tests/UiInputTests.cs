@@ -536,19 +536,21 @@ public class UiInputTests
     }
 
     // A mesh split into its connected pieces: each quad becomes one piece centred on its own middle; a lone
-    // triangle shares no edge and is left out.
+    // triangle that shares no edge is a piece of its own.
     [Fact]
     public void MeshElementGroupSplitsAMeshIntoItsConnectedPieces()
     {
         Mesh mesh = Quads(Vector3.zero, new Vector3(10f, 0f, 0f));
         mesh.vertices = mesh.vertices.Concat(new[] { new Vector3(0, 5, 0), new Vector3(0, 6, 0), new Vector3(1, 5, 0) }).ToArray();
+        mesh.uv = new Vector2[mesh.vertexCount];
         mesh.triangles = mesh.triangles.Concat(new[] { 8, 9, 10 }).ToArray();
+        mesh.RecalculateNormals();
 
         meshElement_t[] pieces = new MeshElementGroup(mesh).meshElements;
 
-        Assert.Equal(2, pieces.Length);
-        Assert.Equal(new[] { 0.5f, 10.5f }, pieces.Select(p => p.position.x).OrderBy(x => x));
-        Assert.All(pieces, p => Assert.Equal(Vector3.zero, p.mesh.vertices.Aggregate(Vector3.zero, (a, v) => a + v) / p.mesh.vertexCount));
+        Assert.Equal(3, pieces.Length);
+        Assert.Equal(new[] { 1f / 3f, 0.5f, 10.5f }, pieces.Select(p => p.position.x).OrderBy(x => x));
+        Assert.All(pieces, p => Assert.True(p.mesh.vertices.Aggregate(Vector3.zero, (a, v) => a + v) / p.mesh.vertexCount == Vector3.zero));
     }
 
     // A generated line builds its strip (two vertices a point) on its first frame and is rebuilt between two points

@@ -71,6 +71,12 @@ public sealed class MeshElementGroup
             {
                 triangle_t current = _triangleList[i];
 
+                if (current.isGrouped == false)
+                {
+                    indexer = i;
+                    foundAligned = true;
+                }
+
                 for (int o = 0; o < current.links.Count && !foundAligned; o++)
                 {
                     int idx = current.links[o];
@@ -123,21 +129,31 @@ public sealed class MeshElementGroup
     void TraverseLinks_r(ICollection<int> group, int i)
     {
         /* This is DFS */
-        group.Add(i);
+        var pending = new Stack<int>();
+        pending.Push(i);
 
-        /* Mark as traversed */
-        var tmp = _triangleList[i];
-        tmp.isGrouped = true;
-        _triangleList[i] = tmp;
-
-        /* Follow links from this polygon */
-        for (int j = 0; j < tmp.links.Count; j++)
+        while (pending.Count > 0)
         {
-            int currentLink = tmp.links[j];
-            if (_triangleList[currentLink].isGrouped)
+            int cur = pending.Pop();
+            if (_triangleList[cur].isGrouped)
                 continue;
 
-            TraverseLinks_r(group, currentLink);
+            group.Add(cur);
+
+            /* Mark as traversed */
+            var tmp = _triangleList[cur];
+            tmp.isGrouped = true;
+            _triangleList[cur] = tmp;
+
+            /* Follow links from this polygon */
+            for (int j = 0; j < tmp.links.Count; j++)
+            {
+                int currentLink = tmp.links[j];
+                if (_triangleList[currentLink].isGrouped)
+                    continue;
+
+                pending.Push(currentLink);
+            }
         }
     }
 
