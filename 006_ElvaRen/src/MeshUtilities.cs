@@ -67,8 +67,8 @@ public class MeshUtilities
 
                 m = sourceSkinnedMeshRenderer.worldToLocalMatrix * bones[currentBone].localToWorldMatrix * bindposes[currentBone];
                 finalVertices[it] = m.MultiplyPoint3x4(smrMesh.vertices[it]) * currentWeight;
-                finalNormals[it] = m.MultiplyVector(smrMesh.normals[it]) * currentWeight;
-                Vector3 tangent = m.MultiplyVector(smrMesh.tangents[it]) * currentWeight;
+                if (finalNormals.Length > 0) finalNormals[it] = m.MultiplyVector(smrMesh.normals[it]) * currentWeight;
+                Vector3 tangent = finalTangents.Length > 0 ? m.MultiplyVector(smrMesh.tangents[it]) * currentWeight : Vector3.zero;
 
                 if (bpv > 1)
                 {
@@ -79,8 +79,8 @@ public class MeshUtilities
                     {
                         m = sourceSkinnedMeshRenderer.worldToLocalMatrix * bones[currentBone].localToWorldMatrix * bindposes[currentBone];
                         finalVertices[it] += m.MultiplyPoint3x4(smrMesh.vertices[it]) * currentWeight;
-                        finalNormals[it] += m.MultiplyVector(smrMesh.normals[it]) * currentWeight;
-                        tangent += m.MultiplyVector(smrMesh.tangents[it]) * currentWeight;
+                        if (finalNormals.Length > 0) finalNormals[it] += m.MultiplyVector(smrMesh.normals[it]) * currentWeight;
+                        if (finalTangents.Length > 0) tangent += m.MultiplyVector(smrMesh.tangents[it]) * currentWeight;
                     }
 
                     if (bpv > 2)
@@ -92,8 +92,8 @@ public class MeshUtilities
                         {
                             m = sourceSkinnedMeshRenderer.worldToLocalMatrix * bones[currentBone].localToWorldMatrix * bindposes[currentBone];
                             finalVertices[it] += m.MultiplyPoint3x4(smrMesh.vertices[it]) * currentWeight;
-                            finalNormals[it] += m.MultiplyVector(smrMesh.normals[it]) * currentWeight;
-                            tangent += m.MultiplyVector(smrMesh.tangents[it]) * currentWeight;
+                            if (finalNormals.Length > 0) finalNormals[it] += m.MultiplyVector(smrMesh.normals[it]) * currentWeight;
+                            if (finalTangents.Length > 0) tangent += m.MultiplyVector(smrMesh.tangents[it]) * currentWeight;
                         }
 
                         currentBone = boneWeights[it].boneIndex3;
@@ -103,16 +103,16 @@ public class MeshUtilities
                         {
                             m = sourceSkinnedMeshRenderer.worldToLocalMatrix * bones[currentBone].localToWorldMatrix * bindposes[currentBone];
                             finalVertices[it] += m.MultiplyPoint3x4(smrMesh.vertices[it]) * currentWeight;
-                            finalNormals[it] += m.MultiplyVector(smrMesh.normals[it]) * currentWeight;
-                            tangent += m.MultiplyVector(smrMesh.tangents[it]) * currentWeight;
+                            if (finalNormals.Length > 0) finalNormals[it] += m.MultiplyVector(smrMesh.normals[it]) * currentWeight;
+                            if (finalTangents.Length > 0) tangent += m.MultiplyVector(smrMesh.tangents[it]) * currentWeight;
                         }
                     }
                 }
 
                 finalVertices[it] = Vector3.Scale(sourceSkinnedMeshRenderer.transform.localScale, finalVertices[it]);
-                finalNormals[it] = Vector3.Normalize(finalNormals[it]);
+                if (finalNormals.Length > 0) finalNormals[it] = Vector3.Normalize(finalNormals[it]);
                 tangent.Normalize();
-                finalTangents[it] = new Vector4(tangent.x, tangent.y, tangent.z, smrMesh.tangents[it].w);
+                if (finalTangents.Length > 0) finalTangents[it] = new Vector4(tangent.x, tangent.y, tangent.z, smrMesh.tangents[it].w);
             }
         }
         refMesh.vertices = finalVertices;
@@ -212,6 +212,12 @@ public class MeshUtilities
             {
                 triangle_t current = triangleList[i];
 
+                if (!current.isGrouped)
+                {
+                    indexer = i;
+                    foundAligned = true;
+                }
+
                 for (int o = 0; o < current.links.Count && !foundAligned; o++)
                 {
                     int idx = current.links[o];
@@ -269,21 +275,31 @@ public class MeshUtilities
     static void TraverseLinks_r(ICollection<int> group, int i)
     {
         /* This is DFS */
-        group.Add(i);
+        var pending = new Stack<int>();
+        pending.Push(i);
 
-        /* Mark as traversed */
-        var tmp = triangleList[i];
-        tmp.isGrouped = true;
-        triangleList[i] = tmp;
-
-        /* Follow links from this polygon */
-        for (int j = 0; j < tmp.links.Count; j++)
+        while (pending.Count > 0)
         {
-            int currentLink = tmp.links[j];
-            if (triangleList[currentLink].isGrouped)
+            int cur = pending.Pop();
+            if (triangleList[cur].isGrouped)
                 continue;
 
-            TraverseLinks_r(group, currentLink);
+            group.Add(cur);
+
+            /* Mark as traversed */
+            var tmp = triangleList[cur];
+            tmp.isGrouped = true;
+            triangleList[cur] = tmp;
+
+            /* Follow links from this polygon */
+            for (int j = 0; j < tmp.links.Count; j++)
+            {
+                int currentLink = tmp.links[j];
+                if (triangleList[currentLink].isGrouped)
+                    continue;
+
+                pending.Push(currentLink);
+            }
         }
     }
 
@@ -494,7 +510,8 @@ public class MeshUtilities
             _gameObject.AddComponent<MeshCollider>();
 
         MeshCollider mc = _gameObject.GetComponent<MeshCollider>();
-        mc.sharedMesh = mesh;
+        if (mc != null)
+            mc.sharedMesh = mesh;
 
         /* Kill */
         MonoBehaviour.DestroyImmediate(smr);
