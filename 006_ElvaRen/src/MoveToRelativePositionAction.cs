@@ -25,8 +25,8 @@ public class MoveToRelativePositionAction : BaseAction, UnityEngine.IUnitySerial
     protected override void Start()
     {
         base.Start();
-        startPOS = transform.localPosition;
-        endPOS = transform.localPosition + relativeEndPosition;
+        startPOS = objectToMove.localPosition;
+        endPOS = objectToMove.localPosition + relativeEndPosition;
     }
 	
     protected override void DoOnActivate()
