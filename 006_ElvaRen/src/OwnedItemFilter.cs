@@ -36,7 +36,12 @@ public class OwnedItemFilter : RuleSetFilter
 				// Under AllowIfAllOwned, one unowned item rejects the rule set.
 				if (!IdentityHandler.Vault.Has(_items[i].Key))
 				{
-					return false;
+					if (_option == OwnedItemFilter.Option.AllowIfAllOwned)
+					{
+						return false;
+					}
+					i++;
+					continue;
 				}
 				if (_option != OwnedItemFilter.Option.AllowIfAnyOwned)
 				{
@@ -48,20 +53,24 @@ public class OwnedItemFilter : RuleSetFilter
 				}
 			}
 			// An empty item list passes every option.
-			return true;
+			return _option == OwnedItemFilter.Option.AllowIfAllOwned || _items.Count == 0;
 		}
-		// Only the two NotOwned options reach here; an owned item rejects the set.
+		// Only the two NotOwned options reach here; under AllowIfAllNotOwned an owned item rejects the set.
 		for (int i = 0; i < _items.Count; i++)
 		{
 			if (IdentityHandler.Vault.Has(_items[i].Key))
 			{
-				return false;
+				if (_option == OwnedItemFilter.Option.AllowIfAllNotOwned)
+				{
+					return false;
+				}
+				continue;
 			}
 			if (_option == OwnedItemFilter.Option.AllowIfAnyNotOwned)
 			{
 				return true;
 			}
 		}
-		return true;
+		return _option != OwnedItemFilter.Option.AllowIfAnyNotOwned || _items.Count == 0;
 	}
 }
