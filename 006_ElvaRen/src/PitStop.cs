@@ -72,8 +72,7 @@ public class PitStop : FSMMonoBehaviour
 	private bool _isInitialized;
 	/// <summary>
 	/// Runs from Awake and again from the section callbacks; the flag keeps handlers and states
-	/// from being added twice. enterPitstopCondition must be assigned, since it is subscribed
-	/// without a null check.
+	/// from being added twice. enterPitstopCondition is optional and is subscribed only when assigned.
 	/// </summary>
 	private void Initialize()
 	{
@@ -81,7 +80,8 @@ public class PitStop : FSMMonoBehaviour
 			return;
 		
 		_isInitialized = true;
-		enterPitstopCondition.onConditionChangedTrue += OnEnterConditionTrue;
+		if ( enterPitstopCondition!=null )
+			enterPitstopCondition.onConditionChangedTrue += OnEnterConditionTrue;
 		
 		if ( stopApproachCondition!=null )
 			stopApproachCondition.onConditionChangedTrue += OnStopApproach;
@@ -227,7 +227,7 @@ public class PitStop : FSMMonoBehaviour
 		for ( int i = 0; i < brainActivatedParticles.Length; ++i )
 			brainActivatedParticles[i].enableEmission = true; 
 		
-		if ( activationOneShotParticlePrefab != null )
+		if ( activationOneShotParticlePrefab != null && rippleEffect != null )
 			PoolManager.generalPool.Spawn( activationOneShotParticlePrefab, rippleEffect.transform.position, rippleEffect.transform.rotation );
 
 		brainActivatedAudioEvent.PostEvent();
@@ -361,10 +361,10 @@ public class PitStop : FSMMonoBehaviour
 		if ( exitPitstopForcefield!=null )
 		{
 			exitPitstopForcefield.gameObject.SetActive( false );
-			// The holder is removed only inside this check, so an exit camera controller used
-			// without an exit forcefield stays added after the exit.
-			MainCamera.Instance.RemoveCamControllerHolder( exitCamControllerHolder );
 		}
+		
+		if ( exitCamControllerHolder != null )
+			MainCamera.Instance.RemoveCamControllerHolder( exitCamControllerHolder );
 		
 		if ( openTutorial )
 			MessageSystem.Send(new EndTutorial() );
