@@ -416,7 +416,11 @@ public partial class PrePitstopInfoQueue : MonoBehaviour
             }
 
             // Re-enabled because SkipToNext may have turned it off on a shared panel.
-            if (_currentMessagePanel.collider != null)
+            if (_currentMessagePanel == null)
+            {
+                PopFromQueue();
+            }
+            else if (_currentMessagePanel.collider != null)
             {
                 _currentMessagePanel.collider.enabled = true;
             }
