@@ -34,7 +34,7 @@ public class RealTimeParticles : MonoBehaviour
         // that ensures the simulation is only done on time consistent with
         // Unity Time.deltaTime. The simulate call will fold the actual extra
         // time it needs to do into its next frame.
-        particleSystem.Simulate(Mathf.Clamp01(TimeUtils.deltaTimeIgnoreTimescale - Time.deltaTime));
+        particleSystem.Simulate(Mathf.Clamp01(TimeUtils.deltaTimeIgnoreTimescale - Time.deltaTime), true, false);
 
         // Emission is re-enabled every frame; the cut below only zeroes the rate.
         particleSystem.enableEmission = true;

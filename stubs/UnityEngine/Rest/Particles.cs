@@ -52,13 +52,13 @@ namespace UnityEngine
         public void Stop() { Stop(true); }
         public void Stop(bool withChildren) { ForEach(withChildren, ps => { ps.Sync(); ps._playing = false; ps._paused = false; }); }
 
-        // Fast-forwards the system (and its children) by t seconds from the start, and holds it there.
-        public void Simulate(float t)
+        // Fast-forwards the system (and its children) by t seconds, from the start on a restart, and holds it there.
+        public void Simulate(float t, bool withChildren = true, bool restart = true)
         {
-            ForEach(true, ps =>
+            ForEach(withChildren, ps =>
             {
                 ps.Sync();
-                ps._time = 0f;
+                if (restart) ps._time = 0f;
                 ps._playing = true;
                 ps._paused = true;
                 ps.Advance(t);
