@@ -27,9 +27,9 @@ public class ResetLemmyRelationOnSpawn : MonoBehaviour
     private void LevelPreloadDone( LevelPreloadDone message )
     {
         lemmyRelativePos = Lemmy.Instance.transform.InverseTransformPoint( transform.position );
-        // Stored so the later rotation multiplied by the creature's rotation gives back the
+        // Stored so the creature's rotation multiplied by this rotation gives back the
         // original world rotation.
-        lemmyRelativeRotation = transform.rotation * Quaternion.Inverse( Lemmy.Instance.transform.rotation );
+        lemmyRelativeRotation = Quaternion.Inverse( Lemmy.Instance.transform.rotation ) * transform.rotation;
 
         // Captured only once; later preloads do not overwrite the relation.
         ElvaRen.Framework.MessageSystem.UnRegister<LevelPreloadDone>( LevelPreloadDone );
@@ -39,6 +39,6 @@ public class ResetLemmyRelationOnSpawn : MonoBehaviour
     {
         // Re-placed after each spawn at the same relative position and rotation to the creature.
         transform.position = Lemmy.Instance.transform.TransformPoint( lemmyRelativePos );
-        transform.rotation = lemmyRelativeRotation * Lemmy.Instance.transform.rotation;
+        transform.rotation = Lemmy.Instance.transform.rotation * lemmyRelativeRotation;
     }
 }
