@@ -18,7 +18,7 @@ public class MusicToggle : MonoBehaviour
 
 	private void Start()
 	{
-		MessageSystem.Register<MusicVolumeChanged>(new Action<MusicVolumeChanged>(this.VolumeChanged), null);
+		MessageSystem.Register<MusicVolumeChanged>(new Action<MusicVolumeChanged>(this.VolumeChanged), gameObject);
 		EventDelegate.Add(this.checkbox.onChange, new EventDelegate.Callback(this.OnStateChange));
 	}
 

@@ -9,7 +9,7 @@ public class SFXToggle : MonoBehaviour
 
 	private void Start()
 	{
-		ElvaRen.Framework.MessageSystem.Register<SoundVolumeChanged>(VolumeChanged, null);
+		ElvaRen.Framework.MessageSystem.Register<SoundVolumeChanged>(VolumeChanged, gameObject);
 		
 		EventDelegate.Add(checkbox.onChange, OnStateChange);
 	}
