@@ -262,6 +262,22 @@ public class FlowTests
         Assert.Equal(1, saves); // the bus still delivers after the load
     }
 
+    // A level asked for while another loads is loaded once that one is done, and only its caller is told, once.
+    [Fact]
+    public void ALevelAskedForWhileAnotherLoadsIsLoadedNext()
+    {
+        SceneLoadingHandler loader = SceneLoadingHandler.Instance;
+        int done = 0;
+        loader.LoadScene("FirstLevel");
+        for (int i = 0; i < 10 && !loader.IsLoadingLevel; i++) PlayerLoop.Step();
+        loader.LoadScene("SecondLevel", () => done++);
+        for (int i = 0; i < 100 && (Application.loadedLevelName != "SecondLevel" || loader.IsLoadingLevel); i++) PlayerLoop.Step();
+
+        Assert.Equal("SecondLevel", Application.loadedLevelName);
+        Assert.False(loader.gameObject.activeSelf);
+        Assert.Equal(1, done);
+    }
+
     // ---- J28 the CSP solver ----
 
     static Solver IntSolver(int[] values, int variables, params Constraint[] constraints)

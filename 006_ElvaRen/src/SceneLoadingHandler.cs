@@ -123,17 +123,20 @@ public class SceneLoadingHandler : MonoSingleton<SceneLoadingHandler>, IUnitySer
 			    	{
 					// The callback runs before the loading flags are cleared, so inside it
 					// IsLoadingLevel is still true.
-					if (onLoadComplete != null)
+					if (onLoadComplete != null && !doActualLoadNextUpdate)
 					{
 						onLoadComplete();
 					}
 
 					RenderSettingsHandler.ResetRT();
 					//let the loading screen fade out
-					loadingLevelDone = true;
+					loadingLevelDone = !doActualLoadNextUpdate;
 			    		loadOperation = null;
 			    		isLoadingLevel = false;
-					this.gameObject.SetActive(false);
+					if (!doActualLoadNextUpdate)
+					{
+						this.gameObject.SetActive(false);
+					}
 			    	}
 			}
 			
