@@ -58,7 +58,7 @@ public class ShakeObject : MonoBehaviour
     public void StartShake()
     {
         // Restores the rotation first, so the capture below stores the unshaken pose.
-        EndShake(); // if a shake is already in progress - end it
+        if (timeSinceShakeStart >= 0) EndShake(); // if a shake is already in progress - end it
         timeSinceShakeStart = 0; // this is the start of a shake
         originalLocalRotation = transform.localRotation;
         // Starts each shake at a different point of the noise.
