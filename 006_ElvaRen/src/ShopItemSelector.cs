@@ -53,7 +53,7 @@ public class ShopItemSelector : ScriptableObject, IUnitySerializable
 
 			foreach (var filter in _itemFilters)
 			{
-				res = filter.FilterItems(itemList, selector);
+				res = filter.FilterItems(new List<ItemType>(res), selector);
 			}
 			return new List<ItemType>(res);
 		}
