@@ -50,7 +50,7 @@ public class SineMoveAndRotate : BatchedBehavior<ElvaRen.Tentacles2Touch.SineMov
     {        
         // Axes with zero amplitude keep this difference instead of a sine value; after adding
         // origPos below they land back on the current position, leaving those axes free.
-        Vector3 pos = (origPos - transform.localPosition);
+        Vector3 pos = (transform.localPosition - origPos);
         if (MoveXYZ.x != 0.0f)
         {
             // Sin(time*PI/period) takes 2*period for a full cycle; with period 5 the offset peaks
@@ -73,7 +73,7 @@ public class SineMoveAndRotate : BatchedBehavior<ElvaRen.Tentacles2Touch.SineMov
     {        
         // Same scheme as position, in Euler degrees; eulerAngles may come back as different but
         // equal angles, so unrotated axes are rebuilt from whatever Unity reports.
-        Vector3 rot = (origRot - transform.localRotation.eulerAngles);
+        Vector3 rot = (transform.localRotation.eulerAngles - origRot);
         if (RotateXYZ.x != 0.0f)
         {
             rot.x = (RotateXYZ.x * Mathf.Sin((time * Mathf.PI) / period));
