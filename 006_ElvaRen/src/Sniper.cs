@@ -134,13 +134,13 @@ public class Sniper : FSMMecanim, IUnitySerializable {
             AimLerp(lerpTo / LerpToSeekingTime);
             lerpTo += Time.deltaTime;
         }
-        // ChangeState does not return, so the rest of this frame's charging update still runs
-        // after the switch.
+        // ChangeState does not return, so this update returns itself right after the switch.
         if (!IsLemmyInRange()) {
             ChangeState(seeking);
             OnLostTarget.PostEvent(this.gameObject);
             // Seeking then starts its ease at the full fraction 1 and counts down.
             lerpTo = LerpToSeekingTime;
+            return;
         }
         RaycastHit hit;
         float distance;
