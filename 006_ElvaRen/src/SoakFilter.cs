@@ -37,7 +37,7 @@ public class SoakFilter : LemmyDamageFilter {
 		// Absorbs up to the remaining budget. For example, 7.4 damage against 5 left absorbs 5 and
 		// lets 2.4 through, which uses up the shield.
 		int value = Mathf.Min(Mathf.RoundToInt(damageData.damage), amount);
-		damageData.damage -= value;
+		damageData.damage = Mathf.Max(0f, damageData.damage - value);
 		amount -= value;
 	}
 
