@@ -308,7 +308,7 @@ public class SpitterTwoEyes : BasicTankBehaviour, IUnitySerializable
 				this.eyes.localEulerAngles = new Vector3(this.eyes.localEulerAngles.x, this.eyeMaxLookAtAngle, this.eyes.localEulerAngles.z);
 				// Once the eyes hit their limit the head turns toward its own limit on the same
 				// side, so the eyes lead and the head follows.
-				this.head.localRotation = Quaternion.Slerp(this.head.localRotation, Quaternion.Euler(new Vector3(this.head.localRotation.x, this.headMaxLookAtAngle, this.head.localRotation.z)), this.aimSpeed * Time.deltaTime);
+				this.head.localRotation = Quaternion.Slerp(this.head.localRotation, Quaternion.Euler(new Vector3(this.head.localEulerAngles.x, this.headMaxLookAtAngle, this.head.localEulerAngles.z)), this.aimSpeed * Time.deltaTime);
 			}
 		}
 		if (this.eyes.localEulerAngles.y <= 360f - this.eyeMaxLookAtAngle)
@@ -316,7 +316,7 @@ public class SpitterTwoEyes : BasicTankBehaviour, IUnitySerializable
 			if (this.eyes.localEulerAngles.y > 180f)
 			{
 				this.eyes.localEulerAngles = new Vector3(this.eyes.localEulerAngles.x, 360f - this.eyeMaxLookAtAngle, this.eyes.localEulerAngles.z);
-				this.head.localRotation = Quaternion.Slerp(this.head.localRotation, Quaternion.Euler(new Vector3(this.head.localRotation.x, 360f - this.headMaxLookAtAngle, this.head.localRotation.z)), this.aimSpeed * Time.deltaTime);
+				this.head.localRotation = Quaternion.Slerp(this.head.localRotation, Quaternion.Euler(new Vector3(this.head.localEulerAngles.x, 360f - this.headMaxLookAtAngle, this.head.localEulerAngles.z)), this.aimSpeed * Time.deltaTime);
 			}
 		}
 		// Cached here so the next call can restore them; LookAtLemmy must run after the animator

@@ -134,7 +134,7 @@ public class Spreader4Eyes : BasicTankBehaviour, IUnitySerializable
             // limit to cover the rest of the angle.
             currentEyeEulerAngles = new Vector3(currentEyeEulerAngles.x, eyeMaxLookAtAngle, currentEyeEulerAngles.z);
             eyes.localEulerAngles = currentEyeEulerAngles;
-            head.localRotation = Quaternion.Slerp(currentHeadRot, Quaternion.Euler(new Vector3(currentHeadRot.x, headMaxLookAtAngle, currentHeadRot.z)), aimSpeed * Time.deltaTime);
+            head.localRotation = Quaternion.Slerp(currentHeadRot, Quaternion.Euler(new Vector3(currentHeadRot.eulerAngles.x, headMaxLookAtAngle, currentHeadRot.eulerAngles.z)), aimSpeed * Time.deltaTime);
         }
         // This is the mirror case for the other side. For example, a limit of 30 pins the eyes at
         // 330.
@@ -142,7 +142,7 @@ public class Spreader4Eyes : BasicTankBehaviour, IUnitySerializable
         {
             Quaternion currentHeadRot = head.localRotation;
             eyes.localEulerAngles = new Vector3(currentEyeEulerAngles.x, 360 - eyeMaxLookAtAngle, currentEyeEulerAngles.z);
-            head.localRotation = Quaternion.Slerp(currentHeadRot, Quaternion.Euler(new Vector3(currentHeadRot.x, 360 - headMaxLookAtAngle, currentHeadRot.z)), aimSpeed * Time.deltaTime);
+            head.localRotation = Quaternion.Slerp(currentHeadRot, Quaternion.Euler(new Vector3(currentHeadRot.eulerAngles.x, 360 - headMaxLookAtAngle, currentHeadRot.eulerAngles.z)), aimSpeed * Time.deltaTime);
         }
         // These are stored after clamping, so the next frame blends from the limited pose and not
         // the raw look rotation.
