@@ -151,6 +151,7 @@ public class StaticBatching
 		// The non-null material filter above must run before this one, or GetTag would be called
 		// on null.
 		renderers.RemoveAll(x=> x.sharedMaterial.GetTag("Merge",true,"true").ToLower() != "true"); //Material opted out of merging
+		renderers.RemoveAll(x=> x.sharedMaterial.GetTag("Batch",true,"true").ToLower() != "true"); //Material opted out of batching
 
 		// renderers keeps every filtered renderer and drives destruction at the end.
 		// sortedRenderer keeps only those with usable geometry, so disabled or mesh-less objects
@@ -205,9 +206,9 @@ public class StaticBatching
 
 
 									Vector3 scale = r2.transform.lossyScale;
-									// A negative scale on any axis mirrors the mesh, so its
-									// winding has to be flipped.
-									bool flipFaces = scale.x < 0.0f || scale.y < 0.0f || scale.z < 0.0f;
+									// A negative scale on an odd number of axes mirrors the mesh,
+									// so its winding has to be flipped.
+									bool flipFaces = scale.x * scale.y * scale.z < 0.0f;
 
 									Mesh mTemp = null;
 
