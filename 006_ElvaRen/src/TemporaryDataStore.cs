@@ -6,11 +6,10 @@ using UnityEngine;
 public class TemporaryDataStore : Lift.ManualSingleton<TemporaryDataStore>, IUnitySerializable {
     
     [System.NonSerialized]
-    public Dictionary<string, object> Data;
+    public Dictionary<string, object> Data = new Dictionary<string, object> ();
 
 	void Start () {
-		// Data is not serialized, so it starts null and is only created in Start; GetValue called
-		// before Start would fail.
+		// Data is not serialized; it is created with the store, and Start recreates it if it was cleared.
 		if (Data == null) {
 			Data = new Dictionary<string, object> ();
 		}
