@@ -23,12 +23,15 @@ public class TentacleReleaseTrigger : MonoBehaviour, IUnitySerializable
     }
 
     /// <summary>
-    /// ReleaseOnStay is not read here, so a tip staying inside is sent to idle every time this is
+    /// When ReleaseOnStay is set, a tip staying inside is sent to idle every time this is
     /// called.
     /// </summary>
     private void OnTentacleTriggerStay(TentacleTip tip)
     {
-        tip.ToIdle();
+        if (ReleaseOnStay)
+        {
+            tip.ToIdle();
+        }
     }
 
     public override void Unity_Serialize()
