@@ -243,8 +243,11 @@ public class TentacleTip : FSMMonoBehaviour, IUnitySerializable
 		if (connectionParticles != null)
 		{
 			ParticleSystem ps = PoolManager.generalPool.Spawn(connectionParticles, position, Quaternion.LookRotation(normal));
-			// connectTo is dereferenced here without a null check, unlike the checks above.
-			StickToTransform.StickTo(ps.gameObject, connectTo.transform);
+			// The particles follow the connected object when there is one.
+			if (connectTo != null)
+			{
+				StickToTransform.StickTo(ps.gameObject, connectTo.transform);
+			}
 		}
 		// The state changes last, so ExitShooting and EnterConnected run only after the connector
 		// and tip are already in place.
