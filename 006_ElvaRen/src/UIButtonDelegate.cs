@@ -45,10 +45,10 @@ public class UIButtonDelegate : MonoBehaviour
     {
         if (enabled)
         {
-            if (onPress != null) onPress(this);
+            if (isPressed && onPress != null) onPress(this);
 
             if (isPressed && onMouseOut != null) onMouseOut(this);
-            if (!isPressed && onMouseOut != null) onMouseOut(this);
+            if (!isPressed && onRelease != null) onRelease(this);
         }
     }
 
