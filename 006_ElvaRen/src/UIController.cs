@@ -122,7 +122,7 @@ public class UIController : MonoRSCSingleton<UIController, UIController.Creator>
 		{
 			Ray ray = UIController.Instance.uiInputCamera.camera.ScreenPointToRay(screenPosition);
 			float rayDistance = UIController.Instance.uiInputCamera.camera.farClipPlane - UIController.Instance.uiInputCamera.camera.nearClipPlane;
-			if (Physics.Raycast(ray, rayDistance, UIController.Instance.uiInputCamera.camera.cullingMask | UIController.Instance.uiCameraFront.camera.cullingMask))
+			if (Physics.Raycast(ray, rayDistance, UIController.Instance.uiInputCamera.camera.cullingMask | (UIController.Instance.uiCameraFront != null ? UIController.Instance.uiCameraFront.camera.cullingMask : 0)))
 			{
 				return true;
 			}
