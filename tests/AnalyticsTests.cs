@@ -54,7 +54,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J2_CustomEventAndPurchaseAreLogged_BadCurrencyOrNegativePriceRefused()
+        public void CustomEventAndPurchaseAreLogged_BadCurrencyOrNegativePriceRefused()
         {
             Assert.True(logger.LogCustomEvent("level_up"));
             Assert.True(logger.LogPurchase("gems", " usd ", 1.99m));
@@ -68,7 +68,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J3_AttributeSetAndIncremented_BadKeyRefused()
+        public void AttributeSetAndIncremented_BadKeyRefused()
         {
             Assert.True(user.SetCustomAttribute("favorite_color", "blue"));
             Assert.True(user.IncrementCustomAttribute("coins", 3));
@@ -98,7 +98,7 @@ namespace Tests
         }
 
         [Fact]
-        public async Task J5_FlushPostsQueuedEventsAndAttributes()
+        public async Task FlushPostsQueuedEventsAndAttributes()
         {
             logger.LogCustomEvent("boss_beaten");
             user.SetCustomAttribute("max_layer", 4);
@@ -143,7 +143,7 @@ namespace Tests
         }
 
         [Fact]
-        public async Task J11_SettingsReadFromGarriniaConfigurationXml()
+        public async Task SettingsReadFromGarriniaConfigurationXml()
         {
             var config = new GarriniaConfigurationProvider(new Platform(null));
 

@@ -32,7 +32,7 @@ namespace Tests
     {
     }
 
-    /// <summary>The phone app's glue (part 004), as the start brings it up: J14-J21.</summary>
+    /// <summary>The phone app's glue (part 004), as the start brings it up.</summary>
     [Collection("App")]
     public class AppTests
     {
@@ -80,7 +80,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J14_MessageSentThroughMessageSystemWPReachesHandlerOnPhoneDispatcher()
+        public void MessageSentThroughMessageSystemWPReachesHandlerOnPhoneDispatcher()
         {
             var onPhone = new List<int>();
             MessageSystemWP.Register<LevelMessages.ReachedPitstopNumber>(m => onPhone.Add(m.Number));
@@ -95,7 +95,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J15_XboxLiveSignInOnStandInEndsInConnectionFailed()
+        public void XboxLiveSignInOnStandInEndsInConnectionFailed()
         {
             var failed = Receive<ConnectionFailed>();
 
@@ -107,7 +107,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J15_LeaderboardThatCannotBeReachedArrivesEmpty()
+        public void LeaderboardThatCannotBeReachedArrivesEmpty()
         {
             var boards = Receive<ReceivedLeaderboard>();
 
@@ -119,7 +119,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J16_StorePurchaseIsRefusedAndListingCarriesProductAskedFor()
+        public void StorePurchaseIsRefusedAndListingCarriesProductAskedFor()
         {
             var done = Receive<IAPPurchaseDone>();
             var gold = ScriptableObject.CreateInstance<ItemTypeGold>();
@@ -140,7 +140,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J17_LiveTileGetsDataLiveTilesSets()
+        public void LiveTileGetsDataLiveTilesSets()
         {
             ShellTile tile = ShellTile.ActiveTiles.First();
             ShellTileData before = tile.Data;
@@ -155,7 +155,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J18_GameMessageBecomesCustomEventAtSdkServer()
+        public void GameMessageBecomesCustomEventAtSdkServer()
         {
             var upgrade = ScriptableObject.CreateInstance<ItemTypeUpgradePair>();
             string name = upgrade.Category.ToString();
@@ -168,7 +168,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J20_ComeBackToastWrittenAfterSaveLoadAndRemovedWhenToastsOff()
+        public void ComeBackToastWrittenAfterSaveLoadAndRemovedWhenToastsOff()
         {
             string file = Path.Combine(ApplicationData.Current.LocalFolder.Path, ".toast");
             var save = SessionHandler.Instance.SaveGame;
@@ -193,7 +193,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J19_RateOpensTheReviewPageAndAWebsiteItsAddress()
+        public void RateOpensTheReviewPageAndAWebsiteItsAddress()
         {
             Send(new RateGame());
             Assert.True(RunUntil(() => WindowsPhone.Screen.Last == "store opens this app's review page"));
@@ -203,7 +203,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J21_ShowAdIsAnsweredWithAdShown()
+        public void ShowAdIsAnsweredWithAdShown()
         {
             var shown = Receive<AdMessages.AdShown>();
 

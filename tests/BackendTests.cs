@@ -27,7 +27,7 @@ namespace Tests
     }
 
     /// <summary>
-    /// The game's backend client against the backend stand-in: J26 login, J45 telemetry, J16 receipts, J38 tombstones.
+    /// The game's backend client against the backend stand-in: login, telemetry, receipts, tombstones.
     /// The tests put back the backend address and the login status.
     /// </summary>
     [Collection("Backend")]
@@ -96,7 +96,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J26_AutoLoginRegistersLogsInAndTheNextStartLogsInWithTheStoredTokens()
+        public void AutoLoginRegistersLogsInAndTheNextStartLogsInWithTheStoredTokens()
         {
             VersionDataBase version = Version(server.BaseUrl);
             UserProfile profile = InfrastructureManager.Instance.UserProfile;
@@ -117,7 +117,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J26_WithTheBackendDownLoginFailsAndTheGameStaysOffline()
+        public void WithTheBackendDownLoginFailsAndTheGameStaysOffline()
         {
             string down;
             using (var gone = new GameBackend())
@@ -129,7 +129,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J45_AGameMessageBecomesItsTelemetryEventInTheNextBatch()
+        public void AGameMessageBecomesItsTelemetryEventInTheNextBatch()
         {
             // The login starts the session's telemetry (T2Telemetry), which turns game messages into events.
             LogIn();
@@ -151,7 +151,7 @@ namespace Tests
         // A telemetry batch takes a payload only while the batch stays within its size, except that an empty batch
         // takes any payload, so none is dropped.
         [Fact]
-        public void J45_ABatchStaysWithinItsSizeAndAnEmptyOneTakesAnyPayload()
+        public void ABatchStaysWithinItsSizeAndAnEmptyOneTakesAnyPayload()
         {
             ServiceRequestBatch batch = new ServiceRequestBatch(new Uri("http://127.0.0.1/telemetry"), null, null, 20, TimeSpan.FromSeconds(10), null);
             ServiceRequestBatch fresh = new ServiceRequestBatch(new Uri("http://127.0.0.1/telemetry"), null, null, 20, TimeSpan.FromSeconds(10), null);
@@ -174,7 +174,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J16_ReceiptIsPostedForValidationAndOnlyA200AnswerCounts()
+        public void ReceiptIsPostedForValidationAndOnlyA200AnswerCounts()
         {
             LogIn();
             const string receipt = "<Receipt><ProductReceipt ProductId=\"tentacles.gold.small\" /></Receipt>";
@@ -207,7 +207,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J38_TombstonePostedAtADeathComesBackInTheNextFetch()
+        public void TombstonePostedAtADeathComesBackInTheNextFetch()
         {
             LogIn();
             SaveGame save = SessionHandler.Instance.SaveGame;

@@ -12,7 +12,7 @@ using Xunit;
 [Collection("Engine")]
 public class EngineTests
 {
-    // J12: the header helper the game's service requests use.
+    // The header helper the game's service requests use.
     [Fact]
     public void AddHeaderSetsTheHeaderAndASecondValueReplacesTheFirst()
     {
@@ -24,7 +24,7 @@ public class EngineTests
         Assert.Equal("second", request.Headers["Authorization"]);
     }
 
-    // J12, through the bridge's native entry: a request handle and two UTF-16 strings.
+    // The header helper, through the bridge's native entry: a request handle and two UTF-16 strings.
     [Fact]
     public unsafe void AddHeaderFromNativeReadsTheRequestHandleAndStrings()
     {
@@ -49,7 +49,7 @@ public class EngineTests
         }
     }
 
-    // J13: part 003's registry.
+    // Part 003's registry.
     [Fact]
     public void TypeRegistryGivesTheCompilerIssuesDescriptorAndZeroForAnUnknownId()
     {
@@ -61,7 +61,7 @@ public class EngineTests
         Assert.Equal(IntPtr.Zero, UnityTypeRegistry.GetUnityType(2498));
     }
 
-    // J22: part 007's registry, ids 2861..2886, one type each.
+    // Part 007's registry, ids 2861..2886, one type each.
     [Fact]
     public void TypeHandleProviderDescribesEachIdsOwnType()
     {

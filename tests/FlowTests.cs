@@ -13,7 +13,7 @@ using UnityEngine;
 using Xunit;
 using T2Analytics = ElvaRen.Messages.Tentacles2Touch.Analytics;
 
-// 006's flows: J23 boot, J27 campaign and endless runs, J28 sprint building and section sequencing, J44 tutorial.
+// 006's flows: boot, campaign and endless runs, sprint building and section sequencing, tutorial.
 // The engine, the bus and Core are static: the game is booted once (Game.Boot) before these tests.
 [Collection("Engine")]
 public class FlowTests
@@ -28,7 +28,7 @@ public class FlowTests
         info.SetValue(target, value);
     }
 
-    // ---- J23 boot ----
+    // ---- boot ----
 
     [Fact]
     public void BootWorksCoresQueuesOneAComponentAFrameAndThenSendsCoreComponentsLoaded()
@@ -75,7 +75,7 @@ public class FlowTests
         Assert.True(blocking.AllowLoadingNext);
     }
 
-    // ---- J27 campaign and endless runs ----
+    // ---- campaign and endless runs ----
 
     /// <summary>A level's own camera path: two nodes 100 apart.</summary>
     static CurveNodePath MainPath(GameObject level)
@@ -278,7 +278,7 @@ public class FlowTests
         Assert.Equal(1, done);
     }
 
-    // ---- J28 the CSP solver ----
+    // ---- the CSP solver ----
 
     static Solver IntSolver(int[] values, int variables, params Constraint[] constraints)
     {
@@ -312,7 +312,7 @@ public class FlowTests
         Assert.All(solutions, s => Assert.Equal(2, s.Values.First()));
     }
 
-    // ---- J28 sprint building and section sequencing ----
+    // ---- sprint building and section sequencing ----
 
     /// <summary>A section's database entry: a straight piece 100 long whose blobs never overlap.</summary>
     static LevelSectionDatabaseEntry SectionEntry(string id, int duration)
@@ -456,7 +456,7 @@ public class FlowTests
         Assert.Equal("NewMainPath", path);
     }
 
-    // ---- J44 tutorial ----
+    // ---- tutorial ----
 
     // The intro cutscene freezes the game while it plays; the campaign destroys it when it ends, before time resumes
     // (a positive offset), and time still resumes.

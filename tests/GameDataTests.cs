@@ -18,8 +18,8 @@ using SessionMessages = ElvaRen.Messages.Tentacles2Touch.SessionMessages;
 using EnemyDeath = ElvaRen.Messages.Tentacles2Touch.EnemyMessages.EnemyDeath;
 using PurchaseStatus = ElvaRen.Messages.CommerceMessages.IAPPurchaseDone.PurchaseStatus;
 
-// Part 006's data jobs: J25 the local save (encrypted file), J34 vault, buying, gear and vanity, J35 shop offers,
-// rewards, eggs and hammers, J37 challenges, J40 localization, on the booted game (Game.Boot gives the default
+// Part 006's data jobs: the local save (encrypted file), vault, buying, gear and vanity, shop offers,
+// rewards, eggs and hammers, challenges, localization, on the booted game (Game.Boot gives the default
 // gear, the challenge library and the language tables).
 [Collection("Engine")]
 public class GameDataTests
@@ -59,9 +59,9 @@ public class GameDataTests
         return got;
     }
 
-    // ---- J25: the local save ----
+    // ---- the local save ----
 
-    // J25 through the game: a save (SessionHandler.Save, BeforeSave lets the vault write its data) goes to the
+    // Through the game: a save (SessionHandler.Save, BeforeSave lets the vault write its data) goes to the
     // encrypted file and a fresh helper loads it back, vault transactions included.
     [Fact]
     public void SavedGameIsWrittenEncryptedAndLoadsBack()
@@ -132,9 +132,9 @@ public class GameDataTests
         SessionHandler.Instance.Save(true);
     }
 
-    // ---- J34: vault, buying, inventory, gear, vanity ----
+    // ---- vault, buying, inventory, gear, vanity ----
 
-    // J34 through the game: a new player has the default gear in each vanity slot and in the vault; gear bought
+    // Through the game: a new player has the default gear in each vanity slot and in the vault; gear bought
     // with coins goes to the vault, and the vault's inventory goes into the save.
     [Fact]
     public void NewPlayerWearsDefaultGearAndBoughtGearIsKeptInTheSave()
@@ -218,9 +218,9 @@ public class GameDataTests
         Assert.False(Vault.Has("GoldPack"));
     }
 
-    // ---- J35: shop offers, rewards, eggs and hammers ----
+    // ---- shop offers, rewards, eggs and hammers ----
 
-    // J35 through the game: an egg and its hammer awarded on the bus go to the vault; cracking uses both up and
+    // Through the game: an egg and its hammer awarded on the bus go to the vault; cracking uses both up and
     // gives the egg's reward, whose coins go to the vault.
     [Fact]
     public void AwardedEggAndHammerCrackIntoTheEggsReward()
@@ -277,7 +277,7 @@ public class GameDataTests
         Assert.True(Vault.Has("RedEgg"));
     }
 
-    // ---- J37: challenges ----
+    // ---- challenges ----
 
     // Opening the pit stop menu lets the handler drop the challenges completed in the sprint.
     static void ClearChallenges()
@@ -296,7 +296,7 @@ public class GameDataTests
         return ChallengeHandler.Instance.ActiveChallenge;
     }
 
-    // J37 through the game: the handler starts the easiest open challenge of its library; kills sent on the bus
+    // Through the game: the handler starts the easiest open challenge of its library; kills sent on the bus
     // count and it completes at its target, into the save's completed list.
     [Fact]
     public void EasiestChallengeStartsAndCompletesAtItsTarget()
@@ -354,9 +354,9 @@ public class GameDataTests
         Assert.Null(handler.GetProceduralChallenge("Unknown"));
     }
 
-    // ---- J40: localization ----
+    // ---- localization ----
 
-    // J40 through the game: a localized label shows its key's text and follows a language change.
+    // Through the game: a localized label shows its key's text and follows a language change.
     [Fact]
     public void LocalizedLabelShowsTheTextOfTheLoadedLanguage()
     {

@@ -6,7 +6,7 @@ using ElvaRen.Tentacles2Touch;
 using UnityEngine;
 using Xunit;
 
-// Jobs J29..J33 of part 006: Lemmy's health, tentacles and claws, powers, enemies, score.
+// Part 006's gameplay: Lemmy's health, tentacles and claws, powers, enemies, score.
 // The scenes and prefabs that held these objects are not shipped; each test builds the objects the
 // "Lemmy" scene and the level held, with their components, and steps the player loop.
 [Collection("Engine")]
@@ -92,7 +92,7 @@ public class GameplayTests
         BaseDamager.DamageFromTo(null, target, new DamageData(null, damage));
     }
 
-    // ---- J29: Lemmy's health, damage, death and revive ----
+    // ---- Lemmy's health, damage, death and revive ----
 
     // The job: bullets hit Lemmy through "TakeDamage" until it dies; the death is in limbo until it is final.
     [Fact]
@@ -215,7 +215,7 @@ public class GameplayTests
         DestroyLemmy(health);
     }
 
-    // ---- J33: score, multiplier, highscores, tiers ----
+    // ---- score, multiplier, highscores, tiers ----
 
     static ScoreMultiplierHandler CreateMultiplier()
     {
@@ -306,7 +306,7 @@ public class GameplayTests
         session.SaveGame.ActiveTier = 0;
     }
 
-    // ---- J32: enemies, their eyes ----
+    // ---- enemies, their eyes ----
 
     class Ripper : MonoBehaviour
     {
@@ -415,7 +415,7 @@ public class GameplayTests
         DestroyLemmy(lemmy);
     }
 
-    // ---- J31: powers and the item effects that tune them ----
+    // ---- powers and the item effects that tune them ----
 
     // A temporary item (bought in the pit stop) whose one effect is a shield upgrade.
     static ItemTypeTemporary ShieldItem(float hits, float duration)
@@ -535,7 +535,7 @@ public class GameplayTests
         Assert.Same(shield, PowerShieldSettings.Get());
     }
 
-    // ---- J30: tentacles and claws ----
+    // ---- tentacles and claws ----
 
     // A prefab asset (blank placeholder from Resources) holding T, which the test then fills as the asset did.
     static T Asset<T>(string path) where T : Component

@@ -5,7 +5,7 @@ using ElvaRen.Tentacles2Touch;
 using UnityEngine;
 using Xunit;
 
-// J24: the game's message bus (ElvaRen.Framework.MessageSystem). The bus and the engine are static, so
+// The game's message bus (ElvaRen.Framework.MessageSystem). The bus and the engine are static, so
 // these tests run in the engine's collection and each removes what it registers.
 [Collection("Engine")]
 public class MessageBusTests

@@ -16,8 +16,8 @@ using static ElvaRen.Messages.Fabric.VolumeMessages;
 using static ElvaRen.Messages.Tentacles2Touch.AdMessages;
 using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 
-// Part 006's meta game: achievements (J36), leaderboards (J39), music and sound events (J41), in-game ads,
-// cross-promotion and prompts (J48). The game's singletons and the bus are static, so these run in the
+// Part 006's meta game: achievements, leaderboards, music and sound events, in-game ads,
+// cross-promotion and prompts. The game's singletons and the bus are static, so these run in the
 // engine's collection; each test owns the objects it makes and destroys them (their handlers go with them).
 [Collection("Engine")]
 public class MetaGameTests
@@ -88,7 +88,7 @@ public class MetaGameTests
         return audio;
     }
 
-    // ---- J36 achievements ----
+    // ---- achievements ----
 
     static AchievementData Achievement(int id, bool unlocked, int gamerscore)
     {
@@ -114,7 +114,7 @@ public class MetaGameTests
         return checker;
     }
 
-    // J36: the handler asks for the list until it comes; a checker then awards through its reference.
+    // The handler asks for the list until it comes; a checker then awards through its reference.
     [Fact]
     public void AchievementsLoadOnRequestAndACheckersAwardIsSentAsAnUnlock()
     {
@@ -142,7 +142,7 @@ public class MetaGameTests
         Assert.Same(mindbuster, Assert.Single(unlocks).Achievement);
     }
 
-    // J36: only a loaded, known, still locked achievement is asked to unlock; a reload empties the list.
+    // Only a loaded, known, still locked achievement is asked to unlock; a reload empties the list.
     [Fact]
     public void AwardAchievementAsksOnlyForLoadedLockedAchievements()
     {
@@ -168,7 +168,7 @@ public class MetaGameTests
         Assert.False(AchievementsHandler.IsAchievementsLoaded);
     }
 
-    // J36: the checkers' rules, each driven by the game messages (or engine messages) it listens to.
+    // The checkers' rules, each driven by the game messages (or engine messages) it listens to.
     [Theory]
     [InlineData("Freudian: only reaching tier 7 counts", 1)]
     [InlineData("Pacifist: a pit stop after a stretch with no kill", 1)]
@@ -250,7 +250,7 @@ public class MetaGameTests
         Assert.Equal(awards, unlocks.Count);
     }
 
-    // ---- J39 leaderboards ----
+    // ---- leaderboards ----
 
     /// <summary>The pit stop's leaderboard panel as its scene builds it, inactive until shown.</summary>
     static SimpleLeaderboardController LeaderboardPanel(GameObject root)
@@ -276,7 +276,7 @@ public class MetaGameTests
         return board;
     }
 
-    // J39: not signed in to Xbox Live, the panel offers to connect, asks no board at the pit stop and shows
+    // Not signed in to Xbox Live, the panel offers to connect, asks no board at the pit stop and shows
     // "not connected" for an empty answer.
     [Fact]
     public void LeaderboardPanelWithoutXboxOffersToConnect()
@@ -302,7 +302,7 @@ public class MetaGameTests
         Assert.True(notConnectedShown);
     }
 
-    // J39: a received board raises the local campaign best from the player's own row only (never lowers it,
+    // A received board raises the local campaign best from the player's own row only (never lowers it,
     // never from the endless board) and counts the other rows as friends.
     [Fact]
     public void ReceivedLeaderboardRaisesTheCampaignBestFromTheOwnRowAndCountsFriends()
@@ -327,7 +327,7 @@ public class MetaGameTests
         Assert.Equal(2, session.NumberOfFriends);
     }
 
-    // J39: the board's order: highest score first, missing rows last.
+    // The board's order: highest score first, missing rows last.
     [Fact]
     public void LeaderboardOrderPutsHigherScoresFirstAndNullRowsLast()
     {
@@ -340,9 +340,9 @@ public class MetaGameTests
         Assert.Equal(new long?[] { 50, 20, 5, null }, rows.Select(r => r == null ? (long?)null : r.Score));
     }
 
-    // ---- J41 music and sound events ----
+    // ---- music and sound events ----
 
-    // J41: the audio manager applies the saved on/off settings at start, follows volume messages and posts
+    // The audio manager applies the saved on/off settings at start, follows volume messages and posts
     // its time and focus events to Fabric.
     [Fact]
     public void AudioManagerAppliesSavedSettingsFollowsVolumeMessagesAndPostsTimeEvents()
@@ -371,7 +371,7 @@ public class MetaGameTests
         Assert.Equal(new[] { "TimeStopped", "FocusLost" }, heard.Events);
     }
 
-    // J41: a trigger without an event object posts nothing; a debug-marked event also posts the debug cue.
+    // A trigger without an event object posts nothing; a debug-marked event also posts the debug cue.
     [Fact]
     public void EventTriggerPostsOnlyWithAnEventObjectAndAddsTheDebugCue()
     {
@@ -391,7 +391,7 @@ public class MetaGameTests
         Assert.Equal(new[] { "Explosion", "DebugPlayback", "Explosion" }, heard.Events);
     }
 
-    // J41: the music's creature-count layers come on two seconds after a pit stop, once, and go off on the
+    // The music's creature-count layers come on two seconds after a pit stop, once, and go off on the
     // approach to the next.
     [Fact]
     public void MusicLayersFollowTheCreatureCountAroundPitStops()
@@ -423,9 +423,9 @@ public class MetaGameTests
         Assert.Equal(new[] { "MediumOn", "MediumOff" }, heard.Events);
     }
 
-    // ---- J48 ads, cross-promotion, prompts ----
+    // ---- ads, cross-promotion, prompts ----
 
-    // J48: after the first pit stop, an ad is asked at the settings' starting exit and every gap after it,
+    // After the first pit stop, an ad is asked at the settings' starting exit and every gap after it,
     // with the sound faded first; an ad that failed to show is asked again at the next exit.
     [Fact]
     public void AdsAreAskedOnTheirPitStopScheduleAndRetriedWhenNotShown()
@@ -460,7 +460,7 @@ public class MetaGameTests
         Assert.Equal(3, heard.Events.Count);
     }
 
-    // J48: the in-pit-stop prompts: news once per changed text, then the rate request once past the eyes
+    // The in-pit-stop prompts: news once per changed text, then the rate request once past the eyes
     // threshold, whose choice sends RateGame.
     [Fact]
     public void PitStopPromptsShowNewsOnceThenTheRateRequestOnce()
@@ -494,7 +494,7 @@ public class MetaGameTests
         Assert.Single(rates);
     }
 
-    // J48: the cross-platform note opens once, at the pit stop the settings name, and only once per profile.
+    // The cross-platform note opens once, at the pit stop the settings name, and only once per profile.
     [Fact]
     public void CrossPlatformNoteOpensAtTheNamedPitStopOnlyOnce()
     {

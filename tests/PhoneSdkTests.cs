@@ -84,7 +84,7 @@ namespace Tests
         }
 
         [Fact]
-        public async Task J1_SessionOpenedAndClosed_ServerReceivesStartAndEnd()
+        public async Task SessionOpenedAndClosed_ServerReceivesStartAndEnd()
         {
             int seen = server.Received.Count;
             Assert.True(sdk.OpenSession());
@@ -98,7 +98,7 @@ namespace Tests
         }
 
         [Fact]
-        public async Task J4_ChangedUserIsInTheNextPayload()
+        public async Task ChangedUserIsInTheNextPayload()
         {
             string user = "player-" + Guid.NewGuid().ToString("N");
             int seen = server.Received.Count;
@@ -109,7 +109,7 @@ namespace Tests
         }
 
         [Fact]
-        public async Task J5_TimerFlushesLoggedEvents()
+        public async Task TimerFlushesLoggedEvents()
         {
             string name = "timer_" + Guid.NewGuid().ToString("N");
             Assert.True(sdk.EventLogger.LogCustomEvent(name));
@@ -119,7 +119,7 @@ namespace Tests
         }
 
         [Fact]
-        public async Task J6_FeedbackIsPostedToFeedback_EmptyMessageRefused()
+        public async Task FeedbackIsPostedToFeedback_EmptyMessageRefused()
         {
             IResult sent = await sdk.SubmitFeedback("player@example.com", "Love the tentacles", true);
             IResult empty = await sdk.SubmitFeedback("player@example.com", " ", false);
@@ -132,7 +132,7 @@ namespace Tests
         }
 
         [Fact]
-        public async Task J7_FeedCardsAreParsedIntoTheirClasses()
+        public async Task FeedCardsAreParsedIntoTheirClasses()
         {
             server.PutCard(JObject.Parse("{type: 'short_news', id: 'card-7', title: 'New abyss', description: 'Dive deeper', url: 'http://127.0.0.1/news'}"));
 
@@ -144,7 +144,7 @@ namespace Tests
         }
 
         [Fact]
-        public async Task J8_SlideupShownInPopup_ImpressionAndClickLogged()
+        public async Task SlideupShownInPopup_ImpressionAndClickLogged()
         {
             var factory = new ControlFactory();
             sdk.SlideupManager.SlideupControlFactory = factory;
@@ -165,7 +165,7 @@ namespace Tests
         }
 
         [Fact]
-        public async Task J9_ToastsOn_ChannelUriSentAsPushToken_PushOpenLogged()
+        public async Task ToastsOn_ChannelUriSentAsPushToken_PushOpenLogged()
         {
             int seen = server.Received.Count;
 
@@ -179,7 +179,7 @@ namespace Tests
         }
 
         [Fact]
-        public async Task J10_DeviceInfoInThePayload()
+        public async Task DeviceInfoInThePayload()
         {
             int seen = server.Received.Count;
 

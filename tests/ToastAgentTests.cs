@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// J20, the agent's half: the phone runs the background agent, which shows the come-back toast written in
+    /// The come-back toast, the agent's half: the phone runs the background agent, which shows the come-back toast written in
     /// LocalFolder/.toast once its time has passed. Tests that use the .toast file share this collection.
     /// </summary>
     [Collection("LocalFolder .toast")]

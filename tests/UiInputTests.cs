@@ -12,12 +12,12 @@ using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 using static ElvaRen.Messages.Tentacles2Touch.MouseKeyboardMessages;
 using AwardEyes = ElvaRen.Messages.Tentacles2Touch.SessionMessages.AwardEyes;
 
-// Part 006's camera controllers (J42), touch input (J43), debug menu (J46), UI panels (J47), mesh tools (J49)
-// and the engine bridge's type descriptors (J50).
+// Part 006's camera controllers, touch input, debug menu, UI panels, mesh tools
+// and the engine bridge's type descriptors.
 [Collection("Engine")]
 public class UiInputTests
 {
-    // J50: every descriptor in 006 reports a type, and one that creates an instance creates that type.
+    // Every descriptor in 006 reports a type, and one that creates an instance creates that type.
     [Fact]
     public void EveryDescriptorCreatesTheTypeItReports()
     {
@@ -47,7 +47,7 @@ public class UiInputTests
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
     }
 
-    // ---- J42 camera controllers ----
+    // ---- camera controllers ----
 
     // The level's main camera, with its four cameras and a fixed default controller. It is a level's singleton, so
     // each test removes it again (Drop) when done.
@@ -84,7 +84,7 @@ public class UiInputTests
         return cam.camControllers[0].controller;
     }
 
-    // J42: a level's condition fires its camera action, which switches the main camera's controller; another
+    // A level's condition fires its camera action, which switches the main camera's controller; another
     // action switches it back to the default.
     [Fact]
     public void LevelActionsSwitchTheCameraControllerAndBackToTheDefault()
@@ -219,7 +219,7 @@ public class UiInputTests
         Drop(cam, handler);
     }
 
-    // ---- J43 touch input ----
+    // ---- touch input ----
 
     // The player's touch input, with the gameplay camera's input area on the right half of the screen, so that a
     // finger put down on the left half swipes without shooting.
@@ -259,7 +259,7 @@ public class UiInputTests
         Drop(MainCamera.Instance);
     }
 
-    // J43: input is shut until the first sprint is ready; then a finger dragged left half of the shield distance
+    // Input is shut until the first sprint is ready; then a finger dragged left half of the shield distance
     // reports the shield at 0.5 and lifting it ends the swipe.
     [Fact]
     public void SwipeLeftReportsShieldProgressAndEndsOnLift()
@@ -338,7 +338,7 @@ public class UiInputTests
         Assert.Equal(new[] { "started", "shield 0.50", "shield 0.50", "ended" }, log);
     }
 
-    // ---- J47 UI panels ----
+    // ---- UI panels ----
 
     // A menu panel as the UI scene holds one: it registers itself with the UI controller when it wakes.
     static UICachedPanel Panel(string name, bool withFsm = false)
@@ -362,7 +362,7 @@ public class UiInputTests
         void OnOpenPanelEnd() { calls.Add("end"); }
     }
 
-    // J47: a panel of the UI scene registers itself under its name (without the clone suffix); the UI controller
+    // A panel of the UI scene registers itself under its name (without the clone suffix); the UI controller
     // opens it (its widgets hear the open start and end) and closes it; a closing callback runs for one close only.
     [Fact]
     public void ControllerOpensARegisteredPanelAndItsClosingCallbackRunsOnce()
@@ -400,7 +400,7 @@ public class UiInputTests
         Assert.True(panel.IsClosed);
     }
 
-    // ---- J46 debug menu ----
+    // ---- debug menu ----
 
     // The debug menu's panel as the UI scene holds it: a table with one template button and a close button.
     static UICachedPanel DebugPanel(out UITable table)
@@ -432,7 +432,7 @@ public class UiInputTests
         PlayerLoop.Step();
     }
 
-    // J46: five fingers open the menu (time stops, shooting is off); its buttons, built on first open, run their
+    // Five fingers open the menu (time stops, shooting is off); its buttons, built on first open, run their
     // actions; five fingers again close it.
     [Fact]
     public void FiveFingersOpenTheDebugMenuWhoseButtonsRunTheirActions()
@@ -488,7 +488,7 @@ public class UiInputTests
         Assert.False(panel.gameObject.activeSelf);
     }
 
-    // ---- J49 mesh tools ----
+    // ---- mesh tools ----
 
     static Mesh Quads(params Vector3[] corners)
     {
@@ -508,7 +508,7 @@ public class UiInputTests
         return mesh;
     }
 
-    // J49: the static batching pass merges the renderers that share a material into one built mesh and removes them.
+    // The static batching pass merges the renderers that share a material into one built mesh and removes them.
     [Fact]
     public void StaticBatchingMergesRenderersSharingAMaterial()
     {
