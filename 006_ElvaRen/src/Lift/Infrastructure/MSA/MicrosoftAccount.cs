@@ -1,75 +1,87 @@
+using System;
 using System.Collections;
-using JsonFx.Json;
+using System.Collections.Generic;
+
+using UnityEngine;
+
+using InfrastructureWorkAround;
 
 namespace Lift.Infrastructure.MSA
-{
-	public class OperationResult
+{	
+	/// <summary>
+	/// On this platform login and logout finish at once with a "Not Implemented On Platform"
+	/// result. AccessToken is only ever set to empty, so IsLoggedIn is always false.
+	/// </summary>
+	class MicrosoftAccount : IMicrosoftAccount
 	{
-		/// <summary>
-		/// The defaults read as a failure, so a successful operation must set Success itself.
-		/// </summary>
-		public OperationResult()
+		public MicrosoftAccount()
 		{
-			Success = false;
-			ErrorMessage = string.Empty;
-			ErrorCode = MSAError.UnknownError;
+			AccessToken = String.Empty;
 		}
 
-		public bool Success { get; set; }
-		public string ErrorMessage { get; set; }
-		public MSAError ErrorCode { get; set; }
-	}
+		public string AccessToken { get; private set; }
 
-	public class UserInfo
-	{
-		public string id = null;
-		public string name = null;
-		public string first_name = null;
-		public string last_name = null;
-		public string gender = null;
-		public string locale = null;
-		public string updated_time = null;
+		public UserInfo UserInfo { get; private set; }
+
+		public string Services { get; set; }
+
+		/// <summary>
+		/// The callback runs before the first step yields, so the coroutine ends on its first
+		/// MoveNext.
+		/// </summary>
+		public IEnumerator DoLogin(LoginCallback callback)
+		{
+			callback(EndLoginComplete());
+			yield break;
+		}
+
+		public void StartLogin()
+		{
+
+		}
+
+		public bool IsLoginComplete()
+		{
+			return true;
+		}
+
+		public OperationResult EndLoginComplete()
+		{
+			OperationResult result = new OperationResult { ErrorMessage = "Not Implemented On Platform" };            
+			return result;
+		}
 		
-		/// <summary>
-		/// Fields are filled by matching JSON key names, so renaming a field breaks the mapping for
-		/// its key.
-		/// </summary>
-		public void Import (string json)
+		public IEnumerator DoLogout(LogoutCallback callback)
 		{
-			JsonReader reader = new JsonReader (json);
-			reader.PopulateObject (this);
+			callback(EndLogoutComplete());
+			yield break;
 		}
-		
-		/// <summary>
-		/// Null fields format as empty text between the quotes.
-		/// </summary>
-		public override string ToString ()
+
+		public void StartLogout()
 		{
-			var	b = new System.Text.StringBuilder ();
-			b.AppendFormat ("id = '{0}' name = '{1}' first_name = '{2}' last_name = '{3}' gender = '{4}' locale = '{5}' updated_time = '{6}'", id, name, first_name, last_name, gender, locale, updated_time);
-			
-			return b.ToString ();
+
 		}
-	};
 
-	public interface IMicrosoftAccount
-	{
-		IEnumerator DoLogin (LoginCallback callback);
-		void StartLogin ();
-		bool IsLoginComplete ();
-		OperationResult EndLoginComplete ();
+		public bool IsLogoutComplete()
+		{
+			return true;
+		}
 
-		IEnumerator DoLogout (LogoutCallback callback);
-		void StartLogout ();
-		bool IsLogoutComplete ();
-		OperationResult EndLogoutComplete ();
+		public OperationResult EndLogoutComplete()
+		{
+			OperationResult result = new OperationResult { ErrorMessage = "Not Implemented On Platform" };
+			return result;
+		}
 
-		string AccessToken { get; }
-		UserInfo UserInfo { get; }
+		public bool IsLoggedIn
+		{
+			get { return !String.IsNullOrEmpty(AccessToken); }
+		}
 
-		string Services { get; set; }
-		bool IsLoggedIn { get; }
+		public void CorruptToken()
+		{
+		}
 
-		void CorruptToken ();
+
 	}
 }
