@@ -21,7 +21,7 @@ public class EngineCollection : ICollectionFixture<EngineCollection>
 /// <summary>
 /// The game's first scene: the Preloader (given its splash and renderers, blank, as Program does), with the one set of
 /// prefab and tuning data every test reads, where the (not shipped) scenes and assets held it, or over the shipped
-/// data (006_ElvaRen/Resources) where the tests need more: the level database's level scene names, the
+/// data (ElvaRen/Resources) where the tests need more: the level database's level scene names, the
 /// transition's clips, the sprint tiers, the multiplier tiers, the default gear, the challenges, the localizations;
 /// and the game's backend (the stand-in). Runs frames until Core has sent
 /// CoreComponentsLoaded, the Preloader has loaded the campaign level and the player's identity is loaded.

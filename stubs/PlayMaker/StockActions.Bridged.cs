@@ -1,5 +1,5 @@
 // Stands in for PlayMaker's stock action library (namespace HutongGames.PlayMaker.Actions): the actions built through their (UIntPtr) bridge constructor.
-// Only the type descriptors in 006_ElvaRen/src/UnityEngine/Internal/Types name these actions; each is an empty action
+// Only the type descriptors in ElvaRen/src/UnityEngine/Internal/Types name these actions; each is an empty action
 // with the constructor its descriptor calls. The state machines that would run them live in scenes, which are absent.
 using System;
 

@@ -1,5 +1,5 @@
 // Stands in for the engine's test-tools plug-in (namespace UnityTest, the integration-test runner and its attributes).
-// Only the type descriptors in 006_ElvaRen/src/UnityEngine/Internal/Types name these types; each is empty, with the
+// Only the type descriptors in ElvaRen/src/UnityEngine/Internal/Types name these types; each is empty, with the
 // constructor its descriptor calls. No test of the game runs through them.
 using UnityEngine;
 
