@@ -185,7 +185,7 @@ namespace RenreNex.Phone
             // so callers never get a faulted task.
             try
             {
-                return await _garriniaManager.RefreshCards(replyToEmail, message, isReportingABug);
+                return await _garriniaManager.SubmitFeedback(replyToEmail, message, isReportingABug);
             }
             catch (Exception exception)
             {

@@ -10,9 +10,9 @@ namespace Analytics.Data
         void SetUserId(string userId);
         void SetDeviceToken(string token);
         /// <summary>
-        /// Passing true for force asks for a refresh even when one would otherwise be skipped.
+        /// Passing true for isBug marks the feedback as a bug report.
         /// </summary>
-        Task<IResult> RefreshCards(string key, string value, bool force);
+        Task<IResult> SubmitFeedback(string replyTo, string message, bool isBug);
         Task<IResult> SyncSession();
         Task<IResult> FlushQueue();
         Task<IResult> ClearCache();

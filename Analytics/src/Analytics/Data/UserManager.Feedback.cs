@@ -9,7 +9,7 @@ namespace Analytics.Data
         /// Sends the user's feedback to the feedback endpoint: the message with the address to
         /// reply to and whether it reports a bug. An empty message is refused without sending.
         /// </summary>
-        public async Task<IResult> RefreshCards(string replyTo, string message, bool isBug)
+        public async Task<IResult> SubmitFeedback(string replyTo, string message, bool isBug)
         {
             if (string.IsNullOrWhiteSpace(message))
             {
