@@ -186,9 +186,9 @@ namespace Tests
                 return Task.FromResult<Stream>(stream);
             }
 
-            public Task<DeviceInfo> FetchCards() => Task.FromResult(new DeviceInfo { Model = "test-phone" });
+            public Task<DeviceInfo> GetDeviceInfo() => Task.FromResult(new DeviceInfo { Model = "test-phone" });
 
-            public AppInfo GetProfile() => new AppInfo { SdkVersion = "1.1.1.1" };
+            public AppInfo GetAppInfo() => new AppInfo { SdkVersion = "1.1.1.1" };
 
             public LocationData Execute() => new LocationData();
 

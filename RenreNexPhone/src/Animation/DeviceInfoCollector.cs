@@ -33,7 +33,7 @@ namespace RenreNex.Phone.Animation
         /// Get device info.
         /// </summary>
         /// <returns></returns>
-        public async Task<DeviceInfo> FetchCards()
+        public async Task<DeviceInfo> GetDeviceInfo()
         {
             DeviceInfo device = new DeviceInfo();
 
@@ -56,16 +56,16 @@ namespace RenreNex.Phone.Animation
         /// Get the sdk and application info.
         /// </summary>
         /// <returns></returns>
-        public AppInfo GetProfile()
+        public AppInfo GetAppInfo()
         {
-            var newSessionRequest = new AppInfo();
+            var appInfo = new AppInfo();
 
             // The SDK version is a fixed string and does not come from the assembly.
-            newSessionRequest.SdkVersion = "1.1.1.1";
-            newSessionRequest.BundleIdentifier = AppName;
-            newSessionRequest.VersionName = AppVersion;
+            appInfo.SdkVersion = "1.1.1.1";
+            appInfo.BundleIdentifier = AppName;
+            appInfo.VersionName = AppVersion;
 
-            return newSessionRequest;
+            return appInfo;
         }
 
         /// <summary>

@@ -4,8 +4,8 @@ namespace Analytics.Data
 {
     public interface ISdkInfo
     {
-        Task<DeviceInfo> FetchCards();
-        AppInfo GetProfile();
+        Task<DeviceInfo> GetDeviceInfo();
+        AppInfo GetAppInfo();
         string DeviceId { get; }
     }
 }

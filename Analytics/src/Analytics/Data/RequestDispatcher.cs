@@ -130,7 +130,7 @@ namespace Analytics.Data
     private async Task<SyncPayload> BuildPayload(UserId userId)
     {
       SyncPayload result = new SyncPayload();
-      result.Device = await sdkInfo.FetchCards();
+      result.Device = await sdkInfo.GetDeviceInfo();
       result.Acks = feedStorage.LoadCards(userId);
       result.Sessions = feedStorage.LoadSlideups(userId);
       result.User = userProfile.CreateSnapshot();
@@ -149,7 +149,7 @@ namespace Analytics.Data
 
     private AppInfo GetAppInfo()
     {
-      AppInfo result = sdkInfo.GetProfile();
+      AppInfo result = sdkInfo.GetAppInfo();
       return result;
     }
 

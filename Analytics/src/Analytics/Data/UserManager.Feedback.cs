@@ -19,8 +19,8 @@ namespace Analytics.Data
             FeedbackEvent feedback = new FeedbackEvent();
             feedback.Feedback = new FeedbackMessage
             {
-                Device = await sdkInfo.FetchCards(),
-                EnvironmentObject = sdkInfo.GetProfile(),
+                Device = await sdkInfo.GetDeviceInfo(),
+                EnvironmentObject = sdkInfo.GetAppInfo(),
                 Message = message,
                 IsBug = isBug,
                 ReplyTo = replyTo,
