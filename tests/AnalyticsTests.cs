@@ -147,11 +147,11 @@ namespace Tests
         {
             var config = new GarriniaConfigurationProvider(new Platform(null));
 
-            Assert.Equal("local-api-key", await config.GetUserId());
-            Assert.Equal("http://127.0.0.1:8765/api/v2", await config.GetSessionToken());
-            Assert.Equal(8, await config.GetRetryCount());
-            Assert.Equal("GarriniaPushChannel", await config.GetApiKey());
-            Assert.Equal("GarriniaPushService", await config.GetDeviceName());
+            Assert.Equal("local-api-key", await config.GetApiKey());
+            Assert.Equal("http://127.0.0.1:8765/api/v2", await config.GetServerUrl());
+            Assert.Equal(8, await config.GetFlushIntervalSeconds());
+            Assert.Equal("GarriniaPushChannel", await config.GetPushChannelName());
+            Assert.Equal("GarriniaPushService", await config.GetPushServiceName());
         }
 
         /// <summary>

@@ -12,12 +12,12 @@ namespace x
     {
         public static Task<string> h(this IUserDataProvider platformContext)
         {
-            return platformContext.GetApiKey();
+            return platformContext.GetPushChannelName();
         }
 
         public static Task<string> qn(this IUserDataProvider platformContext)
         {
-            return platformContext.GetDeviceName();
+            return platformContext.GetPushServiceName();
         }
     }
 

@@ -110,7 +110,7 @@ namespace Analytics.Data
 
         private async Task LoadFlushInstructionsFromConfig()
         {
-            int delaySeconds = await systemServiceProvider.GetRetryCount();
+            int delaySeconds = await systemServiceProvider.GetFlushIntervalSeconds();
 
             // The value is read as seconds, so 5 becomes 5000 ms; 0 makes IntervalInMs fall back
             // to the default.

@@ -74,7 +74,7 @@ namespace Analytics.Data
         /// Retrieves the Garrinia API key.
         /// </summary>
         /// <returns>The Api key read from the configuration file.</returns>
-        public async Task<string> GetUserId()
+        public async Task<string> GetApiKey()
         {
             // A null cached value counts as not loaded. If the file has no key, each call repeats
             // the lookup on the cached model, but the file is not read again.
@@ -94,7 +94,7 @@ namespace Analytics.Data
         /// </summary>
         /// <returns>The sandbox endpoint if the configured server is the sandbox,
         /// or the production value as the default.</returns>
-        public async Task<string> GetSessionToken()
+        public async Task<string> GetServerUrl()
         {
             // The server name is normalised once in LoadGarriniaServer; the endpoint is chosen
             // here on every call.
@@ -110,10 +110,10 @@ namespace Analytics.Data
         }
 
         /// <summary>
-        /// Gets the number of requests to be queued before the request queue is flushed.
+        /// Gets the interval, in seconds, between automatic flushes of the collected data.
         /// </summary>
-        /// <returns>The number of requests in the request queue to flush.</returns>
-        public async Task<int> GetRetryCount()
+        /// <returns>The flush interval in seconds.</returns>
+        public async Task<int> GetFlushIntervalSeconds()
         {
             // Zero marks the interval as not yet read, so a configured value of 0 sends every call
             // back through LoadConfigXml. That call returns early once the model is cached, so the
@@ -133,7 +133,7 @@ namespace Analytics.Data
         /// Gets the HTTP notification platform server name.
         /// </summary>
         /// <returns>The HTTP notification platform server name.</returns>
-        public async Task<string> GetDeviceName()
+        public async Task<string> GetPushServiceName()
         {
             // The same null-means-unloaded rule applies to each string setting below.
             if (this.httpNotificationServiceName != null)
@@ -151,7 +151,7 @@ namespace Analytics.Data
         /// Gets the name of the notifications channel.
         /// </summary>
         /// <returns>The name of the notifications channel.</returns>
-        public async Task<string> GetApiKey()
+        public async Task<string> GetPushChannelName()
         {
             if (this.httpNotificationChannelName != null)
             {
@@ -168,7 +168,7 @@ namespace Analytics.Data
         /// Gets the GCM sender identifier.
         /// </summary>
         /// <returns>The GCM sender identifier.</returns>
-        public async Task<string> GetAppVersion()
+        public async Task<string> GetGcmSenderId()
         {
             if (this.gcmSenderId != null)
             {

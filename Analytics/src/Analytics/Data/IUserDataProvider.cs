@@ -4,14 +4,14 @@ namespace Analytics.Data
 {
     public interface IUserDataProvider
     {
-        Task<string> GetUserId();
-        Task<string> GetSessionToken();
-        /// <summary>
-        /// The retry count is an int, so a negative value is not excluded by the type.
-        /// </summary>
-        Task<int> GetRetryCount();
         Task<string> GetApiKey();
-        Task<string> GetDeviceName();
-        Task<string> GetAppVersion();
+        Task<string> GetServerUrl();
+        /// <summary>
+        /// The flush interval is an int, so a negative value is not excluded by the type.
+        /// </summary>
+        Task<int> GetFlushIntervalSeconds();
+        Task<string> GetPushChannelName();
+        Task<string> GetPushServiceName();
+        Task<string> GetGcmSenderId();
     }
 }

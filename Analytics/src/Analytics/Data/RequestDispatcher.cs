@@ -155,7 +155,7 @@ namespace Analytics.Data
 
     private async Task<Dictionary<string, string>> GetHeaders(UserId userId)
     {
-      string apiKey = await userDataProvider.GetUserId();
+      string apiKey = await userDataProvider.GetApiKey();
       string deviceId = sdkInfo.DeviceId;
       Dictionary<string, string> dictionary = new Dictionary<string, string>
       {
@@ -178,7 +178,7 @@ namespace Analytics.Data
 
     private async Task<Uri> BuildUrl(FeedPayload payload)
     {
-      string baseUrl = await userDataProvider.GetSessionToken();
+      string baseUrl = await userDataProvider.GetServerUrl();
       string urlText = string.Format("{0}/{1}", baseUrl, payload.PayloadKey);
       return new Uri(urlText);
     }
