@@ -192,9 +192,9 @@ namespace Tests
 
             public LocationData Execute() => new LocationData();
 
-            public IProgressReporter CreateTimer(Action<object> action, int initialDelayMillis, int delayBetweenIterations)
+            public IChangeableTimer CreateTimer(Action<object> action, int initialDelayMillis, int delayBetweenIterations)
             {
-                return new TimerReporter(new Timer(state => action(state), null, initialDelayMillis, delayBetweenIterations));
+                return new ChangeableTimer(new Timer(state => action(state), null, initialDelayMillis, delayBetweenIterations));
             }
 
             public void Put(string key, string value) => values[key] = value;
@@ -206,16 +206,16 @@ namespace Tests
             }
         }
 
-        private class TimerReporter : IProgressReporter
+        private class ChangeableTimer : IChangeableTimer
         {
             private readonly Timer timer;
 
-            public TimerReporter(Timer timer)
+            public ChangeableTimer(Timer timer)
             {
                 this.timer = timer;
             }
 
-            public void ReportProgress(int current, int total) => timer.Change(current, total);
+            public void Change(int dueMilliseconds, int periodMilliseconds) => timer.Change(dueMilliseconds, periodMilliseconds);
         }
     }
 }

@@ -4,7 +4,7 @@ using Analytics.Data;
 
 namespace RenreNex.Phone.Animation
 {
-    internal class ManagedTimer : IProgressReporter
+    internal class ManagedTimer : IChangeableTimer
     {
         private readonly System.Threading.Timer _timer;
         public ManagedTimer(TimerCallback tickHandler, int dueMilliseconds, int peroidMilliseconds)
@@ -14,7 +14,7 @@ namespace RenreNex.Phone.Animation
             _timer = new System.Threading.Timer(tickHandler, null, dueMilliseconds, peroidMilliseconds);
         }
 
-        public void ReportProgress(int dueMilliseconds, int peroidMilliseconds)
+        public void Change(int dueMilliseconds, int peroidMilliseconds)
         {
             // As with Timer.Change, Timeout.Infinite for the due time stops ticks, and the same
             // value for the period makes the timer fire only once.
@@ -24,7 +24,7 @@ namespace RenreNex.Phone.Animation
 
     internal class TimerFactory : ITimerFactory
     {
-        public IProgressReporter CreateTimer(Action<object> tickHandler, int dueMilliseconds, int peroidMilliseconds)
+        public IChangeableTimer CreateTimer(Action<object> tickHandler, int dueMilliseconds, int peroidMilliseconds)
         {
             return new ManagedTimer(new TimerCallback(tickHandler), dueMilliseconds, peroidMilliseconds);
         }

@@ -16,7 +16,7 @@ namespace Analytics.Data
         private readonly IModeProvider dispatcher;
         private readonly ISessionController flushRequest;
         private int intervalInMs;
-        private readonly IProgressReporter streamDispatcher;
+        private readonly IChangeableTimer streamDispatcher;
 
         public FeedSynchronizer(IUserDataProvider systemServiceProvider, IModeProvider dispatcher, ISessionController flushRequest, ITimerFactory dispatchQueueProvider)
         {
@@ -40,7 +40,7 @@ namespace Analytics.Data
             // here.
             if (HasValidFlushData(IntervalInMs))
             {
-                streamDispatcher.ReportProgress(IntervalInMs, IntervalInMs);
+                streamDispatcher.Change(IntervalInMs, IntervalInMs);
             }
         }
 
@@ -91,11 +91,11 @@ namespace Analytics.Data
 
                 if (HasValidFlushData(IntervalInMs))
                 {
-                    streamDispatcher.ReportProgress(IntervalInMs, IntervalInMs);
+                    streamDispatcher.Change(IntervalInMs, IntervalInMs);
                     return;
                 }
                 // Stops the timer when the mode no longer allows scheduled flushes.
-                streamDispatcher.ReportProgress(-1, -1);
+                streamDispatcher.Change(-1, -1);
 
             }
             catch(Exception)

@@ -7,6 +7,6 @@ namespace Analytics.Data
         /// <summary>
         /// Both delays are in milliseconds.
         /// </summary>
-        IProgressReporter CreateTimer(Action<object> action, int initialDelayMillis, int delayBetweenIterations);
+        IChangeableTimer CreateTimer(Action<object> action, int initialDelayMillis, int delayBetweenIterations);
     }
 }

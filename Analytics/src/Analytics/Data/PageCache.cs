@@ -15,7 +15,7 @@ namespace Analytics.Data
         private DbInstance PageDatabase => pageDatabase ?? (pageDatabase = DatabaseFactory.OpenPageDatabase());
         private readonly DbInstance measurementDatabase;
         private readonly IRequestRunner requestRunner;
-        private readonly IProgressReporter sessionTimer;
+        private readonly IChangeableTimer sessionTimer;
         private DbInstance pageDatabase;
         private readonly Dictionary<UserId, string> pageKeys = new Dictionary<UserId, string>();
         private readonly Dictionary<UserId, Dictionary<string, SessionAck>> pendingAcks = new Dictionary<UserId, Dictionary<string, SessionAck>>();
@@ -49,7 +49,7 @@ namespace Analytics.Data
                 {
                     startNew = false;
                     // Stops the pause timer since the session continues.
-                    sessionTimer.ReportProgress(-1, -1);
+                    sessionTimer.Change(-1, -1);
                     isPaused = false;
                     currentUser = user;
                 }
@@ -87,7 +87,7 @@ namespace Analytics.Data
                 }
             }
             // Starts the 5000 ms timer; if nothing resumes, OnSessionTimeout ends the session.
-            sessionTimer.ReportProgress(5000, 5000);
+            sessionTimer.Change(5000, 5000);
             isPaused = true;
         }
 
@@ -111,7 +111,7 @@ namespace Analytics.Data
             {
                 PageDatabase.Table<PageEntry>().DeleteByKey<string>(pageKeys[currentUser]);
             }
-            sessionTimer.ReportProgress(-1, -1);
+            sessionTimer.Change(-1, -1);
             isPaused = false;
         }
 

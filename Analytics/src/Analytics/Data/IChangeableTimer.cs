@@ -1,0 +1,11 @@
+namespace Analytics.Data
+{
+    public interface IChangeableTimer
+    {
+        /// <summary>
+        /// Sets the due time and period in milliseconds, as Timer.Change does; -1 for both
+        /// stops the timer.
+        /// </summary>
+        void Change(int dueMilliseconds, int periodMilliseconds);
+    }
+}
