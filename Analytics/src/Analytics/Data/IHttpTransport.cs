@@ -9,6 +9,6 @@ namespace Analytics.Data
         /// <summary>
         /// The response body arrives as a string, and callers parse it themselves.
         /// </summary>
-        Task<string> SendRequest(Uri url, Dictionary<string, string> parameters, string name, string userId);
+        Task<string> SendRequest(Uri endpoint, Dictionary<string, string> headers, string jsonData, string mediaType);
     }
 }
