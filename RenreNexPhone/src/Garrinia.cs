@@ -169,7 +169,7 @@ namespace RenreNex.Phone
         {
             // Unlike the other public calls this is not wrapped, so an exception from the core
             // manager reaches the caller.
-            _garriniaManager.SetDeviceToken(userId);
+            _garriniaManager.ChangeUser(userId);
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace Analytics.Data
     {
         UserId Session { get; }
         void SetUserId(string userId);
-        void SetDeviceToken(string token);
+        void ChangeUser(string userId);
         /// <summary>
         /// Passing true for isBug marks the feedback as a bug report.
         /// </summary>

@@ -91,7 +91,7 @@ namespace Analytics.Data
             Session = UserId.CreateIdentified(userId);
         }
 
-        public void SetDeviceToken(string userId)
+        public void ChangeUser(string userId)
         {
             Session = UserId.CreateIdentified(userId);
             userDataManager.MarkUserCardsRead(Session);
