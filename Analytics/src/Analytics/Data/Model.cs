@@ -175,8 +175,8 @@ namespace Analytics.Data
 
         private const string UserActionEventDataType_Campaign_CampaignInfo = "ci";
         private const string UserActionEventDataType_Card_UserActionEvent = "cc";
-        private const string UserActionEventDataType_Card_Selection = "si";
-        private const string UserActionEventDataType_Card_Dismissal = "sc";
+        private const string UserActionEventDataType_Slideup_Impression = "si";
+        private const string UserActionEventDataType_Slideup_Click = "sc";
         private const string UserActionEventDataType_Int = "inc";
 
         private string _eventObjectType;
@@ -309,12 +309,12 @@ namespace Analytics.Data
         }
 
         /// <summary>
-        /// Creates a card selection event
+        /// Creates a slideup impression event
         /// </summary>
         /// <param name="campaignId">campaign id</param>
         /// <param name="cardId">card id</param>
         /// <returns></returns>
-        public static AnalyticsEvent CreateCardSelection(string campaignId, string cardId)
+        public static AnalyticsEvent CreateSlideupImpression(string campaignId, string cardId)
         {
             JProperty container = null;
             if (!string.IsNullOrWhiteSpace(campaignId))
@@ -327,10 +327,10 @@ namespace Analytics.Data
             }
             // A campaign id takes precedence: when both ids are given, only "campaign_ids" is sent
             // and the card id is dropped. Each list holds exactly one id.
-            return new AnalyticsEvent(UserActionEventDataType_Card_Selection, new JObject(container));
+            return new AnalyticsEvent(UserActionEventDataType_Slideup_Impression, new JObject(container));
         }
 
-        public static AnalyticsEvent CreateCardDismissal(string campaignId, string cardId)
+        public static AnalyticsEvent CreateSlideupClick(string campaignId, string cardId)
         {
             JProperty container = null;
             if (!string.IsNullOrWhiteSpace(campaignId))
@@ -341,9 +341,9 @@ namespace Analytics.Data
             {
                 container = new JProperty("card_ids", new JArray(cardId));
             }
-            // Same precedence as card selection: a campaign id wins over a card id, and only one
-            // of the two keys is sent, under the dismissal type code "sc".
-            return new AnalyticsEvent(UserActionEventDataType_Card_Dismissal, new JObject(container));
+            // Same precedence as the impression: a campaign id wins over a card id, and only one
+            // of the two keys is sent, under the slideup click code "sc".
+            return new AnalyticsEvent(UserActionEventDataType_Slideup_Click, new JObject(container));
         }
 
         public static AnalyticsEvent CreateFeedDisplayedEvent()

@@ -150,7 +150,7 @@ namespace RenreNex.PCL.Models.Incoming
                 {
                     if (_garriniaManager != null)
                     {
-                        var slideupImpressionEvent = AnalyticsEvent.CreateCardSelection(CampaignId, CardId);
+                        var slideupImpressionEvent = AnalyticsEvent.CreateSlideupImpression(CampaignId, CardId);
                         if (slideupImpressionEvent != null && ((JContainer)slideupImpressionEvent.Data).Count != 0)
                         {
                             _garriniaManager.HandlePush(slideupImpressionEvent);
@@ -175,7 +175,7 @@ namespace RenreNex.PCL.Models.Incoming
                 {
                     if (_garriniaManager != null)
                     {
-                        var slideupClickEvent = AnalyticsEvent.CreateCardDismissal(CampaignId, CardId);
+                        var slideupClickEvent = AnalyticsEvent.CreateSlideupClick(CampaignId, CardId);
                         if (slideupClickEvent != null && ((JContainer)slideupClickEvent.Data).Count != 0)
                         {
                             _garriniaManager.HandlePush(slideupClickEvent);
