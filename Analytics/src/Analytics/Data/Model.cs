@@ -173,8 +173,8 @@ namespace Analytics.Data
         private const string EventObjectType_COUNTER = "i";
         private const string EventObjectType_INT_EVENT = "ie";
 
-        private const string UserActionEventDataType_Campaign_CampaignInfo = "ci";
-        private const string UserActionEventDataType_Card_UserActionEvent = "cc";
+        private const string UserActionEventDataType_Card_Impression = "ci";
+        private const string UserActionEventDataType_Card_Click = "cc";
         private const string UserActionEventDataType_Slideup_Impression = "si";
         private const string UserActionEventDataType_Slideup_Click = "sc";
         private const string UserActionEventDataType_Int = "inc";
@@ -361,12 +361,12 @@ namespace Analytics.Data
             // Each card id becomes its own JSON string. For cards {"a","b"} the data is
             // {"ids":["a","b"]}. A null array throws when Select runs, while an empty array sends
             // "ids":[].
-            return new AnalyticsEvent(UserActionEventDataType_Campaign_CampaignInfo, new JObject(new JProperty("ids", new JArray(cards.Select(i => new JValue(i))))));
+            return new AnalyticsEvent(UserActionEventDataType_Card_Impression, new JObject(new JProperty("ids", new JArray(cards.Select(i => new JValue(i))))));
         }
 
         public static AnalyticsEvent CreateCardClicks(string[] cards)
         {
-            return new AnalyticsEvent(UserActionEventDataType_Card_UserActionEvent, new JObject(new JProperty("ids", new JArray(cards.Select(i => new JValue(i))))));
+            return new AnalyticsEvent(UserActionEventDataType_Card_Click, new JObject(new JProperty("ids", new JArray(cards.Select(i => new JValue(i))))));
         }
 
         public static AnalyticsEvent CreateIncrement(string key, int value)
