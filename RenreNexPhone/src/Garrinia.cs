@@ -202,7 +202,7 @@ namespace RenreNex.Phone
         {
             try
             {
-                return await _garriniaManager.FlushQueue();
+                return await _garriniaManager.RequestFeed();
             }
             catch (Exception exception)
             {
@@ -218,7 +218,7 @@ namespace RenreNex.Phone
         {
             try
             {
-                return await _garriniaManager.ClearCache();
+                return await _garriniaManager.RequestSlideup();
             }
             catch (Exception exception)
             {

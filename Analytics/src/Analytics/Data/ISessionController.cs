@@ -14,8 +14,8 @@ namespace Analytics.Data
         /// </summary>
         Task<IResult> SubmitFeedback(string replyTo, string message, bool isBug);
         Task<IResult> SyncSession();
-        Task<IResult> FlushQueue();
-        Task<IResult> ClearCache();
+        Task<IResult> RequestFeed();
+        Task<IResult> RequestSlideup();
         /// <summary>
         /// OnResume and OnPause are expected to be called in pairs as the app moves between
         /// foreground and background.

@@ -147,12 +147,12 @@ namespace Analytics.Data
             return await PushUser(Session);
         }
 
-        public async Task<IResult> FlushQueue()
+        public async Task<IResult> RequestFeed()
         {
             return await taskManager.ExecuteRequest(new FilteredFeedPayload(true, false), Session);
         }
 
-        public async Task<IResult> ClearCache()
+        public async Task<IResult> RequestSlideup()
         {
             return await taskManager.ExecuteRequest(new FilteredFeedPayload(false, true), Session);
         }
