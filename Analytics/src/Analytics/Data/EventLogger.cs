@@ -90,7 +90,7 @@ namespace Analytics.Data
                 {
                     eventName = eventName.Substring(0, MaxEventLength);
                 }
-                _platformBridge.HandlePush(AnalyticsEvent.CreateCustomEvent(eventName));
+                _platformBridge.RecordEvent(AnalyticsEvent.CreateCustomEvent(eventName));
                 return true;
             }
             catch (Exception innerException)
@@ -137,7 +137,7 @@ namespace Analytics.Data
                 // The product id is trimmed only after validation, so a whitespace-only id is
                 // still sent as an empty string.
                 productId = productId.Trim();
-                _platformBridge.HandlePush(AnalyticsEvent.CreatePurchase(productId, currencyCode, price));
+                _platformBridge.RecordEvent(AnalyticsEvent.CreatePurchase(productId, currencyCode, price));
                 return true;
             }
 
@@ -155,7 +155,7 @@ namespace Analytics.Data
         {
             try
             {
-                _platformBridge.HandlePush(AnalyticsEvent.CreateFeedbackDisplayedEvent());
+                _platformBridge.RecordEvent(AnalyticsEvent.CreateFeedbackDisplayedEvent());
                 return true;
             }
             catch (Exception innerException)
@@ -172,7 +172,7 @@ namespace Analytics.Data
         {
             try
             {
-                _platformBridge.HandlePush(AnalyticsEvent.CreateFeedDisplayedEvent());
+                _platformBridge.RecordEvent(AnalyticsEvent.CreateFeedDisplayedEvent());
                 return true;
             }
             catch (Exception innerException)
@@ -191,7 +191,7 @@ namespace Analytics.Data
             {
                 // The card id is not checked, so null or empty ids go straight to the event
                 // factory.
-                _platformBridge.HandlePush(AnalyticsEvent.CreateCardImpressions(new string[] { cardId }));
+                _platformBridge.RecordEvent(AnalyticsEvent.CreateCardImpressions(new string[] { cardId }));
                 return true;
             }
             catch (Exception innerException)
@@ -208,7 +208,7 @@ namespace Analytics.Data
         {
             try
             {
-                _platformBridge.HandlePush(AnalyticsEvent.CreateCardClicks(new string[] { cardId }));
+                _platformBridge.RecordEvent(AnalyticsEvent.CreateCardClicks(new string[] { cardId }));
                 return true;
             }
             catch (Exception innerException)
@@ -228,7 +228,7 @@ namespace Analytics.Data
             {
                 // The campaign id is passed through unchecked; any rejection depends on
                 // CreatePushClick throwing, which lands in the catch below.
-                _platformBridge.HandlePush(AnalyticsEvent.CreatePushClick(campaignId));
+                _platformBridge.RecordEvent(AnalyticsEvent.CreatePushClick(campaignId));
                 return true;
             }
             catch (Exception innerException)

@@ -22,7 +22,7 @@ namespace Analytics.Data
         /// </summary>
         void OnResume();
         void OnPause();
-        void HandlePush(AnalyticsEvent analyticsEvent);
+        void RecordEvent(AnalyticsEvent analyticsEvent);
         void HandleError(Exception exception);
     }
 }

@@ -121,7 +121,7 @@ namespace Analytics.Data
             taskManager.ExecuteRequest(new FilteredFeedPayload(true, true), Session);
         }
 
-        public void HandlePush(AnalyticsEvent analyticsEvent)
+        public void RecordEvent(AnalyticsEvent analyticsEvent)
         {
             // Shares the id lock so an event is never recorded against a user that is midway
             // through being switched.
@@ -137,7 +137,7 @@ namespace Analytics.Data
             // the caller.
             try
             {
-                HandlePush(AnalyticsEvent.CreateInteractionErrorEvent(ex.Message + Environment.NewLine + ex.StackTrace));
+                RecordEvent(AnalyticsEvent.CreateInteractionErrorEvent(ex.Message + Environment.NewLine + ex.StackTrace));
             }
             catch (Exception) { }
         }

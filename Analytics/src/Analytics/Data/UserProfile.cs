@@ -397,7 +397,7 @@ namespace Analytics.Data
 
             // The increment is pushed as an event rather than stored as an attribute, so repeated
             // calls add up instead of the last one replacing the earlier ones.
-            _garrinia.HandlePush(AnalyticsEvent.CreateIncrement(key, amount));
+            _garrinia.RecordEvent(AnalyticsEvent.CreateIncrement(key, amount));
             return true;
         }
         /// <summary>

@@ -153,7 +153,7 @@ namespace RenreNex.PCL.Models.Incoming
                         var slideupImpressionEvent = AnalyticsEvent.CreateSlideupImpression(CampaignId, CardId);
                         if (slideupImpressionEvent != null && ((JContainer)slideupImpressionEvent.Data).Count != 0)
                         {
-                            _garriniaManager.HandlePush(slideupImpressionEvent);
+                            _garriniaManager.RecordEvent(slideupImpressionEvent);
                             _impressionLogged = true;
                             return true;
                         }
@@ -178,7 +178,7 @@ namespace RenreNex.PCL.Models.Incoming
                         var slideupClickEvent = AnalyticsEvent.CreateSlideupClick(CampaignId, CardId);
                         if (slideupClickEvent != null && ((JContainer)slideupClickEvent.Data).Count != 0)
                         {
-                            _garriniaManager.HandlePush(slideupClickEvent);
+                            _garriniaManager.RecordEvent(slideupClickEvent);
                             _clickLogged = true;
                             return true;
                         }
