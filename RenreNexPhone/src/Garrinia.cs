@@ -130,7 +130,7 @@ namespace RenreNex.Phone
             // lifecycle handler.
             try
             {
-                _garriniaManager.NotifyLogin();
+                _garriniaManager.OpenSession();
                 return true;
             }
             catch (Exception exception)
@@ -150,7 +150,7 @@ namespace RenreNex.Phone
             // handling keeps running.
             try
             {
-                _garriniaManager.NotifyLogout();
+                _garriniaManager.CloseSession();
                 return true;
             }
             catch (Exception exception)

@@ -97,13 +97,13 @@ namespace Analytics.Data
             userDataManager.MarkUserCardsRead(Session);
         }
 
-        public void NotifyLogin()
+        public void OpenSession()
         {
             userDataManager.ClearUserData(Session);
             taskManager.ExecuteRequest(new FilteredFeedPayload(true, true), Session);
         }
 
-        public void NotifyLogout()
+        public void CloseSession()
         {
             userDataManager.DeleteUserCards(Session);
             taskManager.ExecuteRequest(new FilteredFeedPayload(true, true), Session);
