@@ -16,7 +16,7 @@ namespace Analytics.Data
         /// Starts a new session for the user: a fresh guid becomes the user's page key and an open
         /// session row is stored with the start time and the current location.
         /// </summary>
-        public void ResetUserState(UserId user)
+        public void StartNewSession(UserId user)
         {
             lock (sessionLock)
             {
@@ -39,7 +39,7 @@ namespace Analytics.Data
         /// <summary>
         /// Closes the user's current session row with the end time; a closed one stays as it was.
         /// </summary>
-        private void EndSession(UserId user)
+        private void CloseSessionRow(UserId user)
         {
             Measurements session = measurementDatabase.Table<Measurements>().LoadByKey<string>(pageKeys[user]);
             if (session != null && session.IsActive)
@@ -60,7 +60,7 @@ namespace Analytics.Data
                 Measurements session = pageKeys.ContainsKey(user) ? measurementDatabase.Table<Measurements>().LoadByKey<string>(pageKeys[user]) : null;
                 if (session == null || !session.IsActive)
                 {
-                    this.ResetUserState(user);
+                    this.StartNewSession(user);
                 }
                 PageStats row = new PageStats();
                 row.Title = pageKeys[user];

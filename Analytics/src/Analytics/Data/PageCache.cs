@@ -39,7 +39,7 @@ namespace Analytics.Data
         /// Resumes the existing session if it isn't paused or was paused under 5 seconds ago, e.g.
         /// 3 s paused resumes and 6 s starts anew; otherwise ends it and starts a new one.
         /// </summary>
-        public void ClearUserData(UserId user)
+        public void StartOrResumeSession(UserId user)
         {
             bool startNew = true;
             if (pageKeys.ContainsKey(user))
@@ -55,14 +55,14 @@ namespace Analytics.Data
                 }
                 else
                 {
-                    ClearUserSlideups(user);
+                    EndSession(user);
                     PageDatabase.Table<PageEntry>().DeleteByKey<string>(pageKeys[user]);
                 }
             }
             if (startNew)
             {
                 // Resetting state must come first so the user's page key exists for the new entry.
-                this.ResetUserState(user);
+                this.StartNewSession(user);
                 PageEntry created = new PageEntry();
                 created.Key = pageKeys[user];
                 created.Timestamp = UnixClock.NowUnixSeconds();
@@ -73,9 +73,9 @@ namespace Analytics.Data
 
         /// <summary>
         /// Pausing stamps the current entry with the pause time; the 5-second check in
-        /// ClearUserData measures from this stamp.
+        /// StartOrResumeSession measures from this stamp.
         /// </summary>
-        public void DeleteUserCards(UserId user)
+        public void PauseSession(UserId user)
         {
             if (pageKeys.ContainsKey(currentUser))
             {
@@ -91,7 +91,7 @@ namespace Analytics.Data
             isPaused = true;
         }
 
-        public void MarkUserCardsRead(UserId user)
+        public void SetCurrentUser(UserId user)
         {
             PageEntry entry = new PageEntry();
             // Assigns currentUser inside the index; throws if the user has no page key.
@@ -106,7 +106,7 @@ namespace Analytics.Data
         /// </summary>
         private void OnSessionTimeout(object state)
         {
-            ClearUserSlideups(currentUser);
+            EndSession(currentUser);
             if (pageKeys.ContainsKey(currentUser))
             {
                 PageDatabase.Table<PageEntry>().DeleteByKey<string>(pageKeys[currentUser]);
@@ -115,15 +115,15 @@ namespace Analytics.Data
             isPaused = false;
         }
 
-        public void ClearUserSlideups(UserId user)
+        public void EndSession(UserId user)
         {
             lock (sessionLock)
             {
                 if (!pageKeys.ContainsKey(user))
                 {
-                    this.ResetUserState(user);
+                    this.StartNewSession(user);
                 }
-                EndSession(user);
+                CloseSessionRow(user);
             }
         }
 

@@ -94,30 +94,30 @@ namespace Analytics.Data
         public void ChangeUser(string userId)
         {
             Session = UserId.CreateIdentified(userId);
-            userDataManager.MarkUserCardsRead(Session);
+            userDataManager.SetCurrentUser(Session);
         }
 
         public void OpenSession()
         {
-            userDataManager.ClearUserData(Session);
+            userDataManager.StartOrResumeSession(Session);
             taskManager.ExecuteRequest(new FilteredFeedPayload(true, true), Session);
         }
 
         public void CloseSession()
         {
-            userDataManager.DeleteUserCards(Session);
+            userDataManager.PauseSession(Session);
             taskManager.ExecuteRequest(new FilteredFeedPayload(true, true), Session);
         }
 
         public void OnResume()
         {
-            userDataManager.ResetUserState(Session);
+            userDataManager.StartNewSession(Session);
             taskManager.ExecuteRequest(new FilteredFeedPayload(true, true), Session);
         }
 
         public void OnPause()
         {
-            userDataManager.ClearUserSlideups(Session);
+            userDataManager.EndSession(Session);
             taskManager.ExecuteRequest(new FilteredFeedPayload(true, true), Session);
         }
 

@@ -8,15 +8,15 @@ namespace RenreNex.PCL.Managers
     public interface IFeedStorage
     {
         /// <summary>Starts or resumes the user's session.</summary>
-        void ClearUserData(UserId user);
+        void StartOrResumeSession(UserId user);
         /// <summary>Pauses the current session; it ends if nothing resumes it in 5 seconds.</summary>
-        void DeleteUserCards(UserId user);
+        void PauseSession(UserId user);
         /// <summary>Makes the user current, marking the session they have.</summary>
-        void MarkUserCardsRead(UserId user);
+        void SetCurrentUser(UserId user);
         /// <summary>Ends the user's session.</summary>
-        void ClearUserSlideups(UserId user);
+        void EndSession(UserId user);
         /// <summary>Starts a new session for the user.</summary>
-        void ResetUserState(UserId user);
+        void StartNewSession(UserId user);
         void RecordUserEvent(AnalyticsEvent analyticsEvent, UserId user);
         void SaveCards(SessionAck[] acks, UserId user);
         SessionAck[] LoadCards(UserId user);
