@@ -50,7 +50,7 @@ namespace Tests
 
         private AnalyticsEvent[] StoredEvents()
         {
-            return pageCache.LoadSlideups(manager.Session).SelectMany(session => session.Events).ToArray();
+            return pageCache.LoadSessions(manager.Session).SelectMany(session => session.Events).ToArray();
         }
 
         [Fact]

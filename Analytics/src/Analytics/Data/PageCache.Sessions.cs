@@ -75,7 +75,7 @@ namespace Analytics.Data
         /// The server's acks: the events it counted are dropped from their session, a sealed
         /// session is dropped whole, and each ack is kept to be sent back with the next payload.
         /// </summary>
-        public void SaveCards(SessionAck[] acks, UserId user)
+        public void SaveAcks(SessionAck[] acks, UserId user)
         {
             foreach (SessionAck ack in acks)
             {

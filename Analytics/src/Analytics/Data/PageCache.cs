@@ -131,7 +131,7 @@ namespace Analytics.Data
         /// Returns the pending acknowledgements once and clears them; an unknown user gets an empty
         /// array.
         /// </summary>
-        public SessionAck[] LoadCards(UserId user)
+        public SessionAck[] TakePendingAcks(UserId user)
         {
             lock (ackLock)
             {
@@ -143,7 +143,7 @@ namespace Analytics.Data
             }
         }
 
-        public Session[] LoadSlideups(UserId user)
+        public Session[] LoadSessions(UserId user)
         {
             lock (sessionLock)
             {

@@ -131,8 +131,8 @@ namespace Analytics.Data
     {
       SyncPayload result = new SyncPayload();
       result.Device = await sdkInfo.GetDeviceInfo();
-      result.Acks = feedStorage.LoadCards(userId);
-      result.Sessions = feedStorage.LoadSlideups(userId);
+      result.Acks = feedStorage.TakePendingAcks(userId);
+      result.Sessions = feedStorage.LoadSessions(userId);
       result.User = userProfile.CreateSnapshot();
       return result;
     }
@@ -144,7 +144,7 @@ namespace Analytics.Data
       {
         return;
       }
-      feedStorage.SaveCards(extras.Acks, userId);
+      feedStorage.SaveAcks(extras.Acks, userId);
     }
 
     private AppInfo GetAppInfo()

@@ -18,8 +18,8 @@ namespace RenreNex.PCL.Managers
         /// <summary>Starts a new session for the user.</summary>
         void StartNewSession(UserId user);
         void RecordUserEvent(AnalyticsEvent analyticsEvent, UserId user);
-        void SaveCards(SessionAck[] acks, UserId user);
-        SessionAck[] LoadCards(UserId user);
-        Session[] LoadSlideups(UserId user);
+        void SaveAcks(SessionAck[] acks, UserId user);
+        SessionAck[] TakePendingAcks(UserId user);
+        Session[] LoadSessions(UserId user);
     }
 }
