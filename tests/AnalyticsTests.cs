@@ -75,7 +75,7 @@ namespace Tests
             Assert.False(user.SetCustomAttribute("bad-key", 1));
             Assert.False(user.SetCustomAttribute("email", "x@y"));
 
-            var staged = userStorage.BuildEvent(manager.Session);
+            var staged = userStorage.BuildUserRecord(manager.Session);
             Assert.Equal("blue", (string)staged["favorite_color"]);
             Assert.Single(staged.Properties());
             AnalyticsEvent increment = Assert.Single(StoredEvents());
@@ -89,12 +89,12 @@ namespace Tests
         public void AnonymousAttributesMovedOntoAUserKeepOneRecordPerKey()
         {
             UserId player = UserId.CreateIdentified("player-" + Guid.NewGuid().ToString("N"));
-            userStorage.SaveEvent(new Classification { Category = player.Id, Code = "coins", Summary = "1" });
-            userStorage.SaveEvent(new Classification { Category = UserId.CreateAnonymous().Id, Code = "coins", Summary = "2" });
+            userStorage.SaveAttribute(new Classification { Category = player.Id, Code = "coins", Summary = "1" });
+            userStorage.SaveAttribute(new Classification { Category = UserId.CreateAnonymous().Id, Code = "coins", Summary = "2" });
 
-            userStorage.DiscardSession(player);
+            userStorage.MoveAnonymousAttributesTo(player);
 
-            Assert.Equal(2, (int)userStorage.BuildEvent(player)["coins"]);
+            Assert.Equal(2, (int)userStorage.BuildUserRecord(player)["coins"]);
         }
 
         [Fact]

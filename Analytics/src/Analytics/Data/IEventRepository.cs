@@ -2,13 +2,13 @@ namespace Analytics.Data
 {
     public interface IEventRepository
     {
-        void Enqueue(UserRecord record);
-        UserRecord BuildEvent(UserId userId);
-        void SaveEvent(Classification classification);
-        void DeleteEvent(Classification classification);
+        void RemoveSent(UserRecord record);
+        UserRecord BuildUserRecord(UserId userId);
+        void SaveAttribute(Classification classification);
+        void DeleteAttribute(Classification classification);
         /// <summary>
-        /// DiscardSession drops the stored data for one user session.
+        /// MoveAnonymousAttributesTo moves the anonymous user's stored attributes to the given user.
         /// </summary>
-        void DiscardSession(UserId userId);
+        void MoveAnonymousAttributesTo(UserId userId);
     }
 }

@@ -82,10 +82,10 @@ namespace Analytics.Data
           {
             string rawServerResponse = await transport.SendRequest(url, headerDictionary, content, JsonContentType);
             ApiResponse parsedServerResponse = ParseResponse(rawServerResponse);
-            // Acks are saved and the profile snapshot sent only after the reply parsed, so a
-            // failed request leaves both unchanged.
+            // Acks are saved and the sent profile snapshot removed only after the reply parsed, so
+            // a failed request leaves both unchanged.
             StoreAcks(userId, parsedServerResponse.Extras);
-            userProfile.SendSnapshot(payload.Extras.User);
+            userProfile.RemoveSentSnapshot(payload.Extras.User);
             ServerResult serverResult = new ServerResult(parsedServerResponse);
             if (serverResult.HasSlideup)
             {

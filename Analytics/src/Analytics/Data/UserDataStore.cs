@@ -25,18 +25,18 @@ namespace Analytics.Data
             database?.Dispose();
         }
 
-        public void SaveEvent(Classification record)
+        public void SaveAttribute(Classification record)
         {
             lock (syncRoot)
             {
                 // Removing the existing match first leaves at most one record per category and
                 // code.
-                DeleteEvent(record);
+                DeleteAttribute(record);
                 database.Table<Classification>().Save(record);
             }
         }
 
-        public void DeleteEvent(Classification record)
+        public void DeleteAttribute(Classification record)
         {
             lock (syncRoot)
             {
@@ -47,7 +47,7 @@ namespace Analytics.Data
             }
         }
 
-        public UserRecord BuildEvent(UserId user)
+        public UserRecord BuildUserRecord(UserId user)
         {
             lock (syncRoot)
             {
@@ -62,7 +62,7 @@ namespace Analytics.Data
         /// Removes records whose code and serialized value equal a property in the sent record, so
         /// only what was sent is dropped; a null record is ignored.
         /// </summary>
-        public void Enqueue(UserRecord record)
+        public void RemoveSent(UserRecord record)
         {
             if (record == null)
                 return;
@@ -76,7 +76,7 @@ namespace Analytics.Data
             }
         }
 
-        public void DiscardSession(UserId user)
+        public void MoveAnonymousAttributesTo(UserId user)
         {
             lock (syncRoot)
             {
@@ -87,9 +87,9 @@ namespace Analytics.Data
                 {
                     // Deleting before changing the category keeps the old index entry from
                     // remaining.
-                    DeleteEvent(item);
+                    DeleteAttribute(item);
                     item.Category = user.Id;
-                    SaveEvent(item);
+                    SaveAttribute(item);
                 }
             }
         }

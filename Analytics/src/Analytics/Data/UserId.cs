@@ -9,7 +9,7 @@ namespace Analytics.Data
     {
         /// <summary>
         /// Storage key of the anonymous user; records kept under it move to the identified user
-        /// (see UserDataStore.DiscardSession).
+        /// (see UserDataStore.MoveAnonymousAttributesTo).
         /// </summary>
         private const string AnonymousId = "31dd90d26f9e6a3";
 

@@ -59,7 +59,7 @@ namespace Analytics.Data
                         OnPause();
                         var task = PushUser(Session);
                         // The continuation runs without the lock, after the new id may already be
-                        // stored; it discards session data for the new value, not the pushed user.
+                        // stored; it moves anonymous attributes to the new value, not the pushed user.
                         task.ContinueWith((result) =>
                         {
                             if (result.Exception != null)
@@ -71,7 +71,7 @@ namespace Analytics.Data
                             // continuation, so this check is only reached on a completed task.
                             if (result.Result.IsSuccessful)
                             {
-                                eventRepository.DiscardSession(value);
+                                eventRepository.MoveAnonymousAttributesTo(value);
                             }
                         });
                         // The stored key is the same one the getter reads, so the switch survives

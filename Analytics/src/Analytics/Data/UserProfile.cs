@@ -366,7 +366,7 @@ namespace Analytics.Data
             attribute.Code = key;
             // Unsetting removes the staged change from the repository instead of queuing a change,
             // so it affects only what has not been sent yet.
-            _user.DeleteEvent(attribute);
+            _user.DeleteAttribute(attribute);
 
 			return true;
 		}
@@ -431,7 +431,7 @@ namespace Analytics.Data
             // reads through the session controller, so AttachUserData must have been called before
             // any setter or custom attribute call.
             attribute.Category = this.CurrentSnapshot.Id;
-			_user.SaveEvent(attribute);
+			_user.SaveAttribute(attribute);
 		}
 
 		/// <summary>
@@ -498,15 +498,15 @@ namespace Analytics.Data
         /// </summary>
         internal UserRecord CreateSnapshot()
         {
-            return _user.BuildEvent(this.CurrentSnapshot);
+            return _user.BuildUserRecord(this.CurrentSnapshot);
         }
 
         /// <summary>
-        /// Hands a built record to the repository's upload queue so it is sent on the next flush.
+        /// Hands a record that was sent to the repository, which drops the staged changes it held.
         /// </summary>
-        internal void SendSnapshot(UserRecord updateUser)
+        internal void RemoveSentSnapshot(UserRecord updateUser)
         {
-            _user.Enqueue(updateUser);
+            _user.RemoveSent(updateUser);
         }
     }
 }
