@@ -158,7 +158,7 @@ namespace Tests
         /// The platform half 002 gives the core: settings file, device, location, timers,
         /// network mode, key-value store and slideup sink.
         /// </summary>
-        private class Platform : IStreamDownloader, ISdkInfo, IRequestRunner, ITimerFactory, IModeProvider, IKeyValueStore, ISlideupManagerPrivate
+        private class Platform : IStreamDownloader, ISdkInfo, ILocationSource, ITimerFactory, IModeProvider, IKeyValueStore, ISlideupManagerPrivate
         {
             private readonly string serverUrl;
             private readonly Dictionary<string, string> values = new Dictionary<string, string>
@@ -190,7 +190,7 @@ namespace Tests
 
             public AppInfo GetAppInfo() => new AppInfo { SdkVersion = "1.1.1.1" };
 
-            public LocationData Execute() => new LocationData();
+            public LocationData GetLastLocation() => new LocationData();
 
             public IChangeableTimer CreateTimer(Action<object> action, int initialDelayMillis, int delayBetweenIterations)
             {

@@ -5,7 +5,7 @@ using Analytics.Data;
 
 namespace RenreNex.Phone.Animation
 {
-    public class LocationTracker : IRequestRunner
+    public class LocationTracker : ILocationSource
     {
         private LocationData _lastReading;
         private Geolocator _geolocator;
@@ -51,7 +51,7 @@ namespace RenreNex.Phone.Animation
         /// <summary>
         /// Returns null until the first position fetch completes.
         /// </summary>
-        public LocationData Execute()
+        public LocationData GetLastLocation()
         {
             return _lastReading;
         }

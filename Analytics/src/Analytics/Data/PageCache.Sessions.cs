@@ -20,7 +20,7 @@ namespace Analytics.Data
         {
             lock (sessionLock)
             {
-                LocationData location = requestRunner.Execute() ?? new LocationData();
+                LocationData location = locationSource.GetLastLocation() ?? new LocationData();
                 Measurements session = new Measurements();
                 session.Name = Guid.NewGuid().ToString();
                 session.Label = user.Id;

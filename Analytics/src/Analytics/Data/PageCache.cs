@@ -14,7 +14,7 @@ namespace Analytics.Data
         /// </summary>
         private DbInstance PageDatabase => pageDatabase ?? (pageDatabase = DatabaseFactory.OpenPageDatabase());
         private readonly DbInstance measurementDatabase;
-        private readonly IRequestRunner requestRunner;
+        private readonly ILocationSource locationSource;
         private readonly IChangeableTimer sessionTimer;
         private DbInstance pageDatabase;
         private readonly Dictionary<UserId, string> pageKeys = new Dictionary<UserId, string>();
@@ -22,10 +22,10 @@ namespace Analytics.Data
         private bool isPaused;
         private UserId currentUser;
 
-        public PageCache(IRequestRunner runner, ITimerFactory timerFactory)
+        public PageCache(ILocationSource locationSource, ITimerFactory timerFactory)
         {
             measurementDatabase = DatabaseFactory.OpenMeasurementDatabase();
-            requestRunner = runner;
+            this.locationSource = locationSource;
             // Created with -1 intervals, so the timer stays idle until a pause starts it.
             sessionTimer = timerFactory.CreateTimer(OnSessionTimeout, -1, -1);
         }

@@ -1,0 +1,7 @@
+namespace Analytics.Data
+{
+    public interface ILocationSource
+    {
+        LocationData GetLastLocation();
+    }
+}

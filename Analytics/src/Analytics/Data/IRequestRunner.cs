@@ -1,7 +1,0 @@
-namespace Analytics.Data
-{
-    public interface IRequestRunner
-    {
-        LocationData Execute();
-    }
-}
