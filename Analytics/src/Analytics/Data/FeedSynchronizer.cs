@@ -12,20 +12,20 @@ namespace Analytics.Data
     {
         private const int DefaultFlushIntervalInMs = 8000;
 
-        private readonly IUserDataProvider systemServiceProvider;
-        private readonly IModeProvider dispatcher;
-        private readonly ISessionController flushRequest;
+        private readonly IUserDataProvider configurationProvider;
+        private readonly IModeProvider modeProvider;
+        private readonly ISessionController sessionController;
         private int intervalInMs;
-        private readonly IChangeableTimer streamDispatcher;
+        private readonly IChangeableTimer flushTimer;
 
-        public FeedSynchronizer(IUserDataProvider systemServiceProvider, IModeProvider dispatcher, ISessionController flushRequest, ITimerFactory dispatchQueueProvider)
+        public FeedSynchronizer(IUserDataProvider configurationProvider, IModeProvider modeProvider, ISessionController sessionController, ITimerFactory timerFactory)
         {
-            this.systemServiceProvider = systemServiceProvider;
-            this.dispatcher = dispatcher;
-            this.flushRequest = flushRequest;
+            this.configurationProvider = configurationProvider;
+            this.modeProvider = modeProvider;
+            this.sessionController = sessionController;
             // Due time and period of -1 create the timer disarmed until RefreshAsync sets a
             // schedule.
-            this.streamDispatcher = dispatchQueueProvider.CreateTimer(OnStream, -1, -1);
+            this.flushTimer = timerFactory.CreateTimer(OnFlushTimer, -1, -1);
         }
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace Analytics.Data
             // here.
             if (HasValidFlushData(IntervalInMs))
             {
-                streamDispatcher.Change(IntervalInMs, IntervalInMs);
+                flushTimer.Change(IntervalInMs, IntervalInMs);
             }
         }
 
@@ -54,7 +54,7 @@ namespace Analytics.Data
             {
                 int value = -1;
 
-                switch (dispatcher.Mode)
+                switch (modeProvider.Mode)
                 {
                     case ExecutionMode.Parallel:
                         value = intervalInMs != 0 ? intervalInMs : DefaultFlushIntervalInMs;
@@ -80,7 +80,7 @@ namespace Analytics.Data
         /// Timer callback: starts the flush without awaiting it, then re-arms or disarms the timer
         /// for the current mode.
         /// </summary>
-        private void OnStream(object value)
+        private void OnFlushTimer(object value)
         {
             try
             {
@@ -91,11 +91,11 @@ namespace Analytics.Data
 
                 if (HasValidFlushData(IntervalInMs))
                 {
-                    streamDispatcher.Change(IntervalInMs, IntervalInMs);
+                    flushTimer.Change(IntervalInMs, IntervalInMs);
                     return;
                 }
                 // Stops the timer when the mode no longer allows scheduled flushes.
-                streamDispatcher.Change(-1, -1);
+                flushTimer.Change(-1, -1);
 
             }
             catch(Exception)
@@ -105,12 +105,12 @@ namespace Analytics.Data
 
         private async Task<IResult> FlushSession()
         {
-            return await flushRequest.SyncSession();
+            return await sessionController.SyncSession();
         }
 
         private async Task LoadFlushInstructionsFromConfig()
         {
-            int delaySeconds = await systemServiceProvider.GetFlushIntervalSeconds();
+            int delaySeconds = await configurationProvider.GetFlushIntervalSeconds();
 
             // The value is read as seconds, so 5 becomes 5000 ms; 0 makes IntervalInMs fall back
             // to the default.
