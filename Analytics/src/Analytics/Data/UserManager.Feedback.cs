@@ -26,7 +26,7 @@ namespace Analytics.Data
                 ReplyTo = replyTo,
                 UserId = user.IsAnonymous ? null : user.Value
             };
-            return await taskManager.ExecuteRequest(feedback, user);
+            return await requestHandler.ExecuteRequest(feedback, user);
         }
     }
 }

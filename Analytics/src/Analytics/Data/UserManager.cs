@@ -8,18 +8,18 @@ namespace Analytics.Data
     public partial class UserManager : ISessionController
     {
         private UserId sessionId;
-        private readonly ICardRequestHandler taskManager;
+        private readonly ICardRequestHandler requestHandler;
         private readonly ISdkInfo sdkInfo;
-        private readonly IFeedStorage userDataManager;
+        private readonly IFeedStorage feedStorage;
         private readonly IKeyValueStore keyValueStore;
         private readonly IEventRepository eventRepository;
         private readonly Object idLock = new Object();
 
-        public UserManager(ICardRequestHandler taskManager, ISdkInfo sdkInfo, IFeedStorage userDataManager, IKeyValueStore keyValueStore, IEventRepository eventRepository)
+        public UserManager(ICardRequestHandler requestHandler, ISdkInfo sdkInfo, IFeedStorage feedStorage, IKeyValueStore keyValueStore, IEventRepository eventRepository)
         {
-            this.taskManager = taskManager;
+            this.requestHandler = requestHandler;
             this.sdkInfo = sdkInfo;
-            this.userDataManager = userDataManager;
+            this.feedStorage = feedStorage;
             this.keyValueStore = keyValueStore;
             this.eventRepository = eventRepository;
         }
@@ -94,31 +94,31 @@ namespace Analytics.Data
         public void ChangeUser(string userId)
         {
             Session = UserId.CreateIdentified(userId);
-            userDataManager.SetCurrentUser(Session);
+            feedStorage.SetCurrentUser(Session);
         }
 
         public void OpenSession()
         {
-            userDataManager.StartOrResumeSession(Session);
-            taskManager.ExecuteRequest(new FilteredFeedPayload(true, true), Session);
+            feedStorage.StartOrResumeSession(Session);
+            requestHandler.ExecuteRequest(new FilteredFeedPayload(true, true), Session);
         }
 
         public void CloseSession()
         {
-            userDataManager.PauseSession(Session);
-            taskManager.ExecuteRequest(new FilteredFeedPayload(true, true), Session);
+            feedStorage.PauseSession(Session);
+            requestHandler.ExecuteRequest(new FilteredFeedPayload(true, true), Session);
         }
 
         public void OnResume()
         {
-            userDataManager.StartNewSession(Session);
-            taskManager.ExecuteRequest(new FilteredFeedPayload(true, true), Session);
+            feedStorage.StartNewSession(Session);
+            requestHandler.ExecuteRequest(new FilteredFeedPayload(true, true), Session);
         }
 
         public void OnPause()
         {
-            userDataManager.EndSession(Session);
-            taskManager.ExecuteRequest(new FilteredFeedPayload(true, true), Session);
+            feedStorage.EndSession(Session);
+            requestHandler.ExecuteRequest(new FilteredFeedPayload(true, true), Session);
         }
 
         public void RecordEvent(AnalyticsEvent analyticsEvent)
@@ -127,7 +127,7 @@ namespace Analytics.Data
             // through being switched.
             lock (idLock)
             {
-                userDataManager.RecordUserEvent(analyticsEvent, Session);
+                feedStorage.RecordUserEvent(analyticsEvent, Session);
             }
         }
 
@@ -149,19 +149,19 @@ namespace Analytics.Data
 
         public async Task<IResult> RequestFeed()
         {
-            return await taskManager.ExecuteRequest(new FilteredFeedPayload(true, false), Session);
+            return await requestHandler.ExecuteRequest(new FilteredFeedPayload(true, false), Session);
         }
 
         public async Task<IResult> RequestSlideup()
         {
-            return await taskManager.ExecuteRequest(new FilteredFeedPayload(false, true), Session);
+            return await requestHandler.ExecuteRequest(new FilteredFeedPayload(false, true), Session);
         }
 
         #region Private Methods
 
         private async Task<IResult> PushUser(UserId user)
         {
-            return await taskManager.ExecuteRequest(new FeedPayload(), user);
+            return await requestHandler.ExecuteRequest(new FeedPayload(), user);
         }
 
         #endregion
