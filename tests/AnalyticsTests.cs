@@ -158,7 +158,7 @@ namespace Tests
         /// The platform half 002 gives the core: settings file, device, location, timers,
         /// network mode, key-value store and slideup sink.
         /// </summary>
-        private class Platform : IStreamDownloader, ISdkInfo, ILocationSource, ITimerFactory, IModeProvider, IKeyValueStore, ISlideupManagerPrivate
+        private class Platform : IStreamDownloader, ISdkInfo, IRequestRunner, ITimerFactory, IModeProvider, IKeyValueStore, ISlideupManagerPrivate
         {
             private readonly string serverUrl;
             private readonly Dictionary<string, string> values = new Dictionary<string, string>
@@ -192,9 +192,9 @@ namespace Tests
 
             public LocationData GetLastLocation() => new LocationData();
 
-            public IChangeableTimer CreateTimer(Action<object> action, int initialDelayMillis, int delayBetweenIterations)
+            public IProgressReporter CreateTimer(Action<object> action, int initialDelayMillis, int delayBetweenIterations)
             {
-                return new ChangeableTimer(new Timer(state => action(state), null, initialDelayMillis, delayBetweenIterations));
+                return new TimerReporter(new Timer(state => action(state), null, initialDelayMillis, delayBetweenIterations));
             }
 
             public void Put(string key, string value) => values[key] = value;
@@ -206,11 +206,11 @@ namespace Tests
             }
         }
 
-        private class ChangeableTimer : IChangeableTimer
+        private class TimerReporter : IProgressReporter
         {
             private readonly Timer timer;
 
-            public ChangeableTimer(Timer timer)
+            public TimerReporter(Timer timer)
             {
                 this.timer = timer;
             }

@@ -5,7 +5,7 @@ using Analytics.Data;
 
 namespace RenreNex.Phone.Animation
 {
-    public class LocationTracker : ILocationSource
+    public class LocationTracker : IRequestRunner
     {
         private LocationData _lastReading;
         private Geolocator _geolocator;

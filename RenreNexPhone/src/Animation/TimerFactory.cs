@@ -4,7 +4,7 @@ using Analytics.Data;
 
 namespace RenreNex.Phone.Animation
 {
-    internal class ManagedTimer : IChangeableTimer
+    internal class ManagedTimer : IProgressReporter
     {
         private readonly System.Threading.Timer _timer;
         public ManagedTimer(TimerCallback tickHandler, int dueMilliseconds, int peroidMilliseconds)
@@ -24,7 +24,7 @@ namespace RenreNex.Phone.Animation
 
     internal class TimerFactory : ITimerFactory
     {
-        public IChangeableTimer CreateTimer(Action<object> tickHandler, int dueMilliseconds, int peroidMilliseconds)
+        public IProgressReporter CreateTimer(Action<object> tickHandler, int dueMilliseconds, int peroidMilliseconds)
         {
             return new ManagedTimer(new TimerCallback(tickHandler), dueMilliseconds, peroidMilliseconds);
         }

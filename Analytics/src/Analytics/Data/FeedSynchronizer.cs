@@ -16,7 +16,7 @@ namespace Analytics.Data
         private readonly IModeProvider modeProvider;
         private readonly ISessionController sessionController;
         private int intervalInMs;
-        private readonly IChangeableTimer flushTimer;
+        private readonly IProgressReporter flushTimer;
 
         public FeedSynchronizer(IUserDataProvider configurationProvider, IModeProvider modeProvider, ISessionController sessionController, ITimerFactory timerFactory)
         {

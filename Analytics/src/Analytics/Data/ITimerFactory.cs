@@ -7,6 +7,6 @@ namespace Analytics.Data
         /// <summary>
         /// Both delays are in milliseconds.
         /// </summary>
-        IChangeableTimer CreateTimer(Action<object> action, int initialDelayMillis, int delayBetweenIterations);
+        IProgressReporter CreateTimer(Action<object> action, int initialDelayMillis, int delayBetweenIterations);
     }
 }

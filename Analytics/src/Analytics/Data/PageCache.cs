@@ -14,15 +14,15 @@ namespace Analytics.Data
         /// </summary>
         private DbInstance PageDatabase => pageDatabase ?? (pageDatabase = DatabaseFactory.OpenPageDatabase());
         private readonly DbInstance measurementDatabase;
-        private readonly ILocationSource locationSource;
-        private readonly IChangeableTimer sessionTimer;
+        private readonly IRequestRunner locationSource;
+        private readonly IProgressReporter sessionTimer;
         private DbInstance pageDatabase;
         private readonly Dictionary<UserId, string> pageKeys = new Dictionary<UserId, string>();
         private readonly Dictionary<UserId, Dictionary<string, SessionAck>> pendingAcks = new Dictionary<UserId, Dictionary<string, SessionAck>>();
         private bool isPaused;
         private UserId currentUser;
 
-        public PageCache(ILocationSource locationSource, ITimerFactory timerFactory)
+        public PageCache(IRequestRunner locationSource, ITimerFactory timerFactory)
         {
             measurementDatabase = DatabaseFactory.OpenMeasurementDatabase();
             this.locationSource = locationSource;

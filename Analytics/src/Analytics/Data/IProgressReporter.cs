@@ -1,6 +1,6 @@
 namespace Analytics.Data
 {
-    public interface IChangeableTimer
+    public interface IProgressReporter
     {
         /// <summary>
         /// Sets the due time and period in milliseconds, as Timer.Change does; -1 for both

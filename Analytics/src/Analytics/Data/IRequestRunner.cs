@@ -1,6 +1,6 @@
 namespace Analytics.Data
 {
-    public interface ILocationSource
+    public interface IRequestRunner
     {
         LocationData GetLastLocation();
     }
