@@ -19,8 +19,8 @@ internal class IcosaHedron {
         float ringY = sqrt5 / 5.0f;
         float farZ = (5.0f + sqrt5) / 10.0f;
         float nearZ = (5.0f - sqrt5) / 10.0f;
-        float farX = (float)Math.Sqrt ((double)farZ);
-        float nearX = (float)Math.Sqrt ((double)nearZ);
+        float farX = (float)Math.Sqrt (farZ);
+        float nearX = (float)Math.Sqrt (nearZ);
 
         Vector3[] results = new Vector3 [12];
 

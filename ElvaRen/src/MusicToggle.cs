@@ -25,7 +25,7 @@ public class MusicToggle : MonoBehaviour
 	private void VolumeChanged(MusicVolumeChanged message)
 	{
 		// Any volume above zero counts as on; exactly zero turns the toggle off.
-		this.checkbox.value = ((double)message.NewVolume > 0.0);
+		this.checkbox.value = (message.NewVolume > 0f);
 	}
 
 	private void OnEnable()

@@ -125,7 +125,7 @@ namespace ElvaRen.Tentacles2Touch
         {
           // The comparison is strictly greater. With SecondsToWatch 30, exactly 30.0 seconds earns
           // no gold.
-          if (signal.SecondsOfUserEngagement > (double) this._reward.SecondsToWatch)
+          if (signal.SecondsOfUserEngagement > this._reward.SecondsToWatch)
           {
             IdentityHandler.Vault.Credit("Watching ad " + this._reward.Name, (uint) this._reward.GoldReward, false);
             MessageSystem.Send<ShowInfoDialouge>(new ShowInfoDialouge(MonoRSCSingleton<GlobalLocalizationsManager, GlobalLocalizationsManager.Creator>.Instance.IAPS.IAPPurchasedTitle, this._reward.MessageAfterWatching, MonoRSCSingleton<GlobalLocalizationsManager, GlobalLocalizationsManager.Creator>.Instance.IAPS.IAPPurchasedOK, (Action) null), null);
@@ -164,7 +164,7 @@ namespace ElvaRen.Tentacles2Touch
       // Zero or negative days mean permanent removal. DateTime.MaxValue keeps the date check in
       // OnSaveGameLoaded true for good.
       if (offer.Days > 0)
-        MonoSingleton<SessionHandler>.Instance.SaveGame.AdsDisabledUntil = ServerTime.UtcNow.AddDays((double) offer.Days);
+        MonoSingleton<SessionHandler>.Instance.SaveGame.AdsDisabledUntil = ServerTime.UtcNow.AddDays(offer.Days);
       else
         MonoSingleton<SessionHandler>.Instance.SaveGame.AdsDisabledUntil = DateTime.MaxValue;
       // Unlike the reward save, this one passes true, so a purchase takes a different save path
