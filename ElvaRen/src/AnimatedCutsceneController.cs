@@ -78,12 +78,8 @@ public class AnimatedCutsceneController : MonoBehaviour
 
         if (!removedStopTimeMod && animationPlayTime >= totalDuration + removePauseTimeOffset)
         {
-            MessageSystem.Send(new CutsceneMessages.TimeResumed());
-            TimeUtils.RemoveTimeScaleMod("CutscenePlaying");
-            MessageSystem.UnRegister<AnyInput>(OnAnyInput);
+            ResumeTime();
             SkipButton.Close();
-            removedStopTimeMod = true;
-            waitingForResume = false;
         }
 
         // Once ended, the clock keeps advancing only until time has resumed.
@@ -98,18 +94,21 @@ public class AnimatedCutsceneController : MonoBehaviour
             SetAnimationTime(animationPlayTime);
     }
 
+    void ResumeTime()
+    {
+        MessageSystem.Send(new CutsceneMessages.TimeResumed());
+        TimeUtils.RemoveTimeScaleMod("CutscenePlaying");
+        MessageSystem.UnRegister<AnyInput>(OnAnyInput);
+        removedStopTimeMod = true;
+        waitingForResume = false;
+    }
+
     void OnDestroy()
     {
         // Destroyed on Ended before time has resumed (CampaignFlow does so): resume now, or the
         // zero time scale stays.
         if (waitingForResume)
-        {
-            waitingForResume = false;
-            removedStopTimeMod = true;
-            MessageSystem.Send(new CutsceneMessages.TimeResumed());
-            TimeUtils.RemoveTimeScaleMod("CutscenePlaying");
-            MessageSystem.UnRegister<AnyInput>(OnAnyInput);
-        }
+            ResumeTime();
     }
 
     CutsceneAnimation GetCurrentAnimation()
