@@ -130,10 +130,7 @@ namespace ElvaRen.LevelSections
                 if (string.IsNullOrEmpty(_lastTimeSaved))
                     return DateTime.MinValue;
 
-                DateTime parsed;
-                if (DateTime.TryParse(_lastTimeSaved, out parsed) || DateTime.TryParse(_lastTimeSaved, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out parsed))
-                    return parsed;
-                return DateTime.MinValue;
+                return LevelSectionEditorData.ParseSavedDate(_lastTimeSaved);
             }
             set
             {

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using UnityEngine;
 
 namespace ElvaRen.LevelSections
@@ -31,12 +30,7 @@ namespace ElvaRen.LevelSections
 				}
 				else
 				{
-					DateTime parsed;
-					if (DateTime.TryParse(_dateSigned, out parsed) || DateTime.TryParse(_dateSigned, CultureInfo.InvariantCulture, DateTimeStyles.None, out parsed))
-					{
-						return parsed;
-					}
-					return DateTime.MinValue;
+					return LevelSectionEditorData.ParseSavedDate(_dateSigned);
 				}
 			}
 			set

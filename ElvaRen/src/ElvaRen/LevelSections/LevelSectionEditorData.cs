@@ -23,6 +23,20 @@ namespace ElvaRen.LevelSections
 		public string savedBy;
 
 		/// <summary>
+		/// Reads a saved date: with the current culture, as the setters write it, then with the
+		/// invariant culture; unreadable text maps to DateTime.MinValue.
+		/// </summary>
+		internal static DateTime ParseSavedDate(string text)
+		{
+			DateTime parsed;
+			if (DateTime.TryParse(text, out parsed) || DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out parsed))
+			{
+				return parsed;
+			}
+			return DateTime.MinValue;
+		}
+
+		/// <summary>
 		/// Date of last save operation on this asset.
 		/// </summary>
 		public DateTime lastTimeSaved
@@ -37,14 +51,7 @@ namespace ElvaRen.LevelSections
 				}
 				else
 				{
-					// This parses with the current culture, matching the setter, then with the
-					// invariant culture; unreadable text maps to DateTime.MinValue.
-					DateTime parsed;
-					if (DateTime.TryParse(_lastTimeSaved, out parsed) || DateTime.TryParse(_lastTimeSaved, CultureInfo.InvariantCulture, DateTimeStyles.None, out parsed))
-					{
-						return parsed;
-					}
-					return DateTime.MinValue;
+					return ParseSavedDate(_lastTimeSaved);
 				}
 			}
 			set
