@@ -130,6 +130,22 @@ namespace Tests
             Assert.Equal(2, server.Received.Count);
         }
 
+        // Acks taken for a send that fails in transport are sent with the next one.
+        [Fact]
+        public async Task AcksOfAFailedSendGoWithTheNextOne()
+        {
+            logger.LogCustomEvent("boss_beaten");
+            await manager.SyncSession();
+            server.Dispose();
+
+            Assert.Equal(ErrorType.NetworkUnavailable, (await manager.SyncSession()).ErrorType);
+            using (var again = new GarriniaServer(new Uri(server.BaseUrl).Port))
+            {
+                Assert.True((await manager.SyncSession()).IsSuccessful);
+                Assert.NotNull(Assert.Single(again.Received).Body.SelectToken("extras.acks[0]"));
+            }
+        }
+
         [Fact]
         public async Task OfflineFlushFailsWithoutSending()
         {

@@ -143,6 +143,22 @@ namespace Analytics.Data
             }
         }
 
+        /// <summary>
+        /// Puts acks that could not be sent back among the pending ones; an ack taken since for
+        /// the same session is kept.
+        /// </summary>
+        public void ReturnPendingAcks(SessionAck[] acks, UserId user)
+        {
+            lock (ackLock)
+            {
+                foreach (SessionAck ack in acks)
+                {
+                    if (!pendingAcks.ContainsKey(user) || !pendingAcks[user].ContainsKey(ack.SessionId))
+                        AddAck(user, ack);
+                }
+            }
+        }
+
         public Session[] LoadSessions(UserId user)
         {
             lock (sessionLock)

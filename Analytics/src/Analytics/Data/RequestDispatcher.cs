@@ -83,7 +83,7 @@ namespace Analytics.Data
             string rawServerResponse = await transport.SendRequest(url, headerDictionary, content, JsonContentType);
             ApiResponse parsedServerResponse = ParseResponse(rawServerResponse);
             // Acks are saved and the sent profile snapshot removed only after the reply parsed, so
-            // a failed request leaves both unchanged.
+            // a failed request leaves both unchanged; the acks it took go back to be sent next time.
             StoreAcks(userId, parsedServerResponse.Extras);
             userProfile.RemoveSentSnapshot(payload.Extras.User);
             ServerResult serverResult = new ServerResult(parsedServerResponse);
@@ -103,10 +103,12 @@ namespace Analytics.Data
           }
           catch (ApiException)
           {
+            feedStorage.ReturnPendingAcks(payload.Extras.Acks, userId);
             result = NetworkFailure();
           }
           catch (Exception)
           {
+            feedStorage.ReturnPendingAcks(payload.Extras.Acks, userId);
             result = NetworkFailure();
           }
         }

@@ -20,6 +20,8 @@ namespace RenreNex.PCL.Managers
         void RecordUserEvent(AnalyticsEvent analyticsEvent, UserId user);
         void SaveAcks(SessionAck[] acks, UserId user);
         SessionAck[] TakePendingAcks(UserId user);
+        /// <summary>Puts back taken acks that could not be sent.</summary>
+        void ReturnPendingAcks(SessionAck[] acks, UserId user);
         Session[] LoadSessions(UserId user);
     }
 }
