@@ -144,14 +144,19 @@ namespace Tests
         {
             ShellTile tile = ShellTile.ActiveTiles.First();
             ShellTileData before = tile.Data;
+            SprintTier tier = SprintTier.CurrentTier;
+            int required = tier.RequiredEyesToComplete;
+            tier.RequiredEyesToComplete = required + 7;
 
             Send(new CoreMessages.CoreComponentsLoaded());
 
             Assert.True(RunUntil(() => tile.Data != null && tile.Data != before));
+            tier.RequiredEyesToComplete = required;
             var data = Assert.IsType<FlipTileData>(tile.Data);
             Assert.False(string.IsNullOrEmpty(data.Title));
             Assert.Equal(data.Title, data.BackTitle);
-            Assert.EndsWith(" eyes to go", data.BackContent);
+            // The tile shows the values read for this update, not the previous one's.
+            Assert.EndsWith((required + 7 - SessionHandler.GameSession.RippedEyes) + " eyes to go", data.BackContent);
         }
 
         [Fact]

@@ -56,8 +56,8 @@ public static class Game
         TweakableData data = TweakableData.Instance;
         data.SprintTiers = new[]
         {
-            new SprintTier { RequiredEyesToComplete = 50, MinimumDurationBetweenPitstops = 40, PerDeathAddedDifficulty = 15 },
-            new SprintTier { RequiredEyesToComplete = -1, MinimumDurationBetweenPitstops = 40, PerDeathAddedDifficulty = 15 },
+            new SprintTier { tierName = new LocalizedString { ElementID = 1001 }, RequiredEyesToComplete = 50, MinimumDurationBetweenPitstops = 40, PerDeathAddedDifficulty = 15 },
+            new SprintTier { tierName = new LocalizedString { ElementID = 1002 }, RequiredEyesToComplete = -1, MinimumDurationBetweenPitstops = 40, PerDeathAddedDifficulty = 15 },
         };
         data.EndlessTier = new SprintTier { RequiredEyesToComplete = -1 };
         data.MultiplierTiers = new[] { 10f, 20f };

@@ -41,8 +41,8 @@ namespace Template.Native
         
         static void Update()
         {
-            // Game state is read on the Unity thread, but UpdateData below runs right away on this
-            // thread, so the tile may show the values from the previous update.
+            // Game state is read on the Unity thread; the tile is then redrawn back on the phone UI
+            // dispatcher, so it shows the values just read.
             UnityPlayer.UnityApp.BeginInvoke(() =>
             {
                 score = SessionHandler.GameSession.RippedEyes;
@@ -58,10 +58,10 @@ namespace Template.Native
 
                 // Set the Challenge
                 SetData(ChallengeHandler.Instance.ActiveChallenge);
-            });
 
-            // Update the tile
-            UpdateData();
+                // Update the tile
+                Microsoft.ElvaRen.Tentacles2.Win8.PluginBootstrapper.Dispatcher.BeginInvoke(UpdateData);
+            });
         }
         static string NeededEyes
         {
