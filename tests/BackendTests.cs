@@ -136,6 +136,7 @@ namespace Tests
             lock (PlayerLoop.Sync)
             {
                 MessageSystem.Send(new ElvaRen.Messages.CommerceMessages.FreeGoldAdded("Backend_Gift", 7));
+                MessageSystem.Send(new ElvaRen.Messages.Tentacles2Touch.GraphicsMessages.FocusLost());
                 // The batch goes out when flushed.
                 new ServiceRequest().Flush();
             }
@@ -146,6 +147,9 @@ namespace Tests
             Assert.Equal("Gold_Receive", (string)gift["EventType"]);
             Assert.Equal("7", (string)gift["Amount"]);
             Assert.Equal(InfrastructureManager.Instance.UserProfile.SessionId, (string)gift["SessionID"]);
+            // Losing focus is reported as a focus loss.
+            JArray focus = WaitFor(() => server.TelemetryBatches.FirstOrDefault(b => b.Any(e => ((string)e["EventType"]).StartsWith("Client_Focus"))));
+            Assert.Equal("Client_FocusLost", (string)focus.First(e => ((string)e["EventType"]).StartsWith("Client_Focus"))["EventType"]);
         }
 
         // A telemetry batch takes a payload only while the batch stays within its size, except that an empty batch

@@ -393,12 +393,12 @@ namespace ElvaRen.Tentacles2Touch
 		private void OnFocusLost(FocusLost message)
 		{
 			dataForEachEvent.Update();
-			TelemetryEvents.ClientFocusGained(Core.GlobalState.ToString());
+			TelemetryEvents.ClientFocusLost(Core.GlobalState.ToString(), (int)(Time.realtimeSinceStartup - _timeOfLastDeath));
 		}
 
 		private void OnFocusGained(FocusGained message)
 		{
-			TelemetryEvents.ClientFocusLost(Core.GlobalState.ToString(), (int)(Time.realtimeSinceStartup - _timeOfLastDeath));
+			TelemetryEvents.ClientFocusGained(Core.GlobalState.ToString());
 		}
 
 		private void OnEquipmentChanged(EquippedGearChanged message)
