@@ -508,16 +508,27 @@ public class MetaGameTests
         GameObject root = new GameObject("test");
         List<ShowInfoDialouge> infos = Record<ShowInfoDialouge>(root);
         CrossPlatformPromotionHandler promotion = MonoSingleton<CrossPlatformPromotionHandler>.Instance;
-        List<int> shownAt = new List<int>();
-        for (int pitstop = 1; pitstop <= 4; pitstop++)
+        List<int> ShownAt()
         {
-            int before = infos.Count(i => i.Title == settings.CrossPlatformInfoTitle);
-            MessageSystem.Send(new EnterPitStop(null));
-            if (infos.Count(i => i.Title == settings.CrossPlatformInfoTitle) > before) shownAt.Add(pitstop);
+            List<int> shownAt = new List<int>();
+            for (int pitstop = 1; pitstop <= 4; pitstop++)
+            {
+                int before = infos.Count(i => i.Title == settings.CrossPlatformInfoTitle);
+                MessageSystem.Send(new EnterPitStop(null));
+                if (infos.Count(i => i.Title == settings.CrossPlatformInfoTitle) > before) shownAt.Add(pitstop);
+            }
+            return shownAt;
         }
+        List<int> forced = ShownAt();
+        // Unforced, the profile's flag is set when the note opens, not at the first pit stop counted.
+        settings.AlwaysShowCrossPlatformWarning = false;
+        new GameObject("promotion").AddComponent<CrossPlatformPromotionHandler>();
+        List<int> unforced = ShownAt();
         UnityEngine.Object.DestroyImmediate(root);
         session.SaveGame.HasBeenInPitstop = beenInPitstop;
 
-        Assert.Equal(new[] { 2 }, shownAt);
+        Assert.Equal(new[] { 2 }, forced);
+        Assert.Equal(new[] { 2 }, unforced);
+        Assert.True(session.SaveGame.GetPlatformSaveData().HasShownCrossPromotion);
     }
 }

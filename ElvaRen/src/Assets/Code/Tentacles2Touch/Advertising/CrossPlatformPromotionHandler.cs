@@ -35,15 +35,13 @@ namespace Assets.Code.Tentacles2Touch.Advertising
             if (SessionHandler.Instance.SaveGame.PlatformData.Count == 2 || !SessionHandler.Instance.SaveGame.HasBeenInPitstop)
                 return;
 
-            // Unless the warning is forced, the saved flag is set at the first pitstop counted
-            // here. From then on, including later sessions, this method returns at the flag check.
+            // Unless the warning is forced, the saved flag is set when the dialog opens. From then
+            // on, including later sessions, this method returns at the flag check.
             if (!_settings.AlwaysShowCrossPlatformWarning)
             {
                 PlatformSaveData platformSaveData = SessionHandler.Instance.SaveGame.GetPlatformSaveData();
                 if (platformSaveData.HasShownCrossPromotion)
                     return;
-
-                platformSaveData.HasShownCrossPromotion = true;
             }
             
             // The count is held in memory only and restarts at zero each session.
@@ -62,6 +60,8 @@ namespace Assets.Code.Tentacles2Touch.Advertising
                 }
 
                 MessageSystem.Send(new ShowInfoDialouge(_settings.CrossPlatformInfoTitle, text, _settings.CrossPlatformInfoButton, null));
+                if (!_settings.AlwaysShowCrossPlatformWarning)
+                    SessionHandler.Instance.SaveGame.GetPlatformSaveData().HasShownCrossPromotion = true;
                 // Stops counting after the dialog, so it opens at most once per session.
                 MessageSystem.UnRegister<EnterPitStop>(EnterPitstop);
 
