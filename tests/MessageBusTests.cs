@@ -53,13 +53,16 @@ public class MessageBusTests
         parent.AddComponent<MessageEntity>();
         var other = new GameObject("other entity");
         other.AddComponent<MessageEntity>();
+        var loose = new GameObject("no entity");
         var log = new List<string>();
-        parent.Register<InitializeMessage>(m => log.Add("parent"));
+        // Sent during a delivery, a message to an object in no entity reaches no one, as it does when sent at once.
+        parent.Register<InitializeMessage>(m => { log.Add("parent"); loose.Send(new InitializeMessage()); });
         other.Register<InitializeMessage>(m => log.Add("other"));
 
         child.Send(new InitializeMessage());
         Object.DestroyImmediate(parent);
         Object.DestroyImmediate(other);
+        Object.DestroyImmediate(loose);
 
         Assert.Equal(new[] { "parent" }, log);
     }

@@ -400,8 +400,8 @@ namespace ElvaRen.Framework
         }
 
         /// <summary>
-        /// Sends to the entity that target belongs to. When delivered at once, a target not in
-        /// entityMap reaches no one, but callBack still runs.
+        /// Sends to the entity that target belongs to. A target not in entityMap reaches no one,
+        /// but callBack still runs.
         /// </summary>
         public static void EntitySend<T>(GameObject target, T message, Action callBack = null) where T : struct, Message
         {
@@ -431,6 +431,10 @@ namespace ElvaRen.Framework
                 {
                     sendGuard = false;
                 }
+            }
+            else if (!entityMap.ContainsKey(id))
+            {
+                if (callBack != null) callBack();
             }
             else if (senderType == SenderType.Simple)
                 queuPool.Enqueue((IMessageSender)typedSender, entityMap[id], callBack);
