@@ -387,6 +387,23 @@ public class UiInputTests
         Assert.Null(ui.OpenPanel("UiTestNoSuchPanel"));
     }
 
+    // The front check is the front camera's own: found before the input camera, it answers without one.
+    [Fact]
+    public void FrontInterfaceCheckNeedsOnlyTheFrontCamera()
+    {
+        UIController ui = UIController.Instance;
+        GameObject front = new GameObject("front");
+        front.tag = "UIRenderCameraFront";
+        front.AddComponent<Camera>();
+        front.AddComponent<UICamera>();
+        PlayerLoop.Step();
+
+        bool hit = UIController.CheckForInterfaceHitGUIFront(Vector2.zero);
+        UnityEngine.Object.DestroyImmediate(front);
+
+        Assert.False(hit);
+    }
+
     // A panel driven by a state machine stays up while the machine starts, and closes itself two frames later.
     [Fact]
     public void PanelWithAStateMachineClosesItselfTwoFramesAfterWaking()

@@ -134,7 +134,7 @@ public class UIController : MonoRSCSingleton<UIController, UIController.Creator>
 	{
 		if (UIController.Instance.uiCameraFront != null)
 		{
-			Ray ray = UIController.Instance.uiInputCamera.camera.ScreenPointToRay(screenPosition);
+			Ray ray = UIController.Instance.uiCameraFront.camera.ScreenPointToRay(screenPosition);
 			float rayDistance = UIController.Instance.uiCameraFront.camera.farClipPlane - UIController.Instance.uiCameraFront.camera.nearClipPlane;
 			if (Physics.Raycast(ray, rayDistance, UIController.Instance.uiCameraFront.camera.cullingMask))
 			{
