@@ -10,6 +10,8 @@ using static ElvaRen.Messages.Tentacles2Touch.CameraMessages;
 using static ElvaRen.Messages.Tentacles2Touch.InputMessages;
 using static ElvaRen.Messages.Tentacles2Touch.LevelMessages;
 using static ElvaRen.Messages.Tentacles2Touch.MouseKeyboardMessages;
+using ElvaRen.Messages.Tentacles2Touch;
+using ElvaRen.Framework.Localization;
 using AwardEyes = ElvaRen.Messages.Tentacles2Touch.SessionMessages.AwardEyes;
 
 // Part 006's camera controllers, touch input, debug menu, UI panels, mesh tools
@@ -402,6 +404,35 @@ public class UiInputTests
         UnityEngine.Object.DestroyImmediate(front);
 
         Assert.False(hit);
+    }
+
+    // The shopkeeper's queue shows a top-priority message at once in its bubble, closed after its time; once
+    // destroyed it hears no more.
+    [Fact]
+    public void ShopkeeperQueueShowsATopMessageAndHearsNoneOnceDestroyed()
+    {
+        GameObject go = new GameObject("queue");
+        go.SetActive(false);
+        InPitstopInfoQueue queue = go.AddComponent<InPitstopInfoQueue>();
+        UICachedPanel bubble = Panel("UiTestBubble");
+        Set(queue, "_speechbubble", bubble);
+        Set(queue, "_messageText", Child<UILabel>("text", go));
+        go.SetActive(true);
+        var states = new List<string>();
+        System.Action<ChangeShopKeeperState> heard = m => states.Add(m.stateName);
+        MessageSystem.Register(heard);
+        var top = new InPitstopInfo.InPitstopMessage(new ShopkeeperMessage { Message = LocalizedString.Empty, ShopkeeperReaction = "wave" }, 99);
+
+        MessageSystem.Send(top);
+        PlayerLoop.RunFrames(5);
+        bool closedAfterItsTime = bubble.IsClosed;
+        UnityEngine.Object.DestroyImmediate(go);
+        MessageSystem.Send(top);
+        MessageSystem.UnRegister(heard);
+        UnityEngine.Object.DestroyImmediate(bubble.gameObject);
+
+        Assert.True(closedAfterItsTime);
+        Assert.Equal(new[] { "wave" }, states);
     }
 
     // A panel driven by a state machine stays up while the machine starts, and closes itself two frames later.

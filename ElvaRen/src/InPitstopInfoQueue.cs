@@ -31,11 +31,12 @@ public class InPitstopInfoQueue : MonoBehaviour
 	
 	void Awake()
 	{
-		MessageSystem.Register<UIMessages.OnShopShuffleDone>( OnShopShuffleDone );
-		MessageSystem.Register<UIMessages.OnEnterPitstopMainMenu>( EnterPitstopMainMenu );
-		MessageSystem.Register<InPitstopInfo.InPitstopMessage>( OnNewInfoMessage );
-		MessageSystem.Register<LevelMessages.ExitPitStop>( OnExitPitstop );
-		MessageSystem.Register<LevelMessages.ExitFirstPitStop>( OnExitFirstPitStop );
+		// Registered with gameObject as owner, so the bus drops the handlers when it is destroyed.
+		MessageSystem.Register<UIMessages.OnShopShuffleDone>( OnShopShuffleDone, gameObject );
+		MessageSystem.Register<UIMessages.OnEnterPitstopMainMenu>( EnterPitstopMainMenu, gameObject );
+		MessageSystem.Register<InPitstopInfo.InPitstopMessage>( OnNewInfoMessage, gameObject );
+		MessageSystem.Register<LevelMessages.ExitPitStop>( OnExitPitstop, gameObject );
+		MessageSystem.Register<LevelMessages.ExitFirstPitStop>( OnExitFirstPitStop, gameObject );
 	}
 
 	void OnDisable()

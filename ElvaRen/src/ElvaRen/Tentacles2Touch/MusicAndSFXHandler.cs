@@ -15,9 +15,9 @@ namespace ElvaRen.Tentacles2Touch
 		protected internal MusicAndSFXHandler(System.UIntPtr dummy) : base(dummy) { }
 		private void Start()
 		{
-			MessageSystem.Register<LevelMessages.StartPitStopApproach>(OnStartPitstopApproach);
-			MessageSystem.Register<LevelMessages.ExitPitStop>(OnExitPitstop);
-			MessageSystem.Register<LevelMessages.ExitFirstPitStop>(OnExitFirstPitstop);
+			MessageSystem.Register<LevelMessages.StartPitStopApproach>(OnStartPitstopApproach, gameObject);
+			MessageSystem.Register<LevelMessages.ExitPitStop>(OnExitPitstop, gameObject);
+			MessageSystem.Register<LevelMessages.ExitFirstPitStop>(OnExitFirstPitstop, gameObject);
 		}
 		
 		private void OnStartPitstopApproach(LevelMessages.StartPitStopApproach message)
