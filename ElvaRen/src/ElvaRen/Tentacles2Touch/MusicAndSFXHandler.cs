@@ -128,7 +128,7 @@ namespace ElvaRen.Tentacles2Touch
 		
 		/// <summary>
 		/// Removes MusicDone from the previous track's finish callback so an old track cannot
-		/// trigger another pick.
+		/// trigger another pick, then plays the new track with MusicDone on its finish.
 		/// </summary>
 		private void SetActiveTrack(MusicEntry trackEntry)
 		{
@@ -136,6 +136,8 @@ namespace ElvaRen.Tentacles2Touch
 				_currentTrack.AudioComponent._onFinishPlaying -= MusicDone;
 			
 			_currentTrack = trackEntry;
+			_currentTrack.AudioComponent._onFinishPlaying += MusicDone;
+			_currentTrack.AudioComponent.Play(_currentTrack.AudioComponent.CreateInstance(gameObject));
 		}
 		
 		private void MusicDone(double time)
