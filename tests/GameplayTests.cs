@@ -714,4 +714,19 @@ public class GameplayTests
             DestroyLemmy(health);
         }
     }
+
+    // A path object optimized before the build after its Start ran is listed once, so its destroy leaves no trace.
+    [Fact]
+    public void PathDistanceObjectOptimizedAfterStartIsListedOnce()
+    {
+        DeactivateOnPathDistance item = new GameObject("deactivate").AddComponent<DeactivateOnPathDistance>();
+        PlayerLoop.Step();
+
+        item.OnPreBuildOptimize();
+        int listed = DeactivateOnPathDistance.allObjects.FindAll(o => ReferenceEquals(o, item)).Count;
+        UnityEngine.Object.DestroyImmediate(item.gameObject);
+
+        Assert.Equal(1, listed);
+        Assert.DoesNotContain(item, DeactivateOnPathDistance.allObjects);
+    }
 }

@@ -51,10 +51,12 @@ namespace ElvaRen.Tentacles2Touch
             Initialize();
         }
         /// <summary>
-        /// Clears the flags so Initialize runs again before the build, even if Start already ran.
+        /// Clears the flags so Initialize runs again before the build, even if Start already ran;
+        /// the object leaves allObjects first, so Initialize lists it once.
         /// </summary>
         public void OnPreBuildOptimize()
         {
+            allObjects.RemoveSwapLast(this);
             IsInitialized = false;
             useComponentDisabler = false;
 
