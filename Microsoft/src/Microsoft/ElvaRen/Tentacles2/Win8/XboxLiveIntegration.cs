@@ -84,7 +84,9 @@ namespace Microsoft.ElvaRen.Tentacles2.Win8 {
 
 			public void PostScore(int score) {
 				if (Service == null) {
+					// Held until the lookup started here finds the leaderboard's ID.
 					UnpostedScore = score;
+					DoGetLeaderboard();
 				} else {
 					Service.PostResultAsync(LeaderboardId, LeaderboardAggregation.Sum, score);
 				}
